@@ -1,0 +1,8 @@
+using UnityEngine;
+
+using Google.ProtocolBuffers;
+using Protocol;
+
+public class MatchMsgMgr
+{
+}

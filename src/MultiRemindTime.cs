@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MultiRemindTime : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,30 @@
+using RenvoRa;
+using UnityEngine;
+#pragma warning disable
+public enum NetDataState
+{
+    NONE = -1,
+    SUCCESS,
+    FAILED,
+    RUNNING,
+    EXPIRED
+}
+#pragma warning restore
+
+/// <summary>
+/// 网络质量等级
+/// </summary>
+public enum NetQualityState
+{
+    //非法值
+    NONE,
+    //worst
+    WORST,
+    //bad
+    BAD,
+    //good
+    GOOD,
+    //best
+    BEST,
+}
+#pragma warning restore

@@ -1,0 +1,8 @@
+namespace Sniper.Avatar
+{
+    public enum AvatarMode
+    {
+        Local = 0,
+        Facebook = 1,
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Sniper.Core.Executable
+{
+	public class TargetBaseArray : MArray<TargetBase>
+	{
+	}
+}

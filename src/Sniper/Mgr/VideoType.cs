@@ -1,0 +1,8 @@
+namespace Sniper.Mgr
+{
+    public enum VideoType
+    {
+        Common = 0,
+        Incentive = 1,
+    }
+}

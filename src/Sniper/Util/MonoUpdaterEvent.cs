@@ -1,0 +1,4 @@
+namespace Sniper.Util
+{
+    public delegate void MonoUpdaterEvent();
+}

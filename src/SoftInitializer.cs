@@ -1,0 +1,4 @@
+using UnityEngine;
+
+#pragma warning disable
+#pragma warning restore

@@ -1,0 +1,9 @@
+using UnityEngine;
+		
+public class UISceneInit : MonoBehaviour
+{
+	void Start()
+	{
+		UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UIChooseStage, UIMgr.UIPanelMode.Panel);
+	}
+}

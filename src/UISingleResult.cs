@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UISingleResult : PanelBase
+{
+    protected void OnLeaveBtnClick(ButtonBase btnBase)
+    {
+        UILoadingLogic.LoadToMainScene();
+    }
+}
