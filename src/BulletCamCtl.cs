@@ -1,5 +1,4 @@
 using Sniper;
-using Sniper.Network;
 using UnityEngine;
 
 public class BulletCamCtl : MonoBehaviour

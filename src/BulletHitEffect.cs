@@ -1,6 +1,5 @@
 using Sniper;
 using Sniper.Audio;
-using Sniper.Record;
 using System.Collections.Generic;
 using UnityEngine;
 

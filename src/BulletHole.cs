@@ -1,4 +1,3 @@
-using Sniper.CameraShock;
 using UnityEngine;
 
 /// <summary> 子弹弹孔 </summary>

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Sniper.Mgr;
-using Sniper.CameraShock;
 using System.Timers;
 
 

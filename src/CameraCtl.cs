@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using State;
+using Sniper;
+using static State;
 using Sniper.ProtoBuf;
 
 /// <summary>
@@ -827,7 +828,7 @@ public class CameraCtl : MonoBehaviour
         {
             Transform trs1;
             Transform trs2;
-            if (m_oGameMgr.g_euPlayerPos == EuPlayerPos.eu_player_front)
+            if (m_oGameMgr.g_euPlayerPos == GameMgr.EuPlayerPos.Left)
             {
                 trs1 = m_oGameMgr.playerMgr.transform;
                 if (m_oGameMgr.oppoPlayerMgr != null)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sniper.Mgr;
-using DG.Tweening;
 
 public class CameraFollowGreat : ProcessFactoryBase
 {

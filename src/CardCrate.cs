@@ -5,6 +5,7 @@ public class CardCrate : CardItem
 {
 	public enum AccWinState
 	{
+		None = -1,
 		Loading,
 		RefreshWaitting,
 		Collecting,

@@ -14,7 +14,7 @@ public class CardCrateFree : CardCrate
     TweenLoopHelper tweenLoopHelper_02;
     Transform tAnchorReward;
 
-    FileType.UserItem.CycleTimeRewardStatusItem User_CycleTimeRewardStatus;
+    Sniper.FileType.UserItem.CycleTimeRewardStatusItem User_CycleTimeRewardStatus;
     FreeSupplyState Free_Supply_State;
     private long lastRemainTime = long.MaxValue;
     protected override void Init()

@@ -1,5 +1,6 @@
 using Google.ProtocolBuffers.Collections;
 using Sniper.FileType.ConfigItem;
+using ComItem = Sniper.FileType.UserItem.ComItem;
 using Sniper.FileType.UserItem;
 using System;
 using System.Collections.Generic;

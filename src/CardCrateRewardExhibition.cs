@@ -1,4 +1,5 @@
 using Sniper.FileType.ConfigItem;
+using ComItem = Sniper.FileType.UserItem.ComItem;
 using Sniper.FileType.UserItem;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
-using Item;
-using NGUI.ExGUI;
+using static Item;
 using Sniper.FileType.ConfigItem;
 using Sniper.Util;
 using UnityEngine;

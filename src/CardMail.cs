@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Sniper;
-using Sniper.AssetBundleUtil;
 using Sniper.FileType.UserItem;
 
 public class CardMail : CardItem

@@ -1,11 +1,11 @@
 using System;
-using State;
+using static State;
 using UnityEngine;
 using Sniper;
 using Sniper.FileType.UserItem;
 using Sniper.FileType.ConfigItem;
 using Sniper.Mgr;
-using Item;
+using static Item;
 
 public class CardStoreBullet : CardItem
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using State;
+using static State;
 using Sniper;
 using Sniper.FileType.ConfigItem;
 

@@ -1,10 +1,10 @@
 using UnityEngine;
-using State;
+using static State;
 using Sniper;
 using Sniper.Mgr;
 using Sniper.FileType.UserItem;
 using Sniper.FileType.ConfigItem;
-using Item;
+using static Item;
 
 public class CardStoreSpecialOffer : CardItem
 {

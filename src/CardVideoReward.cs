@@ -1,8 +1,7 @@
-using Item;
+using static Item;
 using Sniper;
 using Sniper.FileType.ConfigItem;
 using Sniper.Mgr;
-using Sniper.Net.Message;
 using Sniper.Util;
 using UnityEngine;
 

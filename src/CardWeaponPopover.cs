@@ -2,9 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using DG.Tweening;
 
 using Sniper.FileType.ConfigItem;
+using ComItem = Sniper.FileType.UserItem.ComItem;
 using Sniper.FileType.UserItem;
 using Sniper.Audio;
 

@@ -11,7 +11,7 @@ public class ConfigFile
         // do nothing here
     }
 
-	protected Dictionary<int, T> DoLoadFile<T>(ConfigFileInfo fileInfo) where T: ConfigItem.ConfigItem
+	protected Dictionary<int, T> DoLoadFile<T>(ConfigFileInfo fileInfo) where T: Sniper.FileType.ConfigItem.ConfigItem
     {
         Dictionary<int, T> dict = new Dictionary<int, T>();
         try

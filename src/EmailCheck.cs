@@ -1,6 +1,5 @@
-using State;
+using static State;
 using Sniper.Util;
-using UI.UIElement;
 using UnityEngine;
 
 public class EmailCheck : PanelBase

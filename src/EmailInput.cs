@@ -1,6 +1,5 @@
 using System;
-using State;
-using UI.UIElement;
+using static State;
 using UnityEngine;
 
 public class EmailInput : PanelBase

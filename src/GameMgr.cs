@@ -3,9 +3,6 @@ using System;
 using Sniper;
 using Sniper.ProtoBuf;
 using Sniper.Mgr;
-using Sniper.Game.Common;
-using Sniper.GameData;
-using Sniper.Common;
 
 /// <summary>
 /// Game mgr. 用于管理游戏过程当中的主要事物,内部会有部分嵌套代码
@@ -681,8 +678,8 @@ public class GameMgr : MonoBehaviour
         }
         Vector3 mainCamEuler = sceneInfo.playerEulerAngle[idx];
 
-        string szLayer = oTargetMgr.GetTargetLayerObject();
-        string szCarrier = oTargetMgr.GetTargetInfo(0);
+        var szLayer = oTargetMgr.GetTargetLayerObject();
+        var szCarrier = oTargetMgr.GetTargetInfo(0);
         m_NetMgr.SendSceneDataRequest(mainCamPos, mainCamEuler,
             Sniper.Var.GetSceneMaxVerticalDis(m_euSceneType), szLayer, szCarrier);
     }

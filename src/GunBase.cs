@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Sniper.FileType.ConfigItem;
 using UnityEngine;
+using Sniper;
 
 public class GunBase : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Google.ProtocolBuffers;
-using Protocol;
 
 public class MatchMsgMgr
 {

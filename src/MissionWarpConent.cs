@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using Sniper;
 using Sniper.Mgr;
-using DG.Tweening;
 
 /// <summary>
 /// 循环ListView

@@ -4,7 +4,7 @@ using UnityEngine;
 using Sniper.ProtoBuf;
 using Sniper.FileType;
 using Google.ProtocolBuffers;
-using Google.ProtocolBuffers.DescriptorProtos;
+using RenvoRa;
 
 public class NetData
 {

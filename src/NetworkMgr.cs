@@ -7,7 +7,8 @@ public enum NetDataState
     SUCCESS,
     FAILED,
     RUNNING,
-    EXPIRED
+    EXPIRED,
+    INIT = SUCCESS, INITED = SUCCESS, REAL = SUCCESS, RESPONSE_OK = SUCCESS    // 其他版本的叫法: 数据已到
 }
 #pragma warning restore
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Sniper.ProtoBuf;
-using SniperSpace;
+using Sniper;
 
 public class NormalOppoPlayer : OppoPlayerCtl
 {

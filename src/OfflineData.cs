@@ -15,7 +15,7 @@ public class OfflineData : RWData
 
         for (int i = 0; i < SingleLevelItem.MaxLevelCount; i++)
         {
-            User_SingleLevelItem[i] = new SingleLevelItem();
+            User_SingleLevelItem[i] = new SingleLevelItem(i + 1, i == 0 ? 0 : -1);
         }
     }
     public void SetSingleLevelItemStarNum(int singleLevelId, int starNum)

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Sniper.ProtoBuf;
-using SniperSpace;
+using Sniper;
 
 public class OppoPlayModel
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SniperSpace;
+using Sniper;
 using Sniper.ProtoBuf;
 
 public class OppoPlayerCtl : MonoBehaviour

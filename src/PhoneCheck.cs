@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using State;
+using static State;
 using Sniper.Util;
 
 public class PhoneCheck : PanelBase

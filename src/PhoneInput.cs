@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using State;
+using static State;
 using Sniper;
 using Sniper.FileType.ConfigItem;
 

@@ -1,8 +1,6 @@
 using Sniper.FileType.UserItem;
 using UnityEngine;
 using Sniper.FileType.ConfigItem;
-using DG.Tweening;
-using Framework.Message;
 
 /// <summary>
 /// 实例化动态配戴的装备

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Sniper.Logic;
 using Sniper.ProtoBuf;
 using Sniper;
 public class PlaySceneData

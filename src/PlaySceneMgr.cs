@@ -1,5 +1,4 @@
 using System;
-using DG.Tweening;
 using Sniper.FileType.ConfigItem;
 using Sniper.FileType.UserItem;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using State;
+using static State;
 using Sniper;
 
 public class PlayScreenResponse : MonoBehaviour {

@@ -600,7 +600,7 @@ public enum PlayerSex
 
         if (isBulletTimeStart)
         {
-            if (followType == BulletSpecialTail.EuFollowType.eu_glide)
+            if (followType == BulletSpecialTail.EuFollowType.eu_hit_target_eye)
             {
                 m_gunScript.SetBulletSmokeActive(true);
             }

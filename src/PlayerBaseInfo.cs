@@ -10,12 +10,12 @@ public class PlayerBaseInfo : MonoBehaviour
 	UISprite sprCurrentBadgeIcon;
     Transform tBadgeNoRank;
     
-    Sniper.Data.PlayerComData Game_PlayerComData
+    PlayerComData Game_PlayerComData
     {
         get { return GameData.Instance().PlayerComData; }
     }
 
-    Sniper.Data.PlayerData Game_PlayerData
+    PlayerData Game_PlayerData
     {
         get { return GameData.Instance().PlayerData; }
     }

@@ -1,15 +1,9 @@
-using Config;
-using Games.Mall;
 using RenvoRa;
-using Net;
-using Net.Transportation.TcpClient;
 using Sniper;
 using Sniper.Mgr;
 using Sniper.Util;
 using Sniper.ProtoBuf;
 using UnityEngine;
-using Util;
-using DG.Tweening;
 using System;
 using ResponseResult = State.ResponseResult;
 public class RecMsgHandler_Global : INetMessageCallback {

@@ -3,10 +3,7 @@ using System.Xml.Serialization;
 using RenvoRa;
 using Sniper;
 using Sniper.ProtoBuf;
-using State;
-using GameCenter;
-using GameCenter.Track;
-using PlusEx;
+using static State;
 
 public class RecMsgHandler_PlayScene : INetMessageCallback
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Sniper.PopWindowSpace;
-using DG.Tweening;
 
 public class RecoverMgr
 {

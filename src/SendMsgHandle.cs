@@ -5,7 +5,6 @@ using Google.ProtocolBuffers;
 using Sniper.ProtoBuf;
 using Sniper.Mgr;
 using Google.ProtocolBuffers.Collections;
-using Table;
 
 /// <summary>
 /// 发送消息接口实现

@@ -3,6 +3,7 @@ public class State
     public enum ScreenResponseType
     {
         Normal,
+        DEFAULT = Normal,
         TurnOpponent,
         WaitNetResponse,
         GameOver
@@ -33,7 +34,8 @@ public class State
     {
         Round,
         Timing,
-        Single
+        Single,
+        Cooperation = Round, Arena = Round, Network = Round, Multi = Round, e_AsyncMode = Timing    // 其他版本的叫法
     }
 
     public enum AlterNameState
@@ -95,6 +97,7 @@ public class State
     public enum ResponseResult
     {
         Ok,                         
+        State_Succeed = Ok,
         ErrorInvalid,                   
         ErrorDb,                       
         ErrorNotOwn,                    
@@ -209,6 +212,7 @@ public class State
     public enum EnterGameMode
     {
         NetworkMode,
+        OnlineMode = NetworkMode,
         OfflineMode
     }
     
@@ -234,7 +238,8 @@ public class State
         RunningPlaying = 2,    
         RunningOver = 3,       
         RunningClose = 4,       
-        RunningWaitPlayerReady = 5
+        RunningWaitPlayerReady = 5,
+        Started = RunningPrepare, Finished = RunningOver    // 其他版本的叫法
     }
 
     public enum PlayerState
@@ -276,6 +281,7 @@ public class State
     public enum MailState
     {
         mail_state_unread = 0,
+        mail_state_new = mail_state_unread,
         mail_state_read = 1,
         mail_state_reward = 2
     }
@@ -284,7 +290,8 @@ public class State
     {
         mail_handle_read = 0,
         mail_handle_get_reward = 1,
-        mail_handle_delete = 2
+        mail_handle_delete = 2,
+        HANDLE_TYPE_USER_RECEIVE = mail_handle_get_reward, HANDLE_TYPE_USER_DELETE = mail_handle_delete    // 其他版本的叫法
     }
 
     public enum MailDeleteType

@@ -1,12 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PureMVC.Interfaces;
 using Sniper;
 using Sniper.FileType.ConfigItem;
 using Sniper.FileType.UserItem;
-using Sniper.FileType.Const;
-using Sniper.Battle.DataInfo;
 using Sniper.Tutorial;
 
 public class UIArsenalExhibit : PanelBase

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PureMVC.Interfaces;
 using Sniper;
-using Sniper.Battle.DataInfo;
 using Sniper.Tutorial;
 
 public class UIArsenalProperties : PanelBase

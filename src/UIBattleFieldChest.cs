@@ -44,7 +44,7 @@ public class UIBattleFieldChest : PanelBase
         // 等待SpecialOffer读取完成后
         if (needWaitForSpecialOffer)
         {
-            if (DataState.Complete == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
+            if (NetDataState.SUCCESS == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
             {
                 NGUITools.SetActive(tLoading.gameObject, false);
                 SetBattleFieldChestInfo();
@@ -58,7 +58,7 @@ public class UIBattleFieldChest : PanelBase
         }
 
         // 每隔一秒刷新
-        if (DataState.Complete == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
+        if (NetDataState.SUCCESS == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
         {
             // 数据读取完成的时候
             long timeDiff = (Game_PlayerAssetData.RefreshTime_StoreSpecialOffer - TimeUtil.CurrentTimeMills_Server()) / 1000;
@@ -157,7 +157,7 @@ public class UIBattleFieldChest : PanelBase
         // 必须保证数据读取成功后，才能开始显示可购买的宝箱，因为
         // 1，当天的状态可能没有从服务器刷新
         // 2，购买过的可能还在
-        if (Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState != DataState.Complete)
+        if (Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState != NetDataState.SUCCESS)
         {
             needWaitForSpecialOffer = true;
             return;

@@ -2,9 +2,7 @@ using UnityEngine;
 
 
 using Sniper.FileType.ConfigItem;
-using State;
-using State.NetDataState;
-using Sniper.UnityEditor;
+using static State;
 using Sniper;
 
 public class UIBulletBase : PanelBase
@@ -70,7 +68,7 @@ public class UIBulletBase : PanelBase
 			break;
 		}
 
-		if (WeaponInfo.BulletAccessMode.HelpDisplay == weaponInfo.BULLET_ACCESS_MODE)
+		if (BulletAccessMode.Umlimited != weaponInfo.BULLET_ACCESS_MODE)
 		{
 			Transform tBulletName = tContainer.Find("Cell 1");
 			if (null != tBulletName)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Sniper.Util;
 using Sniper.FileType.ConfigItem;
-using State;
+using static State;
 using Sniper.Mgr;
 using Sniper.Audio;
 using Sniper.FileType.UserItem;

@@ -2,8 +2,7 @@ using UnityEngine;
 
 
 using Sniper.FileType.ConfigItem;
-using State;
-using State.NetDataState;
+using static State;
 
 public class UIBulletPurchaseCom : PanelBase
 {

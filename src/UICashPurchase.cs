@@ -98,6 +98,6 @@ public class UICashPurchase : PanelBase
 
     public override void UpdateLanguage()
     {
-        Sniper.LanguageUtil.SetText(this.transform.Find("Container/FloorTitel/Titel"), "Title_Store_Diamond");
+        LanguageUtil.SetText(this.transform.Find("Container/FloorTitel/Titel"), "Title_Store_Diamond");
     }
 }

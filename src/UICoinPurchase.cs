@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using Sniper;
 using Sniper.Mgr;
 using Sniper.FileType.ConfigItem;
@@ -105,7 +104,7 @@ public class UICoinPurchase : PanelBase
 		case State.ConsumeResult.ShortageGold:
 			{
 				Debug.Log(result);
-				UICurrencyNotEnough.SetInfo(result, Sniper.State.PayReasone.pay_reason_buy_coin_none);
+				UICurrencyNotEnough.SetInfo(result, State.PayReasone.pay_reason_buy_coin_none);
 				UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UICurrencyNotEnough, UIMgr.UIPanelMode.SubPanel_NoCache);
 
 				break;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 using Sniper;
-using Sniper.Net;
 using Sniper.Mgr;
 using Sniper.FileType.ConfigItem;
 
@@ -20,7 +18,7 @@ public class UIConnecting : PanelBase
     
     protected override void PanelUpdate() 
     {
-        if (NetSM.loginState.state == NetSM.LoginState.Idle)
+        if (NetSM.loginState.state == MStateMachine._State.SUCCESS)
         {
             UIMgr.Instance.DisablePanel(type, true);
         }

@@ -132,7 +132,7 @@ public class UICurrencyNotEnough : PanelBase
     }
     
     //设置类型.
-    public static void SetInfo(State.ConsumeResult consumeResult, Sniper.State.PayReasone payReasone)
+    public static void SetInfo(State.ConsumeResult consumeResult, State.PayReasone payReasone)
     {
     	CONSUME_RESULT		=	consumeResult;
 		// 修复从comingSoon跳转到Diamond界面后,在鸡毛蛋店购买时,payReasone状态为16/17的bug,因为直接进入commingSoon时,已经知道要购买的是什么物品.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sniper.Mgr;
 using Sniper.Util;
+using Sniper.FileType.ConfigItem;
 
 public class UIDailyBonus : PanelBase
 {
@@ -76,7 +77,7 @@ public class UIDailyBonus : PanelBase
         DailyLoginRewardCfgItem dailyLoginRewardCfg = Game_ConfigFileMgr.DailyLoginRewardCfg.IndexOfDayAndTier(dayIdTosend, Game_PlayerComData.DailyLoginRewardStatus.m_Tiers[dayId - 1]);
         int videoIncentive = dailyLoginRewardCfg.m_VideoIncentiveId;
 
-        VideoMgr.Instance.ShowUnityAds(Item.ItemId.VideoIncentive.DailyBonus, videoIncentive);
+        VideoMgr.Instance.ShowUnityAds(Item.ItemId.VideoIncentive.DailyBonus, videoIncentive, dailyLoginRewardCfg.m_RewardsItem.m_Type, dailyLoginRewardCfg.m_RewardsItem.m_Id, (int)dailyLoginRewardCfg.m_RewardsItem.m_Num);
 
         if (null != UINotify.Instance)
         {
@@ -91,7 +92,7 @@ public class UIDailyBonus : PanelBase
 
     public override void UpdateVal()
     {
-        if (Game_NetData.State_CCDailyLoginRewardStatus == LoginRewardCCStatus.NORMAL)
+        if (Game_NetData.State_CCDailyLoginRewardStatus == NetDataState.SUCCESS)
         {
             SetDailyBonusInfo();
             for (int i = 0; i < list_CardDailyBonus.Count; ++i)

@@ -1,7 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 using Sniper;
-using Sniper.Net;
 using Sniper.Mgr;
 using Sniper.FileType.ConfigItem;
 
@@ -19,7 +17,7 @@ public class UIDisable : PanelBase
 
     void OnBackBtnClick(ButtonBase btnBase)
     {
-		if (UIMgr.Instance.TopSubPanelType != UIMgr.UIPanelType.None)
+		if (UIMgr.Instance.TopSubPanelType != UIMgr.UIPanelType.Null)
 		{
 			UIMgr.Instance.DisablePanel(UIMgr.Instance.TopSubPanelType, false);
 		}

@@ -8,6 +8,7 @@ public class UIFreeBonus : PanelBase
     {
         DailyBonus = 0,
         FreeGift = 1,
+        FreeBonusMode_Available = DailyBonus, FreeBonusMode_Over = FreeGift,    // 其他版本的叫法: 今日奖励可领 / 已领
     }
     public static FreeBonusMode FREE_BONUS_MODE = FreeBonusMode.DailyBonus;
 

@@ -1,15 +1,10 @@
-using DG.Tweening;
 using Google.ProtocolBuffers;
 using Google.ProtocolBuffers.Collections;
-using Logic;
 using Sniper;
 using Sniper.Avatar;
-using Sniper.Battle;
-using Sniper.ConfigFile;
 using Sniper.FileType.ConfigItem;
 using Sniper.FileType.UserItem;
 using Sniper.Mgr;
-using Sniper.Message;
 using Sniper.ProtoBuf;
 using Sniper.Util;
 using System;

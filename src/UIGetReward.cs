@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using Sniper.FileType.PlayerComData;
 using Sniper.FileType.UserItem;
 using Sniper.Mgr;
-using Sniper.StaticData;
-using Sniper.StaticData.TutorialTable;
 using Sniper.Tutorial;
 using UnityEngine;
 
@@ -139,7 +136,7 @@ public class UIGetReward : PanelBase
                     hasParticle = true;
                     UINotify.Instance.EnableCurrenryParticle((Item.ItemId.Currency)item.m_WantComItem.m_Id,
                         item.m_WantComItem.m_Num, list_CardCommon[i].transform,
-                        item.m_WantComItem.m_Id == 0 ? CommonInfo.m_TCoinIcon : CommonInfo.m_TCashIcon);
+                        item.m_WantComItem.m_Id == 0 ? UICashAndGem.m_TCoinIcon : UICashAndGem.m_TCashIcon);
                 }
             }
         }

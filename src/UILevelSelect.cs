@@ -2,9 +2,6 @@ using Sniper;
 using Sniper.Mgr;
 using UnityEngine;
 using System.Collections.Generic;
-using Sniper.StaticData.StageTable;
-using Sniper.Stage.Mode;
-using Sniper.StageStaticData;
 
 public class UILevelSelect : PanelBase
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Sniper;
 using Sniper.Mgr;
-using Sniper.AssetBundleUtil;
 using Sniper.FileType.UserItem;
 
 public class UIMailBox : PanelBase
@@ -36,7 +35,7 @@ public class UIMailBox : PanelBase
 	
 	protected override void PanelUpdate ()
 	{
-		if (needWaitForNetData && Event_CCGetMailsResponse.NDS_OK == Game_NetData.Event_CCGetMailsResponse.Real_NetDataState)
+		if (needWaitForNetData && NetDataState.SUCCESS == Game_NetData.Event_CCGetMailsResponse.Real_NetDataState)
 		{
 			NGUITools.SetActive(tLoading.gameObject, false);
 			SetMailboxInfo();
@@ -147,7 +146,7 @@ public class UIMailBox : PanelBase
 	
 	private void SetMailboxInfo ()
 	{
-		if (Event_CCGetMailsResponse.NDS_OK != Game_NetData.Event_CCGetMailsResponse.Real_NetDataState)
+		if (NetDataState.SUCCESS != Game_NetData.Event_CCGetMailsResponse.Real_NetDataState)
 		{
 			needWaitForNetData = true;
 			return;

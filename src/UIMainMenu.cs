@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Sniper;
 using Sniper.Mgr;
-using Sniper.Game;
-using Sniper.FileType.ClientData;
 using Sniper.Tutorial;
 
 public class UIMainMenu : PanelBase {
@@ -73,7 +71,7 @@ public class UIMainMenu : PanelBase {
     protected override void PanelUpdate() {
         //for only test SuperSale
         if (UnityEngine.Input.GetKeyUp(KeyCode.A)) {
-            Game_InteractData.Current_PromotionItem = new Sniper.FileType.UserItem.PromotionItem(150);
+            Game_InteractData.Current_PromotionItem = new Sniper.FileType.UserItem.PromotionItem(150, 0, 0, 0);
             if (!UIMgr.Instance.IsPanelExist(UIMgr.UIPanelType.UISuperSale)) {
                 UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UISuperSale, UIMgr.UIPanelMode.SubPanel_NoCache);
             }

@@ -78,7 +78,7 @@ public class UIMatchField : PanelBase
 
     public override void OnEscapeKeyPressed()
     {
-        if (UIMgr.UIPanelType.UINull == UIMgr.Instance.TopSubPanelType)
+        if (UIMgr.UIPanelType.Null == UIMgr.Instance.TopSubPanelType)
         {
 			UIMgr.Instance.DisablePanel(type, true);
 			UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UIHomePage, UIMgr.UIPanelMode.Panel);

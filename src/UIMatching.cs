@@ -9,7 +9,6 @@ using Sniper.FileType.UserItem;
 using Sniper.Avatar;
 using Sniper.Util;
 using Sniper.Audio;
-using Google.ProtocolBuffers.ProtoBufProtocol;
 
 public class UIMatching : PanelBase
 {

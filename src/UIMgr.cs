@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sniper.Util.MsgReceive;
 using System.Collections;
 using System;
 using System.Collections.Generic;

@@ -2,12 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Cfg;
 using Sniper;
 using Sniper.Mgr;
-using com.nucleus.h2.logicservice_tentacle;
 using Google.ProtocolBuffers;
-using DG.Tweening;
 
 public class UIMission : PanelBase {
 
@@ -48,7 +45,7 @@ public class UIMission : PanelBase {
     }
 
     protected override void PanelUpdate() {
-        if (needWaitForNetData && CCGetAchStatusResponse.State.DONE == Game_NetData.Event_CCGetAchStatusResponse.Real_NetDataState) {
+        if (needWaitForNetData && NetDataState.SUCCESS == Game_NetData.Event_CCGetAchStatusResponse.Real_NetDataState) {
             NGUITools.SetActive(tLoading.gameObject, false);
             SetMissionInfo();
             bubbleMgr.FadeIn(startCardItemIndex);
@@ -143,7 +140,7 @@ public class UIMission : PanelBase {
     }
 
     private void SetMissionInfo() {
-		if (CCGetAchStatusResponse.State.DONE != Game_NetData.Event_CCGetAchStatusResponse.Real_NetDataState) {
+		if (NetDataState.SUCCESS != Game_NetData.Event_CCGetAchStatusResponse.Real_NetDataState) {
 			needWaitForNetData = true;
 			return;
 		} else {

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Sniper.FileType.ConfigItem;
 using Sniper.FileType.UserItem;
-using Item;
+using static Item;
 using Sniper.Audio;
 
 /// <summary>

@@ -1,10 +1,8 @@
 using Google.ProtocolBuffers.Collections;
-using Item;
-using NGUI.ExGUI;
+using static Item;
 using Sniper;
 using Sniper.FileType.ConfigItem;
 using Sniper.Mgr;
-using Sniper.Net.Message;
 using Sniper.Util;
 using System;
 using System.Collections;

@@ -3,15 +3,11 @@ using System;
 using System.Collections;
 using Sniper;
 using Sniper.ProtoBuf;
-using Sniper.Config;
-using Sniper.Bubble;
 using Sniper.Util;
-using State;
-using Sniper.UI;
+using static State;
 using Sniper.Mgr;
 using Sniper.Avatar;
 using Sniper.FileType.UserItem;
-using Sniper.Activity;
 
 public class UIPlayGame : UIPlay
 {
@@ -299,7 +295,7 @@ public class UIPlayGame : UIPlay
     /// <param name="windVal"></param>
     /// <param name="windDir"></param>
     /// <param name="refreshTweenMode"></param>
-    public override void SetWindState(float windVal, Vector2 windDir, WindState.RefreshTweenMode refreshTweenMode = WindState.RefreshTweenMode.NoTween)
+    public override void SetWindState(float windVal, Vector2 windDir, WindState.RefreshTweenMode refreshTweenMode = WindState.RefreshTweenMode.NoRefresh)
     {
         if (GameModeUI == State.GameMode.Round)
         {   // 车轮战
@@ -458,7 +454,7 @@ public class UIPlayGame : UIPlay
         {
             rangeExceedHint = transform.Find("Adapte_S/Anchor_Top/RangeExceedHint").GetComponent<RangeExceedHint>();
         }
-        UserGunItem gunInfoItem = PanelBase.Game_PlayerAssetData.GetGunInfoItem(PanelBase.Game_PlayerData.m_EquippedWeaponItem.m_Gun.m_Id);
+        WeaponItem gunInfoItem = PanelBase.Game_PlayerAssetData.GetGunInfoItem(PanelBase.Game_PlayerData.m_EquippedWeaponItem.m_Gun.m_Id);
         float fOffsetRange = PanelBase.Game_ConfigFileMgr.GunCfg[PanelBase.Game_PlayerData.m_EquippedWeaponItem.m_Gun.m_Id].OffsetStartList[gunInfoItem.m_Lv];
         if (!rangeExceedHint.isShowed && fTargetDis > fOffsetRange)
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
  
 using UnityEngine;
-using Sniper.Game;
 
 public class UIPlayerInfo : PanelBase
 {

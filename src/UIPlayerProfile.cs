@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using Sniper.Game;
 
 public class UIPlayerProfile : PanelBase
 {
@@ -208,7 +207,7 @@ public class UIPlayerProfile : PanelBase
         {
             m_NetMgr.SendUpdateBaseInfoRequest(Game_InteractData.Input_Name,
                 Sniper.Avatar.AvatarMgr.Instance.GetAvatarIdOfName(centeredAvatar),
-                State.LobbyUpdateInfoStrategy.ENUM_SUCCESS_HINT_ALL);
+                (int)State.AlterBaseInfoFlag.alter_name_avater);
 
             Game_PlayerData.AlterBaseInfoAlter(Game_InteractData.Input_Name, 
                                                Sniper.Avatar.AvatarMgr.Instance.GetAvatarIdOfName(centeredAvatar),
@@ -221,7 +220,7 @@ public class UIPlayerProfile : PanelBase
         {
             m_NetMgr.SendUpdateBaseInfoRequest(Game_InteractData.Input_Name, 
                                                 0,
-                                                State.LobbyUpdateInfoStrategy.ENUM_SUCCESS_HINT);
+                                                (int)State.AlterBaseInfoFlag.only_alter_name);
 
             Game_PlayerData.AlterBaseInfoAlter(Game_InteractData.Input_Name, 
                                                0,
@@ -235,7 +234,7 @@ public class UIPlayerProfile : PanelBase
             {
                 m_NetMgr.SendUpdateBaseInfoRequest(Game_InteractData.Input_Name,
                                                    Sniper.Avatar.AvatarMgr.Instance.GetAvatarIdOfName(centeredAvatar),
-                                                   State.LobbyUpdateInfoStrategy.ENUM_SUCCESS_NOTHING);
+                                                   (int)State.AlterBaseInfoFlag.only_alter_avater);
 
                 Game_PlayerData.AlterBaseInfoAlter(null, 
                                                    Sniper.Avatar.AvatarMgr.Instance.GetAvatarIdOfName(centeredAvatar),

@@ -101,7 +101,7 @@ public class UISingleGame : UIPlay
     }
 
 
-    public override void SetWindState(float wind, Vector2 windDir, WindState.RefreshTweenMode refreshTweenMode = WindState.RefreshTweenMode.NoTween)
+    public override void SetWindState(float wind, Vector2 windDir, WindState.RefreshTweenMode refreshTweenMode = WindState.RefreshTweenMode.NoRefresh)
     {
         windState.SetWindState(wind, windDir, refreshTweenMode); 
     }

@@ -4,8 +4,6 @@ using UnityEngine;
 
 using Sniper.Mgr;
 using Sniper.FileType.UserItem;
-using Sniper.FileType.SocialItem;
-using DG.Tweening;
 
 public class UISocialContact : PanelBase
 {

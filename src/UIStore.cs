@@ -5,8 +5,7 @@ using System.Collections.Generic;
 
 using Sniper.FileType.ConfigItem;
 using Sniper.Mgr;
-using State;
-using State.NetDataState;
+using static State;
 
 public class UIStore : PanelBase
 {

@@ -4,8 +4,7 @@ using System;
 using System.Collections.Generic;
 
 using Sniper.FileType.ConfigItem;
-using State;
-using State.NetDataState;
+using static State;
 
 public class UIStoreBullet : PanelBase
 {

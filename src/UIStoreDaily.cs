@@ -2,9 +2,7 @@ using UnityEngine;
 
 
 using Sniper.FileType.ConfigItem;
-using State;
-using State.CtrlState;
-using State.NetDataState;
+using static State;
 
 using Sniper.Mgr;
 using Sniper.Tutorial;
@@ -49,7 +47,7 @@ public class UIStoreDaily : PanelBase
 	{
 		if (needWaitForSpecialOffer)
 		{
-			if (StoreMgr.EnumNetDataState.Finish == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
+			if (NetDataState.SUCCESS == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
 			{
 				NGUITools.SetActive(tLoading.gameObject, false);
 				SetStoreDailyInfo();
@@ -64,7 +62,7 @@ public class UIStoreDaily : PanelBase
 			}
 		}
 
-		if (StoreMgr.EnumNetDataState.Finish == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
+		if (NetDataState.SUCCESS == Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
 		{
 			long remainTime = (Game_PlayerAssetData.RefreshTime_StoreSpecialOffer - TimeUtil.CurrentTimeMills_Server()) / 1000;
 			if (remainTime > 0)
@@ -166,7 +164,7 @@ public class UIStoreDaily : PanelBase
 
 	private void SetStoreDailyInfo()
 	{
-		if (StoreMgr.EnumNetDataState.Finish != Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
+		if (NetDataState.SUCCESS != Game_NetData.Event_CCStoreSpecialStatus.Real_NetDataState)
 		{
 			needWaitForSpecialOffer = true;
 		}

@@ -61,7 +61,7 @@ public class UIStoreSuperSale : PanelBase
 
     protected override void PanelUpdate()
     {
-        if(needWaitForNetData && Game_NetData.Event_CCPromotionStatus.Real_NetDataState == Event_CCPromotionStatus.NetDataState.OK && !needWaitDestroy)
+        if(needWaitForNetData && Game_NetData.Event_CCPromotionStatus.Real_NetDataState == NetDataState.SUCCESS && !needWaitDestroy)
         {
             NGUITools.SetActive(tLoading.gameObject, false);
             RefreshSuperSale();
@@ -167,7 +167,7 @@ public class UIStoreSuperSale : PanelBase
 
     private void RefreshSuperSale()
     {
-        if (Game_NetData.Event_CCPromotionStatus.Real_NetDataState != Event_CCPromotionStatus.NetDataState.OK
+        if (Game_NetData.Event_CCPromotionStatus.Real_NetDataState != NetDataState.SUCCESS
             || needWaitDestroy)
         {
             needWaitForNetData = true;

@@ -1,6 +1,5 @@
 using Sniper.FileType.ConfigItem;
 using Sniper.FileType.UserItem;
-using Sniper.FileType.Util;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -37,6 +37,7 @@ namespace RenvoRa
         public void Start()
         {
             m_Thread = new Thread(OnProcess);
+            m_Thread.IsBackground = true;
             m_Thread.Start();
         }
 
@@ -56,7 +57,7 @@ namespace RenvoRa
                     int readSize = -1;
                     int offset = 0;
                     Array.Clear(lengthBytes, 0, 2);
-                    while ((readSize = m_NetWorkStream.Read(lengthBytes, offset, 2 - offset)) > 0)
+                    while (offset < 2 && (readSize = m_NetWorkStream.Read(lengthBytes, offset, 2 - offset)) > 0)
                     {
                         offset += readSize;
                     }
@@ -74,7 +75,7 @@ namespace RenvoRa
                     readSize = -1;
                     offset = 0;
                     Array.Clear(transcationIdBytes, 0, 8);
-                    while ((readSize = m_NetWorkStream.Read(transcationIdBytes, offset, 8 - offset)) > 0)
+                    while (offset < 8 && (readSize = m_NetWorkStream.Read(transcationIdBytes, offset, 8 - offset)) > 0)
                     {
                         offset += readSize;
                     }
@@ -88,7 +89,7 @@ namespace RenvoRa
                     readSize = -1;
                     offset = 0;
                     Array.Clear(msgCodeBytes, 0, 4);
-                    while ((readSize = m_NetWorkStream.Read(msgCodeBytes, offset, 4 - offset)) > 0)
+                    while (offset < 4 && (readSize = m_NetWorkStream.Read(msgCodeBytes, offset, 4 - offset)) > 0)
                     {
                         offset += readSize;
                     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Sniper.Mgr;
-using State;
+using static State;
 using Sniper.FileType;
 
 namespace Sniper.Flurry{

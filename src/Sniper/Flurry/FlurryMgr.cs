@@ -44,7 +44,7 @@ namespace Sniper.Flurry
 
         public static void FlurryRecord(FlurryTitleID flurryTitleID,
                                         int flurryNameID,
-                                        float[] flurryValueIDs)
+                                        params float[] flurryValueIDs)
         {
             switch (flurryTitleID)
             {

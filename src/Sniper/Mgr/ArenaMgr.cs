@@ -2,7 +2,6 @@ using Sniper.FileType.ConfigItem;
 using Sniper.FileType.UserItem;
 using System;
 using UnityEngine;
-using DG.Tweening;
 using Sniper.ProtoBuf;
 using Sniper;
 using Google.ProtocolBuffers;

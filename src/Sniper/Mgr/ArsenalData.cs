@@ -5,7 +5,7 @@ using Action = System.Action;
 using UnityEngine;
 using UnityEngine.Networking;
 
-using Item;
+using static Item;
 
 namespace Sniper.Mgr
 {

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Sniper.FileType.ConfigItem;
 using Sniper.FileType.UserItem;
-using Item;
+using static Item;
 
 namespace Sniper.Mgr
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Sniper.ProtoBuf;
 using Sniper.FileType.UserItem;
-using Item;
+using static Item;
 
 using Sniper.FileType.ConfigItem;
 

@@ -24,7 +24,7 @@ namespace Sniper.Mgr{                                                           
                 for (int i = 0, count = Game_PlayerComData.ExMailItems.Count; i < count; i++)
                 {
                     if (Game_PlayerComData.ExMailItems[i].m_MailItem.hasAttachment
-                        && Game_PlayerComData.ExMailItems[i].m_MailItem.m_State != State.MailItemState.GET)
+                        && Game_PlayerComData.ExMailItems[i].m_MailItem.m_State != (int)State.MailState.mail_state_reward)
                     {
                         cnt++;
                     }
@@ -51,7 +51,7 @@ namespace Sniper.Mgr{                                                           
             {
                 for (int i = 0, count = Game_PlayerComData.ExMailItems.Count; i < count; i++)
                 {
-                    if (Game_PlayerComData.ExMailItems[i].m_MailItem.m_State == State.MailItemState.Unread)
+                    if (Game_PlayerComData.ExMailItems[i].m_MailItem.m_State == (int)State.MailState.mail_state_unread)
                     {
                         cnt++;
                     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sniper.ConfigItem;
 using Sniper.Tutorial;
 using Sniper.FileType.UserItem;
 using Sniper.ProtoBuf;

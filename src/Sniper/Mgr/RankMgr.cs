@@ -1,4 +1,3 @@
-using Sniper.ConfigItem;
 using Sniper.ProtoBuf;
 using Sniper.Util;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Sniper.ConfigItem;
 using Sniper.ProtoBuf;
 using Sniper.Util;
 using UnityEngine;

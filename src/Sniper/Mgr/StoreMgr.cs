@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Sniper.ConfigItem;
 using Sniper.FileType.UserItem;
 using Sniper.ProtoBuf;
 using Sniper.Util;
@@ -200,7 +199,7 @@ namespace Sniper.Mgr
 		{
 			if (null != response 
 				&& null != buyItem
-				&& (response.Result == State.ConsumeResult.OK || response.Result == State.ConsumeResult.ALREADY_PURCHASED)) 
+				&& (response.Result == (int)State.ResponseResult.Ok || response.Result == (int)State.ResponseResult.ErrorConsumed)) 
 			{
 				if (onPurchaseSuccess != null) 
 				{

@@ -12,6 +12,7 @@ namespace Sniper.Tutorial
 		tutorial_buy_specialoffer = 4,
 		tutorial_equip_upgrade = 5,
 		tutorial_alter_name = 6,
+		tutorial_category = tutorial_none, off = tutorial_none,	// 其他版本的叫法: 没有进行中的教程
 	}
 
 	public enum TutorialShootStep

@@ -78,7 +78,7 @@ namespace Sniper.Tutorial
             SetPoint(m_TParent, m_StrInfo, m_PointMode);
         }
 
-        protected void Do_SetPoint(float delay, Transform tParent, string strInfo, PointMode pointMode, bool isPreClose)
+        protected void Do_SetPoint(float delay, Transform tParent, string strInfo, PointMode pointMode, bool isPreClose = true)
         {
             m_TParent = tParent;
             m_StrInfo = strInfo;
@@ -152,7 +152,7 @@ namespace Sniper.Tutorial
             }
         }
 
-        protected void ClosePoint(bool isTween)
+        protected void ClosePoint(bool isTween = true)
         {
             if (null != run_gTutorialPointDown && NGUITools.GetActive(run_gTutorialPointDown))
                 BubbleTools.SetActive(run_gTutorialPointDown, false, isTween);

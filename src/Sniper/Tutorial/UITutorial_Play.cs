@@ -100,7 +100,7 @@ namespace Sniper.Tutorial
             }
         }
 
-        public override void SetWindState(float wind, Vector2 windDir, WindState.RefreshTweenMode refreshTweenMode = WindState.RefreshTweenMode.RefreshAverage)
+        public override void SetWindState(float wind, Vector2 windDir, WindState.RefreshTweenMode refreshTweenMode = WindState.RefreshTweenMode.NormalRefresh)
         {
             NGUITools.SetActive(windState.gameObject, true);
             windState.SetWindState(wind, windDir, refreshTweenMode);

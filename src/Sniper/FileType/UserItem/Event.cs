@@ -1,6 +1,5 @@
 using UnityEngine;
-using RenvoRa.Common;
-using Sniper.Item;
+using static Item;
 using Sniper.ProtoBuf;
 
 namespace Sniper.FileType.UserItem

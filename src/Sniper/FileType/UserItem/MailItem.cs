@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Sniper.Item;
+using static Item;
 using Sniper.ProtoBuf;
 
 namespace Sniper.FileType.UserItem

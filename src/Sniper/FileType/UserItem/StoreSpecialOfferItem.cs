@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Sniper.ProtoBuf;
 using Sniper.FileType.ConfigItem;
-using DG.Tweening;
 
 namespace Sniper.FileType.UserItem
 {

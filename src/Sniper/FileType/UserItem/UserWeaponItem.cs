@@ -3,7 +3,6 @@ using UnityEngine;
 using Sniper.ProtoBuf;
 using Sniper.Mgr;
 using Sniper.FileType.ConfigItem;
-using DG.Tweening;
 
 namespace Sniper.FileType.UserItem
 {

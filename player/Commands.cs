@@ -1,0 +1,149 @@
+// The touch screen, the keys and the display of the player, as typed commands (see Program.cs).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public class Commands
+{
+    readonly TextWriter output;
+    Vector2 touchPos;
+
+    public bool Quit { get; private set; }
+
+    public Commands(TextWriter output)
+    {
+        this.output = output;
+    }
+
+    /// <summary>Runs one command; returns the seconds to wait before the next one.</summary>
+    public float Run(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return 0;
+        try {
+            switch (words[0]) {
+            case "click": {
+                GameObject go = Find(words[1]);
+                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + words[1]);
+                break;
+            }
+            case "press": {
+                GameObject go = Find(words[1]);
+                touchPos = new Vector2(float.Parse(words[2]), float.Parse(words[3]));
+                if (go != null) UICamera.Press(go, touchPos);
+                PlayerLoop.Touch(TouchPhase.Began, touchPos);
+                break;
+            }
+            case "move":
+                touchPos = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+                UICamera.Drag(touchPos);
+                PlayerLoop.Touch(TouchPhase.Moved, touchPos);
+                break;
+            case "release":
+                UICamera.Release(touchPos);
+                PlayerLoop.Touch(TouchPhase.Ended, touchPos);
+                break;
+            case "type": {
+                GameObject go = Find(words[1]);
+                UIInput input = go == null ? null : Has<UIInput>(go);
+                if (input == null) { output.WriteLine("no input at " + words[1]); break; }
+                input.value = string.Join(" ", words.Skip(2));
+                input.Submit();
+                break;
+            }
+            case "key":
+                PlayerLoop.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                break;
+            case "wait":
+                return float.Parse(words[1]);
+            case "screen":
+                Screen();
+                break;
+            case "quit":
+                Quit = true;
+                break;
+            default:
+                output.WriteLine("commands: click PATH | press PATH X Y | move X Y | release | type PATH TEXT | key NAME | wait SECONDS | screen | quit");
+                break;
+            }
+        } catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
+            output.WriteLine("bad command: " + line);
+        }
+        return 0;
+    }
+
+    /// <summary>The object at PATH: a full path from a scene root, or the one active object whose path ends with it.</summary>
+    public GameObject Find(string path)
+    {
+        var all = new List<Transform>();
+        foreach (GameObject root in PlayerLoop.RootObjects) Collect(root.transform, all);
+        Transform exact = all.FirstOrDefault(t => PathOf(t) == path);
+        if (exact != null) return exact.gameObject;
+        var matches = all.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path)).ToList();
+        if (matches.Count == 1) return matches[0].gameObject;
+        output.WriteLine(matches.Count == 0 ? "no object " + path : "several objects end with " + path + ": " + string.Join(", ", matches.Select(PathOf)));
+        return null;
+    }
+
+    /// <summary>The active panels (UIMgr's panels and sub-panels, in order) with their visible labels, sprites and clickable paths.</summary>
+    public void Screen()
+    {
+        var panels = new List<PanelBase>();
+        if (UIMgr.Instance != null) {
+            foreach (string field in new[] { "panelList", "subPanelList" }) {
+                var list = typeof(UIMgr).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIMgr.Instance) as List<PanelBase>;
+                if (list != null) panels.AddRange(list.Where(p => p != null && p.gameObject.activeInHierarchy));
+            }
+        }
+        output.WriteLine("== " + Application.loadedLevelName);
+        foreach (PanelBase panel in panels) {
+            output.WriteLine("[" + panel.type + "] " + PathOf(panel.transform));
+            Show(panel.transform, panel.transform);
+        }
+    }
+
+    void Show(Transform t, Transform panel)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        string path = PathOf(t).Substring(PathOf(panel).Length).TrimStart('/');
+        if (t != panel && Has<PanelBase>(t.gameObject) != null) return;
+        UILabel label = Has<UILabel>(t.gameObject);
+        if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
+        UISprite sprite = Has<UISprite>(t.gameObject);
+        if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  sprite " + path + ": " + sprite.spriteName);
+        if (t != panel && Clickable(t.gameObject)) output.WriteLine("  button " + PathOf(t));
+        foreach (Transform child in t) Show(child, panel);
+    }
+
+    static bool Clickable(GameObject go)
+    {
+        UIEventListener listener = Has<UIEventListener>(go);
+        if (listener != null && (listener.onClick != null || listener.onPress != null)) return true;
+        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
+            if (mb is PanelBase || mb is UIEventListener) continue;
+            if (mb.GetType().GetMethod("OnClick", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null) return true;
+        }
+        return false;
+    }
+
+    /// <summary>The object's T, without the placeholder rule that adds a missing one.</summary>
+    static T Has<T>(GameObject go) where T : Component
+    {
+        T[] found = go.GetComponents<T>();
+        return found.Length > 0 ? found[0] : null;
+    }
+
+    static void Collect(Transform t, List<Transform> all)
+    {
+        all.Add(t);
+        foreach (Transform child in t) Collect(child, all);
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+}

@@ -1,0 +1,71 @@
+// The start: does the Unity player's part and no more. It starts the game-server stand-in on 127.0.0.1 in this
+// process (unless SNIPER_SERVER=host:port points elsewhere), points the game's server setting at it, registers the
+// scenes that Application.LoadLevel names (Scenes.cs: what their scene files would hold), loads the first one and
+// runs the frame loop. Typed commands on standard input stand for the touch screen, the keys and the display:
+//   click PATH | press PATH X Y | move X Y | release | type PATH TEXT | key NAME | wait SECONDS | screen | quit
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        GameServer.Server server = StartServer();
+        Scenes.Register();
+        PlayerLoop.LoadScene(SceneNameUtil.LoadingScene);
+
+        var commands = new BlockingCollection<string>();
+        var reader = new Thread(() => {
+            string line;
+            while ((line = Console.In.ReadLine()) != null) commands.Add(line);
+            commands.CompleteAdding();
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        var console = new Commands(Console.Out);
+        float waitUntil = 0;
+        while (!PlayerLoop.QuitRequested && !console.Quit) {
+            string command;
+            if (Time.realtimeSinceStartup >= waitUntil && commands.TryTake(out command)) {
+                float wait = console.Run(command);
+                if (wait > 0) waitUntil = Time.realtimeSinceStartup + wait;
+            } else if (commands.IsCompleted && Time.realtimeSinceStartup >= waitUntil) {
+                break;
+            }
+            PlayerLoop.Frame();
+        }
+        PlayerLoop.Reset();
+        if (server != null) server.Stop();
+        return 0;
+    }
+
+    /// <summary>The game-server stand-in on 127.0.0.1 (its records kept in SNIPER_SERVER_DATA, default ~/.sniper-server),
+    /// or the server that SNIPER_SERVER names.</summary>
+    static GameServer.Server StartServer()
+    {
+        string address = Environment.GetEnvironmentVariable("SNIPER_SERVER");
+        if (!string.IsNullOrEmpty(address)) {
+            string[] parts = address.Split(':');
+            GameSetting.ServerHost = parts[0];
+            GameSetting.ServerPort = int.Parse(parts[1]);
+            return null;
+        }
+        string data = Environment.GetEnvironmentVariable("SNIPER_SERVER_DATA");
+        if (string.IsNullOrEmpty(data))
+            data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".sniper-server");
+        Directory.CreateDirectory(data);
+        var server = new GameServer.Server(0);
+        server.DataFile = Path.Combine(data, "records.json");
+        server.NewClientVersion = Environment.GetEnvironmentVariable("SNIPER_SERVER_NEW_VERSION");
+        server.ForceUpdate = Environment.GetEnvironmentVariable("SNIPER_SERVER_FORCE_UPDATE") == "1";
+        server.LogRequests = PlayerLoop.LogEnabled = Environment.GetEnvironmentVariable("SNIPER_QUIET") != "1";
+        server.Start();
+        GameSetting.ServerHost = "127.0.0.1";
+        GameSetting.ServerPort = server.Port;
+        return server;
+    }
+}

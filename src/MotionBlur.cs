@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// 子弹时间镜头上的运动模糊后处理(渲染效果, 由 enabled 开关)
+/// </summary>
+public class MotionBlur : MonoBehaviour
+{
+    /// <summary> 模糊程度 </summary>
+    public float blurAmount = 0.8f;
+}

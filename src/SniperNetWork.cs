@@ -1,0 +1,68 @@
+using UnityEngine;
+
+/// <summary>
+/// 网络的宿主: 跨场景保留 (DontDestroyOnLoad) 的 NetMgr, 每帧在主线程上推进它.
+/// 游戏启动时 (加载场景) 放置本地资源, 然后开始连接与登录 (NetSM.connectState).
+/// </summary>
+public class SniperNetWork : SingletonDontDestroy<SniperNetWork>
+{
+    private NetMgr netMgr;
+
+    public NetMgr NetMgr
+    {
+        get { return netMgr; }
+    }
+
+    protected override void InitAwake()
+    {
+        netMgr = new NetMgr();
+    }
+
+    void Start()
+    {
+        if (Instance != this)
+        {
+            return;
+        }
+        if (null != UILoadingLogic.Instance)
+        {
+            UILoadingLogic.Instance.SetLoadStep(LoadStep.UnpackLocalRs);
+        }
+        LoadFileUtil.UnpackLocalRs();
+        netMgr.M_NetSM.ChangeState(NetSM.connectState);
+    }
+
+    void Update()
+    {
+        if (null != netMgr)
+        {
+            netMgr.Update();
+        }
+    }
+
+    void OnApplicationPause(bool pause)
+    {
+        if (null != netMgr && NetSM.loginState.state == MStateMachine._State.SUCCESS && netMgr.CheckNetConnect(0))
+        {
+            netMgr.SendAppFocusRequest(!pause);
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        if (null != netMgr && NetSM.loginState.state == MStateMachine._State.SUCCESS && netMgr.CheckNetConnect(0))
+        {
+            netMgr.SendQuitGameRequest();
+        }
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        if (null != netMgr)
+        {
+            netMgr.Dispose();
+            netMgr = null;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Part of the stand-in for the Unity engine: Camera, with the perspective (or orthographic) projection between the
+// full screen (Screen.width x Screen.height pixels, origin bottom left) and the world. Rendering itself is inert.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public RenderTexture targetTexture { get; set; }
+        public float aspect => (float)Screen.width / Screen.height;
+
+        /// <summary>The first enabled camera tagged "MainCamera" in the scene.</summary>
+        public static Camera main => PlayerLoop.FindObjects(typeof(Camera), false).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.CompareTag("MainCamera"));
+
+        // camera space: x right, y up, z forward (distance in front of the camera); viewport: 0..1 across the screen
+        Vector3 ToCamera(Vector3 world) => Quaternion.Inverse(transform.rotation) * (world - transform.position);
+        Vector3 FromCamera(Vector3 local) => transform.position + transform.rotation * local;
+        float TanHalfFov => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+
+        Vector3 ViewportToCamera(Vector3 v)
+        {
+            float nx = v.x * 2 - 1, ny = v.y * 2 - 1;
+            if (orthographic) return new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, v.z);
+            return new Vector3(nx * TanHalfFov * aspect * v.z, ny * TanHalfFov * v.z, v.z);
+        }
+        Vector3 CameraToViewport(Vector3 c)
+        {
+            if (orthographic) return new Vector3((c.x / (orthographicSize * aspect) + 1) / 2, (c.y / orthographicSize + 1) / 2, c.z);
+            float z = Math.Abs(c.z) < 1e-7f ? 1e-7f : c.z;
+            return new Vector3((c.x / (z * TanHalfFov * aspect) + 1) / 2, (c.y / (z * TanHalfFov) + 1) / 2, c.z);
+        }
+        static Vector3 ScreenToViewport(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
+        static Vector3 ViewportToScreen(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
+
+        /// <summary>z of the point is its distance in front of the camera.</summary>
+        public Vector3 ViewportToWorldPoint(Vector3 v) => FromCamera(ViewportToCamera(v));
+        public Vector3 WorldToViewportPoint(Vector3 p) => CameraToViewport(ToCamera(p));
+        public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(ScreenToViewport(p));
+        public Vector3 WorldToScreenPoint(Vector3 p) => ViewportToScreen(WorldToViewportPoint(p));
+
+        /// <summary>The ray from the near plane through that screen point.</summary>
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            var v = ScreenToViewport(p);
+            var near = ViewportToCamera(new Vector3(v.x, v.y, nearClipPlane));
+            return new Ray(FromCamera(near), transform.rotation * (orthographic ? Vector3.forward : near));
+        }
+    }
+}
