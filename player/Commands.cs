@@ -92,10 +92,16 @@ public class Commands
     public void Screen()
     {
         var panels = new List<PanelBase>();
+        foreach (UIRoot root in UIRoot.list)        // the scene's own panels, then UIMgr's
+            foreach (Transform child in root.transform)
+                panels.AddRange(child.GetComponents<PanelBase>().Where(p => p.gameObject.activeInHierarchy));
         if (UIMgr.Instance != null) {
             foreach (string field in new[] { "panelList", "subPanelList" }) {
                 var list = typeof(UIMgr).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIMgr.Instance) as List<PanelBase>;
-                if (list != null) panels.AddRange(list.Where(p => p != null && p.gameObject.activeInHierarchy));
+                if (list != null) {
+                    panels.RemoveAll(list.Contains);
+                    panels.AddRange(list.Where(p => p != null && p.gameObject.activeInHierarchy));
+                }
             }
         }
         output.WriteLine("== " + Application.loadedLevelName);

@@ -7,17 +7,19 @@ public static class Scenes
     public static void Register()
     {
         PlayerLoop.RegisterScene(SceneNameUtil.LoadingScene, () => {
-            UIRootWith(UIMgr.UIPanelType.UILoadingLogic);
-            new GameObject("SniperNetWork").AddComponent<SniperNetWork>();
+            ScenePanel(UIRoot(), UIMgr.UIPanelType.UILoadingLogic);
+            var kept = new GameObject("SniperNetWork");   // kept across scenes (SniperNetWork's DontDestroyOnLoad)
+            kept.AddComponent<SniperNetWork>();
+            kept.AddComponent<Sniper.Flurry.FlurryControl>();
         });
         PlayerLoop.RegisterScene(SceneNameUtil.MainUIScene, () => {
-            UIRootWith(UIMgr.UIPanelType.UIMainMenu);
+            ScenePanel(UIRoot(), UIMgr.UIPanelType.UIMainMenu);
             new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
         });
     }
 
-    /// <summary>The UI root (UIRoot, its UICamera, UIMgr) and the scene's first panel, opened through UIMgr.</summary>
-    static GameObject UIRootWith(UIMgr.UIPanelType firstPanel)
+    /// <summary>The UI root: UIRoot, its UICamera, UIMgr.</summary>
+    static GameObject UIRoot()
     {
         var root = new GameObject("UI Root");
         root.AddComponent<UIRoot>();
@@ -25,7 +27,15 @@ public static class Scenes
         camera.transform.parent = root.transform;
         camera.AddComponent<Camera>();
         camera.AddComponent<UICamera>();
-        root.AddComponent<UIMgr>().EnablePanel(firstPanel);
+        root.AddComponent<UIMgr>();
         return root;
+    }
+
+    /// <summary>A panel the scene holds itself (not one UIMgr opens and closes): an instance of its prefab under the root.</summary>
+    static void ScenePanel(GameObject root, UIMgr.UIPanelType type)
+    {
+        GameObject panel = AssetsFileDataMgr.LoadUIAsset(type.ToString());
+        panel.transform.parent = root.transform;
+        panel.GetComponent<PanelBase>().type = type;
     }
 }

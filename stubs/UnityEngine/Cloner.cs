@@ -56,6 +56,7 @@ namespace UnityEngine
                 tag = src.tag, layer = src.layer, isStatic = src.isStatic, isPlaceholder = src.isPlaceholder,
             };
             g.m_activeSelf = src.m_activeSelf;
+            g.m_prefabScript = src.m_prefabScript;
             map[src] = g;
             var st = src.m_transform;
             g.m_transform.m_localPosition = st.m_localPosition;

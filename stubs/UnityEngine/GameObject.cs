@@ -16,6 +16,7 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_inScene;          // false for assets (Resources.Load prefabs and their children)
         internal bool m_dontDestroyOnLoad;
+        internal Type m_prefabScript;     // the script a Resources.Load prefab (and its clones) carries at its root
         string m_tag = "Untagged";
 
         /// <summary>A placeholder stands for missing prefab or scene content: Find/FindChild/GetChild make the missing
@@ -92,9 +93,9 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>The first component of that type; on a placeholder a missing concrete component is added, unless an
-        /// ancestor holds one (the missing content does not nest a second copy of the script above it: a script that
-        /// looks up its parents for it finds that one).</summary>
+        /// <summary>The first component of that type; on a placeholder a missing concrete component is added, unless it is
+        /// the script of a prefab above (the missing content of a prefab holds no second copy of the prefab's own script:
+        /// a script that looks up its parents for it finds that one).</summary>
         public Component GetComponent(Type type)
         {
             var c = FindComponent(type);
@@ -105,7 +106,7 @@ namespace UnityEngine
         bool AncestorHas(Type type)
         {
             for (var p = m_transform.m_parent; p != null; p = p.m_parent)
-                if (p.m_gameObject.FindComponent(type) != null) return true;
+                if (p.m_gameObject.m_prefabScript != null && type.IsAssignableFrom(p.m_gameObject.m_prefabScript)) return true;
             return false;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

@@ -46,6 +46,7 @@ namespace UnityEngine
                 var go = new GameObject(name, false) { isPlaceholder = true };
                 var script = Placeholders.ScriptNamed(name);
                 if (script != null) go.AddComponentInternal(script);
+                go.m_prefabScript = script;
                 asset = go;
             }
             else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
