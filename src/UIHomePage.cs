@@ -98,6 +98,12 @@ public class UIHomePage : PanelBase
         ButtonBase.SetClickEvent(tempTransform.Find("PlayerInfo/InfoBtn"), OnPlayerInfoBtnClick, ButtonBase.TweenType.TweenColor);
         ButtonBase.SetClickEvent(tempTransform.Find("DailyBonusBtn"), OnDailyBonusBtnClick, ButtonBase.TweenType.TweenColor);
         ButtonBase.SetClickEvent(tempTransform.Find("SaleBtn"), OnClickSale, ButtonBase.TweenType.TweenColor);
+        ButtonBase.SetClickEvent(transform.Find("Adapte_S/Anchor_Center/BattleBtn"), OnBattleBtnClick, ButtonBase.TweenType.TweenScale);
+    }
+
+    private void OnBattleBtnClick(ButtonBase btnBase)
+    {
+        UIMainMenu.Instance.OnMatchFieldClick();
     }
 
     private void SetHomePageInfo()

@@ -175,6 +175,11 @@ public class UIMainMenu : PanelBase {
         OnStoreBtnClick(tran.Find("StoreBtn").GetComponent<ButtonBase>());
     }
 
+    public void OnMatchFieldClick() {
+        Transform tran = transform.Find("Adapte_S/Anchor_Bottom/BG");
+        OnMatchFieldClick(tran.Find("HomeBtn").GetComponent<ButtonBase>());
+    }
+
     public void OnOfflineClick() {
         Transform tran = transform.Find("Adapte_S/Anchor_Bottom/BG");
         OnOfflineBtnClick(tran.Find("OfflineBtn").GetComponent<ButtonBase>());
