@@ -33,8 +33,9 @@ public class Commands
             case "press": {
                 GameObject go = Find(words[1]);
                 touchPos = new Vector2(float.Parse(words[2]), float.Parse(words[3]));
-                if (go != null) UICamera.Press(go, touchPos);
                 PlayerLoop.Touch(TouchPhase.Began, touchPos);
+                PlayerLoop.Frame();     // the finger is down in Input when NGUI sends the press, as in Unity's frame
+                if (go != null) UICamera.Press(go, touchPos);
                 break;
             }
             case "move":

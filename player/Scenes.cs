@@ -16,6 +16,51 @@ public static class Scenes
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UIMainMenu);
             new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
         });
+        foreach (SceneNameUtil.SceneType type in System.Enum.GetValues(typeof(SceneNameUtil.SceneType)))
+            PlayerLoop.RegisterScene(type.ToString(), BattleScene);
+        Prefabs.Register();
+    }
+
+    /// <summary>A battle scene (single stages, the tutorial stage, matches): the UI root with the shoot area, the scene's
+    /// SceneInfo, and the GameMgr object with the children it and CameraCtl look up.</summary>
+    static void BattleScene()
+    {
+        GameObject ui = UIRoot();
+        GameObject shootArea = Child(Child(ui, "CamCtlWidget"), "CamCtlWidget");   // the touch area of the aim gesture
+        shootArea.AddComponent<ButtonBase>();
+        shootArea.AddComponent<GestureRecognitionShoot>();
+
+        var info = new GameObject("SceneInfo").AddComponent<SceneInfo>();   // both shooters face -z
+        info.playerPos = new[] { new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f) };
+        info.playerEulerAngle = new[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) };
+
+        var game = new GameObject("GameMgr");
+        game.SetActive(false);
+        GameObject camera = Child(game, "MainCamera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<Animation>();
+        GameObject bulletCam = Child(camera, "BulletEffectCam");
+        bulletCam.AddComponent<Camera>();
+        bulletCam.AddComponent<BulletCamCtl>();
+        GameObject blurCam = Child(bulletCam, "MotionBlurCam");
+        blurCam.AddComponent<Camera>();
+        blurCam.AddComponent<MotionBlur>();
+        GameObject targets = Child(game, "Targets");
+        targets.transform.position = new Vector3(0f, Prefabs.EyeHeight, 0f);   // the targets stand at the shooters' eye height
+        targets.AddComponent<TargetsMgr>();
+        Child(game, "PlayerDir");
+        GameMgr mgr = game.AddComponent<GameMgr>();
+        mgr._animCurve1 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));   // Inspector curves
+        mgr._animCurve2 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));
+        game.SetActive(true);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
     }
 
     /// <summary>The UI root: UIRoot, its UICamera, UIMgr.</summary>

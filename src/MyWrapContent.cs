@@ -45,6 +45,12 @@ public class MyWrapContent : MonoBehaviour
         }
     }
 
+    /// <summary>The first fill, as the cells stand when the list starts.</summary>
+    protected virtual void Start()
+    {
+        ResetChildPositions();
+    }
+
     /// <summary>Puts the cells back on the first places (cell i shows item i) and fills them.</summary>
     public void ResetChildPositions()
     {
