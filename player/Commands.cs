@@ -26,7 +26,7 @@ public class Commands
         try {
             switch (words[0]) {
             case "click": {
-                GameObject go = Find(words[1]);
+                GameObject go = Find(string.Join(" ", words.Skip(1)));    // the rest of the line: paths may hold spaces
                 if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + words[1]);
                 break;
             }

@@ -31,6 +31,7 @@ public static class Prefabs
             PlayerLoop.RegisterPrefab(role, prefab => {
                 PlayerAniMgr shooter = prefab.GetComponent<PlayerAniMgr>();
                 shooter.heads = new[] { Part(prefab, "Head1"), Part(prefab, "Head2"), Part(prefab, "Head3") };
+                shooter.head = shooter.heads[0];   // serialized though hidden in the Inspector; read before SetID picks one
                 shooter.gunBoneParent.transform.localPosition = new Vector3(0f, EyeHeight, 0f);
                 shooter.cameraPos = new Vector3(0f, EyeHeight, 0f);
             });

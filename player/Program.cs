@@ -13,6 +13,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        if (args.Length == 2 && args[0] == "--server-only") return ServerOnly(int.Parse(args[1]));
         GameServer.Server server = StartServer();
         Scenes.Register();
         PlayerLoop.LoadScene(SceneNameUtil.LoadingScene);
@@ -43,11 +44,26 @@ public static class Program
         return 0;
     }
 
+    /// <summary>Only the game-server stand-in, on 127.0.0.1:PORT, for players started with SNIPER_SERVER; typed "stop" and
+    /// "start" close and reopen it (its rooms held, as a server restart that keeps them), "quit" ends it.</summary>
+    static int ServerOnly(int port)
+    {
+        GameServer.Server server = StartServer(port);
+        string line;
+        while ((line = Console.In.ReadLine()) != "quit") {
+            if (line == null) Thread.Sleep(Timeout.Infinite);
+            else if (line.Trim() == "stop") server.Stop();
+            else if (line.Trim() == "start") server.Start();
+        }
+        server.Stop();
+        return 0;
+    }
+
     /// <summary>The game-server stand-in on 127.0.0.1 (its records kept in SNIPER_SERVER_DATA, default ~/.sniper-server),
     /// or the server that SNIPER_SERVER names.</summary>
-    static GameServer.Server StartServer()
+    static GameServer.Server StartServer(int port = 0)
     {
-        string address = Environment.GetEnvironmentVariable("SNIPER_SERVER");
+        string address = port == 0 ? Environment.GetEnvironmentVariable("SNIPER_SERVER") : null;
         if (!string.IsNullOrEmpty(address)) {
             string[] parts = address.Split(':');
             GameSetting.ServerHost = parts[0];
@@ -58,7 +74,7 @@ public static class Program
         if (string.IsNullOrEmpty(data))
             data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".sniper-server");
         Directory.CreateDirectory(data);
-        var server = new GameServer.Server(0);
+        var server = new GameServer.Server(port);
         server.DataFile = Path.Combine(data, "records.json");
         server.NewClientVersion = Environment.GetEnvironmentVariable("SNIPER_SERVER_NEW_VERSION");
         server.ForceUpdate = Environment.GetEnvironmentVariable("SNIPER_SERVER_FORCE_UPDATE") == "1";

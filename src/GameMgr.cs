@@ -636,6 +636,9 @@ public class GameMgr : MonoBehaviour
 
         OnEnterGame(_oPlaySceneData.RoomStatus.Wind, shootDis,
             roomStartData.InitPosOff, roomStartData.TargetId, roomStartData.CarrierId);
+
+        //场景与开场UI就绪, 等待开始消息
+        GameData.Instance().g_euGameState = EuCameraState.eu_start_ui;
     }
 
     /// <summary>
