@@ -38,6 +38,8 @@ public static class Program
             }
             PlayerLoop.Frame();
         }
+        PlayerLoop.Quit();
+        Thread.Sleep(100);      // what the scripts sent on quitting goes out
         PlayerLoop.Reset();
         if (server != null) server.Stop();
         return 0;
@@ -47,6 +49,7 @@ public static class Program
     /// or the server that SNIPER_SERVER names.</summary>
     static GameServer.Server StartServer()
     {
+        PlayerLoop.LogEnabled = Environment.GetEnvironmentVariable("SNIPER_QUIET") != "1";
         string address = Environment.GetEnvironmentVariable("SNIPER_SERVER");
         if (!string.IsNullOrEmpty(address)) {
             string[] parts = address.Split(':');
@@ -62,7 +65,7 @@ public static class Program
         server.DataFile = Path.Combine(data, "records.json");
         server.NewClientVersion = Environment.GetEnvironmentVariable("SNIPER_SERVER_NEW_VERSION");
         server.ForceUpdate = Environment.GetEnvironmentVariable("SNIPER_SERVER_FORCE_UPDATE") == "1";
-        server.LogRequests = PlayerLoop.LogEnabled = Environment.GetEnvironmentVariable("SNIPER_QUIET") != "1";
+        server.LogRequests = PlayerLoop.LogEnabled;
         server.Start();
         GameSetting.ServerHost = "127.0.0.1";
         GameSetting.ServerPort = server.Port;

@@ -6,6 +6,7 @@ public static class Scenes
 {
     public static void Register()
     {
+        Prefabs();
         PlayerLoop.RegisterScene(SceneNameUtil.LoadingScene, () => {
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UILoadingLogic);
             var kept = new GameObject("SniperNetWork");   // kept across scenes (SniperNetWork's DontDestroyOnLoad)
@@ -37,5 +38,19 @@ public static class Scenes
         GameObject panel = AssetsFileDataMgr.LoadUIAsset(type.ToString());
         panel.transform.parent = root.transform;
         panel.GetComponent<PanelBase>().type = type;
+    }
+
+    /// <summary>What the panel prefabs hold that the game's logic reads (set on the loaded prefab; instances copy it).
+    /// The main menu's pages and the notify overlay take no escape key of their own (UIMainMenu's handler, under them,
+    /// goes home or opens the exit prompt; a second escape reaches the handler that quits); the exit prompt is hidden
+    /// until shown and says what the second escape does.</summary>
+    static void Prefabs()
+    {
+        foreach (UIMgr.UIPanelType type in new[] { UIMgr.UIPanelType.UINotify, UIMgr.UIPanelType.UIHomePage, UIMgr.UIPanelType.UICratesPage,
+                UIMgr.UIPanelType.UITopInfo, UIMgr.UIPanelType.UIStore, UIMgr.UIPanelType.UIRank, UIMgr.UIPanelType.UILevelSelect })
+            Resources.Load<PanelBase>("UIPanel/" + type).isEscapeKey = false;
+        Transform exitGame = Resources.Load<GameObject>("UIPanel/UINotify").transform.Find("Container/Adapte_S/Anchor_Bottom/ExitGame");
+        exitGame.Find("Label").GetComponent<UILabel>().text = "Press back again to exit";
+        exitGame.gameObject.SetActive(false);
     }
 }

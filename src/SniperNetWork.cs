@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 网络的宿主: 跨场景保留 (DontDestroyOnLoad) 的 NetMgr, 每帧在主线程上推进它.
-/// 游戏启动时 (加载场景) 放置本地资源, 然后开始连接与登录 (NetSM.connectState).
+/// 游戏启动时 (加载场景) 放置并读入本地资源, 然后开始连接与登录 (NetSM.connectState).
 /// </summary>
 public class SniperNetWork : SingletonDontDestroy<SniperNetWork>
 {
@@ -29,6 +29,8 @@ public class SniperNetWork : SingletonDontDestroy<SniperNetWork>
             UILoadingLogic.Instance.SetLoadStep(LoadStep.UnpackLocalRs);
         }
         LoadFileUtil.UnpackLocalRs();
+        // 本地表格先读入 (连接, 版本检查, 网络错误界面的文字); 资源检查之后 LoadRs 再读一次
+        LoadFileUtil.LoadFiles();
         netMgr.M_NetSM.ChangeState(NetSM.connectState);
     }
 

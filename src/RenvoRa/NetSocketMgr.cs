@@ -167,12 +167,12 @@ namespace RenvoRa
             {
                 IPEndPoint endPoint = new IPEndPoint(ip, m_Port);
                 m_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, m_ProtocolType);
+                m_ConnectState = ConnectState.CONNNECTING;
                 //开始连接
                 m_Socket.BeginConnect(endPoint, ConnectCallback, this);
 
                 DebuggerUtil.Log("[ *** NetSocketMgr *** ]: start connect ip=" + ip.ToString());
 
-                m_ConnectState = ConnectState.CONNNECTING;
                 return true;
             }
             catch (Exception e)

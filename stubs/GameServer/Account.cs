@@ -117,11 +117,12 @@ namespace GameServer
             Record r = s.Server.Records.Find(request.Id);
             if (r == null)
             {
-                // An account this stand-in does not hold (its records were not kept): taken on as a new one.
-                r = NewRecord(s.Server, request.Id, request.Token);
-                s.Server.Log("login of unknown account " + r.Id + ": new record");
+                // An account this server does not hold is refused, as a real server does.
+                s.Server.Log("login of unknown account " + request.Id + ": refused");
+                Result(s, Msg.MSG_LOGIN_RESPONSE, State.ResponseResult.ErrPlayerPidNull);
+                return;
             }
-            else if (r.Token != request.Token)
+            if (r.Token != request.Token)
             {
                 Result(s, Msg.MSG_LOGIN_RESPONSE, State.ResponseResult.ErrorInvalid);
                 return;

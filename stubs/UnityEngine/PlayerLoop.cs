@@ -13,6 +13,7 @@
 //   PlayerLoop.RunSeconds(s)      runs the frames of s seconds (30 a second)
 //   PlayerLoop.QuitRequested      Application.Quit was called
 //   PlayerLoop.RootObjects        the root objects of the loaded scenes (DontDestroyOnLoad ones included)
+//   PlayerLoop.Quit()             the application is ending: OnApplicationQuit to every script (before Reset)
 //   PlayerLoop.Reset()            destroys every object and clears time, input, coroutines, invokes, the PlayerPrefs
 //                                 cache (written out first), the Resources cache and the quit flag; keeps the
 //                                 registered scenes and the settings above
@@ -188,6 +189,12 @@ namespace UnityEngine
                 }
                 if (!any) break;
             }
+        }
+
+        public static void Quit()
+        {
+            foreach (var mb in s_behaviours.ToArray())
+                if (!mb.m_destroyed) Messages.Call(mb, "OnApplicationQuit");
         }
 
         public static void Reset()
