@@ -20,6 +20,9 @@ public static class Prefabs
             }
             prefab.GetComponent<UILevelSelect>().levelTableList = tables;
         });
+        // the stage screen's round score
+        PlayerLoop.RegisterPrefab("UISingleGame", prefab =>
+            prefab.transform.Find("Adapte_S/Anchor_Top/RoundScore").gameObject.AddComponent<RoundScoreSingle>());
         // the sight model: the eye's place, then the centre of the lens in front of it (the aim direction)
         PlayerLoop.RegisterPrefab("Sight", prefab => {
             Transform model = prefab.transform.GetChild(0);
@@ -34,6 +37,13 @@ public static class Prefabs
                 shooter.gunBoneParent.transform.localPosition = new Vector3(0f, EyeHeight, 0f);
                 shooter.cameraPos = new Vector3(0f, EyeHeight, 0f);
             });
+        // the bullet: its slug holds the tail effect's object
+        PlayerLoop.RegisterPrefab("BulletBase", prefab => {
+            Transform slug = prefab.GetComponent<BulletBase>().bulletSlug.transform;
+            slug.Find("BulletSpecialTail").gameObject.AddComponent<BulletSpecialTail>();
+        });
+        // the target carrier: the aim starts on the bull's-eye
+        PlayerLoop.RegisterPrefab("CarrierNormal", prefab => prefab.GetComponent<TargetMoveBase>().aimPosRandomRange = Vector2.zero);
         // the guns' names (GunAnimMgr's keys)
         GunName("MosinFinal", "MosinFinal");
         GunName("AWM", "AWM");

@@ -34,10 +34,10 @@ public static class Scenes
         info.playerPos = new[] { new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f) };
         info.playerEulerAngle = new[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) };
 
-        var game = new GameObject("GameMgr");
-        game.SetActive(false);
+        var game = new GameObject("GameMgr");      // its children first: GameMgr's Awake moves the camera to the shooter
         GameObject camera = Child(game, "MainCamera");
         camera.tag = "MainCamera";
+        camera.transform.position = info.playerPos[0] + new Vector3(0f, Prefabs.EyeHeight, 0f);   // at the first shooter's eye
         camera.AddComponent<Camera>();
         camera.AddComponent<Animation>();
         GameObject bulletCam = Child(camera, "BulletEffectCam");
@@ -53,7 +53,6 @@ public static class Scenes
         GameMgr mgr = game.AddComponent<GameMgr>();
         mgr._animCurve1 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));   // Inspector curves
         mgr._animCurve2 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));
-        game.SetActive(true);
     }
 
     static GameObject Child(GameObject parent, string name)
