@@ -20,7 +20,7 @@ public static class Scenes
         });
         foreach (SceneNameUtil.SceneType type in System.Enum.GetValues(typeof(SceneNameUtil.SceneType)))
             PlayerLoop.RegisterScene(type.ToString(), BattleScene);
-        Prefabs.Register();
+        global::Prefabs.Register();
     }
 
     /// <summary>A battle scene (single stages, the tutorial stage, matches): the UI root with the shoot area, the scene's
@@ -39,7 +39,7 @@ public static class Scenes
         var game = new GameObject("GameMgr");      // its children first: GameMgr's Awake moves the camera to the shooter
         GameObject camera = Child(game, "MainCamera");
         camera.tag = "MainCamera";
-        camera.transform.position = info.playerPos[0] + new Vector3(0f, Prefabs.EyeHeight, 0f);   // at the first shooter's eye
+        camera.transform.position = info.playerPos[0] + new Vector3(0f, global::Prefabs.EyeHeight, 0f);   // at the first shooter's eye
         camera.AddComponent<Camera>();
         camera.AddComponent<Animation>();
         GameObject bulletCam = Child(camera, "BulletEffectCam");
@@ -49,7 +49,7 @@ public static class Scenes
         blurCam.AddComponent<Camera>();
         blurCam.AddComponent<MotionBlur>();
         GameObject targets = Child(game, "Targets");
-        targets.transform.position = new Vector3(0f, Prefabs.EyeHeight, 0f);   // the targets stand at the shooters' eye height
+        targets.transform.position = new Vector3(0f, global::Prefabs.EyeHeight, 0f);   // the targets stand at the shooters' eye height
         targets.AddComponent<TargetsMgr>();
         Child(game, "PlayerDir");
         GameMgr mgr = game.AddComponent<GameMgr>();
