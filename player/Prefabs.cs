@@ -23,6 +23,16 @@ public static class Prefabs
         // the stage screen's round score
         PlayerLoop.RegisterPrefab("UISingleGame", prefab =>
             prefab.transform.Find("Adapte_S/Anchor_Top/RoundScore").gameObject.AddComponent<RoundScoreSingle>());
+        // the match screen's round score
+        PlayerLoop.RegisterPrefab("UIPlayGame", prefab =>
+            prefab.transform.Find("Adapte_S/Anchor_Top/RoundScore").gameObject.AddComponent<RoundScoreMulti>());
+        // the match result: each side's winner title, and the award row, hidden until a win shows it
+        PlayerLoop.RegisterPrefab("UIGameResult", prefab => {
+            Transform container = prefab.transform.Find("Adapte_S/Container");
+            container.Find("PlayerLeft/Winner").gameObject.AddComponent<UILabel>().text = "WINNER";
+            container.Find("PlayerRight/Winner").gameObject.AddComponent<UILabel>().text = "WINNER";
+            container.Find("Award").gameObject.SetActive(false);
+        });
         // the sight model: the eye's place, then the centre of the lens in front of it (the aim direction)
         PlayerLoop.RegisterPrefab("Sight", prefab => {
             Transform model = prefab.transform.GetChild(0);

@@ -6,6 +6,7 @@ public static class Scenes
 {
     public static void Register()
     {
+        global::Prefabs.Register();     // before the prefabs are first loaded
         Prefabs();
         PlayerLoop.RegisterScene(SceneNameUtil.LoadingScene, () => {
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UILoadingLogic);
@@ -20,7 +21,6 @@ public static class Scenes
         });
         foreach (SceneNameUtil.SceneType type in System.Enum.GetValues(typeof(SceneNameUtil.SceneType)))
             PlayerLoop.RegisterScene(type.ToString(), BattleScene);
-        global::Prefabs.Register();
     }
 
     /// <summary>A battle scene (single stages, the tutorial stage, matches): the UI root with the shoot area, the scene's
@@ -41,7 +41,15 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.transform.position = info.playerPos[0] + new Vector3(0f, global::Prefabs.EyeHeight, 0f);   // at the first shooter's eye
         camera.AddComponent<Camera>();
-        camera.AddComponent<Animation>();
+        Animation cameraAnimation = camera.AddComponent<Animation>();
+        foreach (string gun in new[] { "MosinFinal", "AWM", "DSG1", "M82A1" }) {   // the standing view of each gun: at the eye
+            var stand = new AnimationClip { legacy = true };
+            foreach (string axis in new[] { "x", "y", "z" }) {
+                stand.SetCurve("", typeof(Transform), "localPosition." + axis, new AnimationCurve(new Keyframe(0f, axis == "y" ? global::Prefabs.EyeHeight : 0f, 0f, 0f)));
+                stand.SetCurve("", typeof(Transform), "localEulerAngles." + axis, new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f)));
+            }
+            cameraAnimation.AddClip(stand, gun + "_StandCameraState");
+        }
         GameObject bulletCam = Child(camera, "BulletEffectCam");
         bulletCam.AddComponent<Camera>();
         bulletCam.AddComponent<BulletCamCtl>();

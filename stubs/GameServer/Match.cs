@@ -228,7 +228,8 @@ namespace GameServer
                 .SetAvatarId(rng.Next(0, 4)).SetSocialId("nil").SetScore(room.BotCup).SetEquippedWeapon(Proto.Equipped(r)).Build();
             area.Rooms[r.Id] = room;
             Ticking(server);
-            server.Log("room " + arena.Id + " for " + r.Id + " against the bot");
+            server.Log("room " + arena.Id + " for " + r.Id + " against the bot (target " + room.Start.TargetId
+                + (room.Start.MoveSpeed != 0 ? ", moving" : ", still") + ", wind " + room.Wind + ")");
             return room;
         }
 
@@ -427,12 +428,12 @@ namespace GameServer
 
         private static float Round3(double v) => (float)(Math.Round(v * 1000, MidpointRounding.AwayFromZero) / 1000);
 
-        /// <summary>The bot's next shot: an outcome drawn (mostly 8 to 10), a point in that ring, and three aims closing on it.</summary>
+        /// <summary>The bot's next shot: an outcome drawn (a middling shooter: mostly 7 to 9), a point in that ring, and three aims closing on it.</summary>
         private static void PlanBot(Room room, long at)
         {
             Random rng = Of(room.Server).Rng;
             int roll = rng.Next(100);
-            int ring = roll < 25 ? 10 : roll < 55 ? 9 : roll < 80 ? 8 : roll < 92 ? 7 : roll < 97 ? 6 : -1;
+            int ring = roll < 15 ? 10 : roll < 40 ? 9 : roll < 65 ? 8 : roll < 85 ? 7 : roll < 95 ? 6 : -1;
             CCTargetProperties rings = room.Scene != null && room.Scene.TargetPropertiesCount > 0 ? room.Scene.GetTargetProperties(0) : null;
             float cx = rings?.Center.X ?? 0, cy = rings?.Center.Y ?? 0;
             double inner = 0, outer = 0.05;

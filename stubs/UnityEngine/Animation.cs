@@ -1,6 +1,8 @@
-// Part of the stand-in for the Unity engine: legacy animation. Nothing moves: an Animation plays named states in time
-// only (a state's clip lasts AnimationClip.length, 1 second unless set), so code that waits for a state or reads its
-// normalizedTime sees it run and end, and the clip's AnimationEvents are sent as messages when their time passes.
+// Part of the stand-in for the Unity engine: legacy animation. An Animation plays named states in time (a state's clip
+// lasts AnimationClip.length, 1 second unless set), so code that waits for a state or reads its normalizedTime sees it
+// run and end, and the clip's AnimationEvents are sent as messages when their time passes. Clips move nothing unless
+// curves were set on them (AnimationClip.SetCurve of a Transform's localPosition, localEulerAngles or localScale
+// components, as scene content gives them): playing or sampling a state applies those at the state's time.
 // AnimationCurve evaluates its keys (Hermite interpolation with the keys' tangents).
 using System;
 using System.Collections.Generic;
@@ -20,13 +22,23 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         internal List<AnimationEvent> m_events = new List<AnimationEvent>();
+        internal List<(string Path, Type Type, string Property, AnimationCurve Curve)> m_curves = new List<(string, Type, string, AnimationCurve)>();
         public float length { get; set; } = 1f;
+        public bool legacy { get; set; }
         /// <summary>Adds a copy of the event.</summary>
         public void AddEvent(AnimationEvent evt) => m_events.Add(evt.Copy());
+        /// <summary>Sets the curve of a component property ("localPosition.y") of the object at the relative path ("" itself).</summary>
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+        {
+            m_curves.RemoveAll(c => c.Path == relativePath && c.Type == type && c.Property == propertyName);
+            if (curve != null) m_curves.Add((relativePath, type, propertyName, curve));
+        }
+        public void ClearCurves() => m_curves.Clear();
         internal override Object CloneAsset()
         {
             var c = (AnimationClip)base.CloneAsset();
             c.m_events = m_events.Select(e => e.Copy()).ToList();
+            c.m_curves = m_curves.ToList();
             return c;
         }
     }
@@ -93,7 +105,24 @@ namespace UnityEngine
         }
         public void CrossFade(string animation, float fadeLength) => Play(animation);
         public void Stop() { foreach (var s in m_states) { s.enabled = false; s.time = 0; } }
-        public void Sample() { }
+        public void Sample() { foreach (var s in m_states) if (s.enabled) Apply(s, s.time); }
+
+        /// <summary>Sets the properties the state's clip has curves for to their values at that time.</summary>
+        void Apply(AnimationState s, float time)
+        {
+            foreach (var c in s.clip.m_curves)
+            {
+                if (c.Type != typeof(Transform)) continue;
+                Transform t = c.Path.Length == 0 ? transform : transform.Find(c.Path);
+                string[] p = c.Property.Split('.');
+                if (t == null || p.Length != 2 || p[1].Length != 1 || "xyz".IndexOf(p[1][0]) < 0) continue;
+                int axis = "xyz".IndexOf(p[1][0]);
+                float v = c.Curve.Evaluate(time);
+                if (p[0] == "localPosition") { var x = t.localPosition; x[axis] = v; t.localPosition = x; }
+                else if (p[0] == "localEulerAngles") { var x = t.localEulerAngles; x[axis] = v; t.localEulerAngles = x; }
+                else if (p[0] == "localScale") { var x = t.localScale; x[axis] = v; t.localScale = x; }
+            }
+        }
 
         /// <summary>Advances the playing states (PlayerLoop, after Update), sending the animation events passed.</summary>
         internal void Advance(float dt)
@@ -103,6 +132,7 @@ namespace UnityEngine
                 if (!s.enabled) continue;
                 float from = s.time, to = from + dt * s.speed, len = s.length;
                 s.time = to;
+                Apply(s, len > 0 ? Math.Min(to, len) : to);
                 foreach (var e in s.clip.m_events.ToArray())
                     if ((e.time > from || (from == 0 && e.time == 0)) && e.time <= to) SendEvent(e);
                 if (len <= 0 || to < len) continue;
