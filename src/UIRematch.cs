@@ -57,7 +57,7 @@ public class UIRematch : PanelBase
                 OnRejectBtnClick(null);
             }
         }
-        else if (!IsTimeOutReject)
+        else if (!IsTimeOutReject && Game_GameStateMgr.CurRematchState == RematchState.RematchReject)
         {
             OnRejectBtnClick(null);
         }
