@@ -1,13 +1,39 @@
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using Sniper.ProtoBuf;
 using UnityEngine;
 using Xunit;
 
 namespace Sniper.Tests
 {
+    /// <summary>Jobs 6 and 23 (round match, chat) and the rules they rest on.</summary>
     public class MatchTests
     {
+        [Fact]
+        public void RoundMatchAgainstTheBotFromMatchRequestToResultAndCoinsAtHome()
+        {
+            // the first arena's fee, then shots (a press held while aiming) until the result; an emoji on the way
+            string shots = string.Concat(Enumerable.Repeat("; press CamCtlWidget/CamCtlWidget 400 300; wait 2; release; wait 1.5", 21));
+            string output = Session.Run("wait 0.3; click BtnTutorial; wait 6; click BattleBtn; wait 2; "
+                + "click Child0/Child0/Container/MatchField/Entrance/BtnEntranceFee; wait 2; screen; wait 10; "
+                + "click BtnSocial; click ScrollView Emoji/Grid/Child0; wait 2; screen" + shots + "; wait 5; screen; "
+                + "click BtnLeave; wait 9; screen");
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("[UIMatching]", output);
+            foreach (string request in new[] { "206 MSG_MATCH", "207 MSG_MATCH_CONFIRM", "208 MSG_MATCH_ACTIVE", "506 MSG_READY", "501 MSG_SHOOT",
+                    "504 MSG_CHANGE_TURN", "503 MSG_PLAYER_CHAT", "508 MSG_GAME_RESULT", "510 MSG_LEAVE_ROOM" })
+                Assert.Contains("request " + request, output);
+            Assert.Matches(@"PlayerRight/SocialContactReceive/ExpressionCell/Expression/IconExpression: emoji_\d\d", output);   // the bot's answer
+            string result = output.Substring(output.LastIndexOf("[UIGameResult]"));
+            string outcome = Regex.Match(result, @"Player(Left|Right)/Winner: WINNER").Groups[1].Value;   // the player is on the left
+            int coins = outcome == "Left" ? 1050 : outcome == "Right" ? 950 : 1000;                      // fee 50: both fees, none, back
+            Assert.Matches(@"PlayerLeft/Score: \d+", result);
+            Assert.Contains("== MainUIScene", result);
+            Assert.Contains("TopR/Coin/Label: " + coins, result.Substring(result.IndexOf("== MainUIScene")));
+        }
+
         static CCRoomUserData Side(params int[] scores)
         {
             return CCRoomUserData.CreateBuilder().AddRangeScoreList(scores).Build();
