@@ -313,7 +313,7 @@ namespace GameServer
                 Account.Result(s, Msg.MSG_ROOM_STATUS_RESPONSE, State.ResponseResult.ErrRoomPidNull);
                 return;
             }
-            s.Send(Msg.MSG_ROOM_STATUS_RESPONSE, CCRoomStatusResponse.CreateBuilder().SetResult(Account.Ok).SetRoomStatus(Status(room)).Build());
+            PushStatus(room);
             if (before != s && room.Round && room.Turn == 1 && room.BotLastShot != null && room.B.Scores.Count >= room.B.RoundCnt)
                 s.Send(Msg.MSG_SHOOT_INFO_RESPONSE, room.BotLastShot);
         }
@@ -357,7 +357,12 @@ namespace GameServer
             r.Shots++;
             if (hit.Ring > 0 && hit.Index == 0) r.CenterHits++;
             s.Send(Msg.MSG_SHOOT_INFO_RESPONSE, response);
+            if (!room.Round) PushStatus(room);
         }
+
+        /// <summary>Timing mode: both sides' scores after each shot (507's answer, pushed), as no change of turn carries them.</summary>
+        private static void PushStatus(Room room) =>
+            Send(room, Msg.MSG_ROOM_STATUS_RESPONSE, CCRoomStatusResponse.CreateBuilder().SetResult(Account.Ok).SetRoomStatus(Status(room)).Build());
 
         /// <summary>Records a shot on a side and makes its 1501: the total before it, the ring, where it hit.</summary>
         private static CCShootResultResponse Shot(Room room, Side side, string id, Hit hit)
@@ -483,6 +488,7 @@ namespace GameServer
             }
             room.BotLastShot = Shot(room, b, BotId, new Hit { X = room.BotX, Y = room.BotY, Ring = room.BotRing, Index = room.BotIndex, Dis = room.BotDis });
             Send(room, Msg.MSG_SHOOT_INFO_RESPONSE, room.BotLastShot);
+            if (!room.Round) PushStatus(room);
             room.BotAt = long.MaxValue;
             // the timing mode shoots on while the shown time lasts (one shot in a shoot-off)
             long next = now + 2000 + Of(room.Server).Rng.Next(2000);
