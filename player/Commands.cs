@@ -75,11 +75,18 @@ public class Commands
         return 0;
     }
 
-    /// <summary>The object at PATH: a full path from a scene root, or the one active object whose path ends with it.</summary>
+    /// <summary>The object at PATH: a full path from a scene root, or the one active object whose path ends with it
+    /// (PATH#N: the N-th of several, in the order `screen` lists them).</summary>
     public GameObject Find(string path)
     {
         var all = new List<Transform>();
         foreach (GameObject root in PlayerLoop.RootObjects) Collect(root.transform, all);
+        int hash = path.LastIndexOf('#'), nth;
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) {
+            string end = "/" + path.Substring(0, hash);
+            var several = all.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith(end)).ToList();
+            if (nth >= 1 && nth <= several.Count) return several[nth - 1].gameObject;
+        }
         Transform exact = all.FirstOrDefault(t => PathOf(t) == path);
         if (exact != null) return exact.gameObject;
         var matches = all.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path)).ToList();

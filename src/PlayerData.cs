@@ -111,7 +111,7 @@ public class PlayerData : RWData
     }
 
     /// <summary>
-    /// 本地先改名字和/或头像 (State.AlterBaseInfoFlag), 服务器的回复随后更新
+    /// 本地先改名字和/或头像 (State.AlterBaseInfoFlag) 并刷新界面, 服务器的回复随后更新
     /// </summary>
     public void AlterBaseInfoAlter(string name, int avatarId, State.AlterBaseInfoFlag flag)
     {
@@ -127,6 +127,10 @@ public class PlayerData : RWData
         if (Sniper.Tutorial.TutorialInfoMgr.GetTutorialStep() == Sniper.Tutorial.TutorialStep.tutorial_alter_name)
         {
             Sniper.Tutorial.TutorialInfoMgr.CompleteTutorial(Sniper.Tutorial.TutorialStep.tutorial_alter_name);
+        }
+        if (null != UIMgr.Instance)
+        {
+            UIMgr.Instance.UpdateUI();
         }
     }
 

@@ -102,6 +102,10 @@ public class UIHintSingle : UIHint {
         ClearAction();
 	}
 	
+	public override void UpdateVal() {
+		SetHintInfo();
+	}
+
 	public override void UpdateLanguage() {
 		
 	}

@@ -195,7 +195,7 @@ public class UIPlayerProfile : PanelBase
             && alterNameState != State.AlterNameState.NoChange
             && alterNameState != State.AlterNameState.Null)
         {
-            if (UIMgr.Instance.IsPanelExist(UIMgr.UIPanelType.UIHintSingle))
+            if (!UIMgr.Instance.IsPanelExist(UIMgr.UIPanelType.UIHintSingle))
             {
                 UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UIHintSingle, UIMgr.UIPanelMode.SubPanel_Cache);
             }
