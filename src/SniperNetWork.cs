@@ -40,19 +40,35 @@ public class SniperNetWork : SingletonDontDestroy<SniperNetWork>
         }
     }
 
+    /// <summary> 切到后台: 告诉服务器, 并按当前数据设好本地推送 (NotificationMgr) </summary>
     void OnApplicationPause(bool pause)
     {
+        if (pause)
+        {
+            SetNotification();
+        }
         if (null != netMgr && NetSM.loginState.state == MStateMachine._State.SUCCESS && netMgr.CheckNetConnect(0))
         {
             netMgr.SendAppFocusRequest(!pause);
         }
     }
 
+    /// <summary> 退出: 设好本地推送, 告诉服务器 </summary>
     void OnApplicationQuit()
     {
+        SetNotification();
         if (null != netMgr && NetSM.loginState.state == MStateMachine._State.SUCCESS && netMgr.CheckNetConnect(0))
         {
             netMgr.SendQuitGameRequest();
+        }
+    }
+
+    /// <summary> 登录过 (玩家数据已到) 才有可推送的内容 </summary>
+    private void SetNotification()
+    {
+        if (Instance == this && NetSM.loginState.state == MStateMachine._State.SUCCESS)
+        {
+            Sniper.Mgr.NotificationMgr.Instance.SetNotification();
         }
     }
 

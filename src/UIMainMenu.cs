@@ -66,6 +66,8 @@ public class UIMainMenu : PanelBase {
 
     protected override void UpdateAfterStart() {
         UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UITopInfo);
+        DealMgr.Init();
+        PopWindowMgr.Instance.Arrive_MainMenu();
     }
 
     protected override void PanelUpdate() {

@@ -75,9 +75,9 @@ namespace Sniper.Mgr
 						currentPopoverStep = PopoverStep.Rate;//下一步
 		
 						if (!RateMgr.Instance.GetCompleteRateState () && RateMgr.Instance.CanRateShow ()) {
-								RateMgr.instance.SetIsRateShowedState ();//可以弹的话，设置一次弹性状态。
+								RateMgr.Instance.SetIsRateShowedState ();//可以弹的话，设置一次弹性状态。
 								if (null != UIMgr.Instance) { 
-										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRate);
+										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRate, UIMgr.UIPanelMode.SubPanel_Cache);
 								}
 
 						} else {
@@ -89,7 +89,7 @@ namespace Sniper.Mgr
 
 				public void Rate_To_RankAward ()
 				{
-						currentPopoverStep = PopoverStep.Rate;//下一步
+						currentPopoverStep = PopoverStep.RankAward;//下一步
 						//按以下条件，决定是否弹。
 						bool isCanShow = false;
 						if (Game_NetData.State_CCLeaderboardStatus == NetDataState.INITED) {
@@ -107,7 +107,7 @@ namespace Sniper.Mgr
 								}
 						}
 						if (isCanShow) {
-								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRankAward);
+								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRankAward, UIMgr.UIPanelMode.SubPanel_Cache);
 						} else {
 								RankAward_To_GiftPkg ();
 						}
@@ -116,7 +116,7 @@ namespace Sniper.Mgr
 
 				public void RankAward_To_GiftPkg ()
 				{
-						currentPopoverStep = PopoverStep.Rate;//下一步
+						currentPopoverStep = PopoverStep.GiftPkg;//下一步
 						Game_InteractData.Current_PromotionItem = Game_PlayerComData.FindGiftPkgCanPop ();
 						if (Game_InteractData.Current_PromotionItem != null
 								&& PrmtInfoUtil.IsPrmtRsReady (Game_ConfigFileMgr.GiftPkgCfg [Game_InteractData.Current_PromotionItem.m_Id])) {
@@ -143,7 +143,7 @@ namespace Sniper.Mgr
 						if (!isTutorialing && ArriveMainMenuTims >= 2 && !Game_InteractData.IsloadingPopDailyBonus && !Game_PlayerComData.DailyLoginRewardStatus.m_Rewarded) {
 								UIFreeBonus.FREE_BONUS_MODE = UIFreeBonus.FreeBonusMode.DailyBonus;
 								if (!UIMgr.Instance.IsPanelExist (UIMgr.UIPanelType.UIFreeBonus)) {
-										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIFreeBonus);
+										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIFreeBonus, UIMgr.UIPanelMode.SubPanel_Cache);
 								}
 
 								Game_InteractData.IsloadingPopDailyBonus = true;
@@ -216,7 +216,7 @@ namespace Sniper.Mgr
 								Complete_RankAward ();
 								break;
 						case UIMgr.UIPanelType.UISuperSale:
-								Complete_DailyBonus ();
+								Complete_GiftPkg ();
 								break;
 						case UIMgr.UIPanelType.UIFreeBonus:
 								Complete_DailyBonus ();
@@ -254,7 +254,7 @@ namespace Sniper.Mgr
 				public void Go_GetReward ()
 				{
 						if (!SceneNameUtil.IsLoading () && null != UIMgr.Instance) {
-								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIGetReward);
+								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIGetReward, UIMgr.UIPanelMode.SubPanel_Cache);
 								getRewardPopoverStep = PopoverStep.None;
 						} else {
 								getRewardPopoverStep = PopoverStep.GetReward;
