@@ -14,6 +14,7 @@ namespace Sniper.Tests
 
         static ConfigFileDataMgr Load()
         {
+            PlayerLoop.Reset();     // PlayerPrefs read again, from the new folder
             PlayerLoop.PersistentDataPath = Session.NewFolder();
             PlayerLoop.LogEnabled = false;
             LoadFileUtil.Offline_LoadFiles();

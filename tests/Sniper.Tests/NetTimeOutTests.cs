@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Sniper.Tests
 {
+    [Collection("game data")]
     public class NetTimeOutTests
     {
         [Fact]
