@@ -8,6 +8,11 @@ public static class Prefabs
 {
     public static void Register()
     {
+        PlayerLoop.RegisterPrefab("UISocialContact", go => {
+            var social = go.GetComponent<UISocialContact>();
+            social.panel_ConnectFackBook = go.transform.Find("Adapte_S/Container/UIConnectFacebook").gameObject.AddComponent<UIConnectFacebook>();
+            social.panel_MailBox = go.transform.Find("Adapte_S/Container/UIMailBox").gameObject.AddComponent<UIMailBox>();
+        });
         // The profile's avatar list: its first avatar shows a sprite of the avatar atlas, which holds the local avatars
         // (Avatar_0 .. Avatar_7); UICenterOnAvatar makes one avatar for each sprite of that atlas.
         PlayerLoop.RegisterPrefab("UIPlayerProfile", go => {
