@@ -8,6 +8,10 @@ public static class Prefabs
 {
     public static void Register()
     {
+        foreach (var gun in new[] { "MosinFinal:MosinFinal", "AWM:AWM", "DSG1:DSG", "M82A1:M82A1" }) {
+            string[] names = gun.Split(':');
+            PlayerLoop.RegisterPrefab(names[0], go => go.GetComponent<GunBase>().gunName = names[1]);
+        }
         PlayerLoop.RegisterPrefab("UISocialContact", go => {
             var social = go.GetComponent<UISocialContact>();
             social.panel_ConnectFackBook = go.transform.Find("Adapte_S/Container/UIConnectFacebook").gameObject.AddComponent<UIConnectFacebook>();

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -95,7 +96,9 @@ namespace UnityEngine
 
         /// <summary>The first component of that type; on a placeholder a missing concrete component is added, unless it is
         /// the script of a prefab above (the missing content of a prefab holds no second copy of the prefab's own script:
-        /// a script that looks up its parents for it finds that one).</summary>
+        /// a script that looks up its parents for it finds that one) or a script whose Inspector fields hold a script of the
+        /// very type of one on the object or above (an item does not hold the list of such items: a card asking its parents
+        /// for the list that holds such cards does not make one up inside a card).</summary>
         public Component GetComponent(Type type)
         {
             var c = FindComponent(type);
@@ -105,8 +108,15 @@ namespace UnityEngine
 
         bool AncestorHas(Type type)
         {
-            for (var p = m_transform.m_parent; p != null; p = p.m_parent)
-                if (p.m_gameObject.m_prefabScript != null && type.IsAssignableFrom(p.m_gameObject.m_prefabScript)) return true;
+            var held = typeof(MonoBehaviour).IsAssignableFrom(type)
+                ? type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(f => Cloner.IsSerialized(f) && typeof(MonoBehaviour).IsAssignableFrom(f.FieldType)).Select(f => f.FieldType).ToArray()
+                : new Type[0];
+            for (var p = m_transform; p != null; p = p.m_parent)
+            {
+                if (p != m_transform && p.m_gameObject.m_prefabScript != null && type.IsAssignableFrom(p.m_gameObject.m_prefabScript)) return true;
+                if (held.Length > 0 && p.m_gameObject.m_components.Any(c => !c.m_destroyed && held.Contains(c.GetType()))) return true;
+            }
             return false;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

@@ -15,7 +15,9 @@ namespace Sniper.Tests
         {
             string data = Session.NewFolder(), serverData = Session.NewFolder();
             string first = Session.Run(ToHomePage, data, serverData);
-            string second = Session.Run(ToHomePage + "; key Escape; wait 0.5; screen; key Escape; wait 1; screen", data, serverData);
+            // the first two escapes close the main menu's pop-ups (the rank award, then the gift pack it opens)
+            string second = Session.Run(ToHomePage + "; key Escape; wait 1; key Escape; wait 1; key Escape; wait 0.5; screen; key Escape; wait 1; screen",
+                data, serverData);
 
             foreach (string run in new[] { first, second }) {
                 Assert.Contains("== MainUIScene", run);
