@@ -77,7 +77,7 @@ namespace Sniper.Mgr
 						if (!RateMgr.Instance.GetCompleteRateState () && RateMgr.Instance.CanRateShow ()) {
 								RateMgr.Instance.SetIsRateShowedState ();//可以弹的话，设置一次弹性状态。
 								if (null != UIMgr.Instance) { 
-										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRate, UIMgr.UIPanelMode.SubPanel_Cache);
+										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRate, UIMgr.UIPanelMode.SubPanel_NoCache);
 								}
 
 						} else {
@@ -107,7 +107,7 @@ namespace Sniper.Mgr
 								}
 						}
 						if (isCanShow) {
-								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRankAward, UIMgr.UIPanelMode.SubPanel_Cache);
+								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIRankAward, UIMgr.UIPanelMode.SubPanel_NoCache);
 						} else {
 								RankAward_To_GiftPkg ();
 						}
@@ -143,7 +143,7 @@ namespace Sniper.Mgr
 						if (!isTutorialing && ArriveMainMenuTims >= 2 && !Game_InteractData.IsloadingPopDailyBonus && !Game_PlayerComData.DailyLoginRewardStatus.m_Rewarded) {
 								UIFreeBonus.FREE_BONUS_MODE = UIFreeBonus.FreeBonusMode.DailyBonus;
 								if (!UIMgr.Instance.IsPanelExist (UIMgr.UIPanelType.UIFreeBonus)) {
-										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIFreeBonus, UIMgr.UIPanelMode.SubPanel_Cache);
+										UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIFreeBonus, UIMgr.UIPanelMode.SubPanel_NoCache);
 								}
 
 								Game_InteractData.IsloadingPopDailyBonus = true;
@@ -254,7 +254,7 @@ namespace Sniper.Mgr
 				public void Go_GetReward ()
 				{
 						if (!SceneNameUtil.IsLoading () && null != UIMgr.Instance) {
-								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIGetReward, UIMgr.UIPanelMode.SubPanel_Cache);
+								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIGetReward, UIMgr.UIPanelMode.SubPanel_NoCache);
 								getRewardPopoverStep = PopoverStep.None;
 						} else {
 								getRewardPopoverStep = PopoverStep.GetReward;
