@@ -17,6 +17,8 @@ public static class Prefabs
             social.panel_ConnectFackBook = go.transform.Find("Adapte_S/Container/UIConnectFacebook").gameObject.AddComponent<UIConnectFacebook>();
             social.panel_MailBox = go.transform.Find("Adapte_S/Container/UIMailBox").gameObject.AddComponent<UIMailBox>();
         });
+        // The gift pack pop-up is not the store: its card, asking its parents for the store's gift-pack section, finds none.
+        PlayerLoop.RegisterPrefabLacks(typeof(UISuperSale), typeof(UIStoreSuperSale));
         // The profile's avatar list: its first avatar shows a sprite of the avatar atlas, which holds the local avatars
         // (Avatar_0 .. Avatar_7); UICenterOnAvatar makes one avatar for each sprite of that atlas.
         PlayerLoop.RegisterPrefab("UIPlayerProfile", go => {

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -96,9 +95,8 @@ namespace UnityEngine
 
         /// <summary>The first component of that type; on a placeholder a missing concrete component is added, unless it is
         /// the script of a prefab above (the missing content of a prefab holds no second copy of the prefab's own script:
-        /// a script that looks up its parents for it finds that one) or a script whose Inspector fields hold a script of the
-        /// very type of one on the object or above (an item does not hold the list of such items: a card asking its parents
-        /// for the list that holds such cards does not make one up inside a card).</summary>
+        /// a script that looks up its parents for it finds that one) or one the player registered that prefab as lacking
+        /// (PlayerLoop.RegisterPrefabLacks).</summary>
         public Component GetComponent(Type type)
         {
             var c = FindComponent(type);
@@ -108,15 +106,10 @@ namespace UnityEngine
 
         bool AncestorHas(Type type)
         {
-            var held = typeof(MonoBehaviour).IsAssignableFrom(type)
-                ? type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(f => Cloner.IsSerialized(f) && typeof(MonoBehaviour).IsAssignableFrom(f.FieldType)).Select(f => f.FieldType).ToArray()
-                : new Type[0];
+            for (var p = m_transform.m_parent; p != null; p = p.m_parent)
+                if (p.m_gameObject.m_prefabScript != null && type.IsAssignableFrom(p.m_gameObject.m_prefabScript)) return true;
             for (var p = m_transform; p != null; p = p.m_parent)
-            {
-                if (p != m_transform && p.m_gameObject.m_prefabScript != null && type.IsAssignableFrom(p.m_gameObject.m_prefabScript)) return true;
-                if (held.Length > 0 && p.m_gameObject.m_components.Any(c => !c.m_destroyed && held.Contains(c.GetType()))) return true;
-            }
+                if (p.m_gameObject.m_prefabScript != null && PlayerLoop.PrefabLacks(p.m_gameObject.m_prefabScript, type)) return true;
             return false;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

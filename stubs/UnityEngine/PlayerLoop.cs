@@ -11,6 +11,9 @@
 //   PlayerLoop.RegisterPrefab(name, fill)  fill gives the placeholder prefab that Resources.Load makes for a path whose
 //                                 last part is name what its prefab file holds beyond the placeholder rules (scripts
 //                                 on children, Inspector values and arrays); it runs once, before any clone is made
+//   PlayerLoop.RegisterPrefabLacks(script, scripts)  the prefab carrying that script holds none of those scripts: the
+//                                 placeholders of its content never make them up (a script asking its parents for
+//                                 one finds none, as in the prefab)
 //   PlayerLoop.LoadScene(name)    loads a scene now (as Application.LoadLevel does at the end of a frame)
 //   PlayerLoop.Frame()            runs one frame (order below)
 //   PlayerLoop.RunSeconds(s)      runs the frames of s seconds (30 a second)
@@ -78,6 +81,11 @@ namespace UnityEngine
 
         static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>();
         public static void RegisterPrefab(string name, Action<GameObject> fill) => s_prefabs[name] = fill;
+
+        static readonly Dictionary<Type, Type[]> s_prefabLacks = new Dictionary<Type, Type[]>();
+        public static void RegisterPrefabLacks(Type prefabScript, params Type[] scripts) => s_prefabLacks[prefabScript] = scripts;
+        internal static bool PrefabLacks(Type prefabScript, Type script) =>
+            s_prefabLacks.TryGetValue(prefabScript, out var lacks) && lacks.Any(t => t.IsAssignableFrom(script));
 
         internal static void FillPrefab(GameObject prefab)
         {
