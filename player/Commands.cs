@@ -107,21 +107,22 @@ public class Commands
         output.WriteLine("== " + Application.loadedLevelName);
         foreach (PanelBase panel in panels) {
             output.WriteLine("[" + panel.type + "] " + PathOf(panel.transform));
-            Show(panel.transform, panel.transform);
+            Show(panel.transform, panel.transform, panels);
         }
     }
 
-    void Show(Transform t, Transform panel)
+    /// <summary>An object's labels, sprites and buttons; a panel inside it that is listed on its own is left to its own entry.</summary>
+    void Show(Transform t, Transform panel, List<PanelBase> listed)
     {
         if (!t.gameObject.activeInHierarchy) return;
         string path = PathOf(t).Substring(PathOf(panel).Length).TrimStart('/');
-        if (t != panel && Has<PanelBase>(t.gameObject) != null) return;
+        if (t != panel && listed.Contains(Has<PanelBase>(t.gameObject))) return;
         UILabel label = Has<UILabel>(t.gameObject);
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
         UISprite sprite = Has<UISprite>(t.gameObject);
         if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  sprite " + path + ": " + sprite.spriteName);
         if (t != panel && Clickable(t.gameObject)) output.WriteLine("  button " + PathOf(t));
-        foreach (Transform child in t) Show(child, panel);
+        foreach (Transform child in t) Show(child, panel, listed);
     }
 
     static bool Clickable(GameObject go)

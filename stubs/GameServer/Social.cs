@@ -56,11 +56,14 @@ namespace GameServer
             AddMail(r, "Season news", "The weekly leaderboard closes every Monday. Climb the ranks to win a crate.");
         }
 
+        /// <summary>A mail; its id is its sending time in milliseconds (CardMail shows the id / 1000 as the send time).</summary>
         public static void AddMail(Record r, string subject, string content, params Thing[] attachments)
         {
+            long id = Math.Max(Proto.Now, r.NextMailId);
+            r.NextMailId = id + 1;
             r.Mails.Add(new Mail
             {
-                Id = r.NextMailId++, Subject = subject, Content = content, SenderName = "Sniper HQ",
+                Id = id, Subject = subject, Content = content, SenderName = "Sniper HQ",
                 Attachments = attachments.ToList(), ValidEnd = Proto.Now + 30 * Day,
             });
         }

@@ -8,6 +8,8 @@
 //   PlayerLoop.PersistentDataPath overrides Application.persistentDataPath (else $SNIPER_DATA_PATH, else ~/.sniper)
 //   PlayerLoop.LogEnabled         Debug.Log and Debug.LogWarning on/off (errors and exceptions are always written)
 //   PlayerLoop.RegisterScene(name, build)  build creates the root objects of the scene called name
+//   PlayerLoop.RegisterPrefab(name, fill)  fill adds to the placeholder prefab of that name, when Resources loads it,
+//                                 the content that the placeholder rules cannot guess (Inspector wiring of sub-panels)
 //   PlayerLoop.LoadScene(name)    loads a scene now (as Application.LoadLevel does at the end of a frame)
 //   PlayerLoop.Frame()            runs one frame (order below)
 //   PlayerLoop.RunSeconds(s)      runs the frames of s seconds (30 a second)
@@ -71,6 +73,7 @@ namespace UnityEngine
         internal static float RealtimeSinceStartup => RealClock ? (float)s_clock.Elapsed.TotalSeconds : s_simRealtime;
 
         public static void RegisterScene(string name, Action build) => s_scenes[name] = build;
+        public static void RegisterPrefab(string name, Action<GameObject> fill) => Resources.s_prefabContent[name] = fill;
 
         public static void LoadScene(string name)
         {
