@@ -26,7 +26,7 @@ public class Commands
         try {
             switch (words[0]) {
             case "click": {
-                GameObject go = Find(words[1]);
+                GameObject go = Find(string.Join(" ", words.Skip(1)));   // a path may hold spaces ("FreeBonus Tab/Tab 1")
                 if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + words[1]);
                 break;
             }
@@ -121,7 +121,10 @@ public class Commands
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
         UISprite sprite = Has<UISprite>(t.gameObject);
         if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  sprite " + path + ": " + sprite.spriteName);
-        if (t != panel && Clickable(t.gameObject)) output.WriteLine("  button " + PathOf(t));
+        if (t != panel && Clickable(t.gameObject)) {
+            ButtonBase button = Has<ButtonBase>(t.gameObject);   // a game button that ignores clicks shows greyed
+            output.WriteLine("  button " + PathOf(t) + (button != null && !(button.enabled && button.isActive) ? " (inactive)" : ""));
+        }
         foreach (Transform child in t) Show(child, panel, listed);
     }
 

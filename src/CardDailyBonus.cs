@@ -76,7 +76,7 @@ public class CardDailyBonus : CardItem
     public void SetDailyBonusInfo()
     {
         int dayIndex = m_DailyBonusIndex;
-        if (Game_PlayerComData.DailyLoginRewardStatus.m_WeekCount >= 1)
+        if (Game_PlayerComData.DailyLoginRewardStatus.m_WeekCount > 1)
         {
             dayIndex += 7;
         }
