@@ -26,8 +26,9 @@ public class Commands
         try {
             switch (words[0]) {
             case "click": {
-                GameObject go = Find(string.Join(" ", words.Skip(1)));   // a path may hold spaces ("FreeBonus Tab/Tab 1")
-                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + words[1]);
+                string path = string.Join(" ", words.Skip(1));   // the rest of the line: a path may hold spaces
+                GameObject go = Find(path);
+                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + path);
                 break;
             }
             case "press": {
@@ -111,12 +112,12 @@ public class Commands
         }
     }
 
-    /// <summary>An object's labels, sprites and buttons; a panel inside it that is listed on its own is left to its own entry.</summary>
-    void Show(Transform t, Transform panel, List<PanelBase> listed)
+    /// <summary>An object's labels, sprites and clickable paths, then its children's (a panel listed on its own is shown there).</summary>
+    void Show(Transform t, Transform panel, List<PanelBase> panels)
     {
         if (!t.gameObject.activeInHierarchy) return;
         string path = PathOf(t).Substring(PathOf(panel).Length).TrimStart('/');
-        if (t != panel && listed.Contains(Has<PanelBase>(t.gameObject))) return;
+        if (t != panel && panels.Contains(Has<PanelBase>(t.gameObject))) return;
         UILabel label = Has<UILabel>(t.gameObject);
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
         UISprite sprite = Has<UISprite>(t.gameObject);
@@ -125,7 +126,7 @@ public class Commands
             ButtonBase button = Has<ButtonBase>(t.gameObject);   // a game button that ignores clicks shows greyed
             output.WriteLine("  button " + PathOf(t) + (button != null && !(button.enabled && button.isActive) ? " (inactive)" : ""));
         }
-        foreach (Transform child in t) Show(child, panel, listed);
+        foreach (Transform child in t) Show(child, panel, panels);
     }
 
     static bool Clickable(GameObject go)

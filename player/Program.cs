@@ -1,8 +1,7 @@
 // The start: does the Unity player's part and no more. It starts the game-server stand-in on 127.0.0.1 in this
 // process (unless SNIPER_SERVER=host:port points elsewhere), points the game's server setting at it, registers the
-// scenes that Application.LoadLevel names (Scenes.cs: what their scene files would hold) and what prefabs hold beyond
-// the placeholders (Prefabs.cs), loads the first scene and runs the frame loop. Typed commands on standard input stand
-// for the touch screen, the keys and the display:
+// scenes that Application.LoadLevel names (Scenes.cs: what their scene files would hold), loads the first one and
+// runs the frame loop. Typed commands on standard input stand for the touch screen, the keys and the display:
 //   click PATH | press PATH X Y | move X Y | release | type PATH TEXT | key NAME | wait SECONDS | screen | quit
 using System;
 using System.Collections.Concurrent;

@@ -8,8 +8,9 @@
 //   PlayerLoop.PersistentDataPath overrides Application.persistentDataPath (else $SNIPER_DATA_PATH, else ~/.sniper)
 //   PlayerLoop.LogEnabled         Debug.Log and Debug.LogWarning on/off (errors and exceptions are always written)
 //   PlayerLoop.RegisterScene(name, build)  build creates the root objects of the scene called name
-//   PlayerLoop.RegisterPrefab(name, fill)  fill adds to the placeholder prefab of that name, when Resources loads it,
-//                                 the content that the placeholder rules cannot guess (Inspector wiring of sub-panels)
+//   PlayerLoop.RegisterPrefab(name, fill)  fill gives the placeholder prefab that Resources.Load makes for a path whose
+//                                 last part is name what its prefab file holds beyond the placeholder rules (scripts
+//                                 on children, Inspector values and arrays); it runs once, before any clone is made
 //   PlayerLoop.LoadScene(name)    loads a scene now (as Application.LoadLevel does at the end of a frame)
 //   PlayerLoop.Frame()            runs one frame (order below)
 //   PlayerLoop.RunSeconds(s)      runs the frames of s seconds (30 a second)
@@ -73,7 +74,16 @@ namespace UnityEngine
         internal static float RealtimeSinceStartup => RealClock ? (float)s_clock.Elapsed.TotalSeconds : s_simRealtime;
 
         public static void RegisterScene(string name, Action build) => s_scenes[name] = build;
-        public static void RegisterPrefab(string name, Action<GameObject> fill) => Resources.s_prefabContent[name] = fill;
+
+        static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>();
+        public static void RegisterPrefab(string name, Action<GameObject> fill) => s_prefabs[name] = fill;
+
+        internal static void FillPrefab(GameObject prefab)
+        {
+            if (!s_prefabs.TryGetValue(prefab.name, out var fill)) return;
+            try { fill(prefab); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
 
         public static void LoadScene(string name)
         {

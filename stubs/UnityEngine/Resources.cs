@@ -1,12 +1,12 @@
 // Part of the stand-in for the Unity engine: Resources (the Resources folder) and AssetBundle. There is no art: a path
 // loads a blank placeholder prefab named after the path's last part, carrying the MonoBehaviour of that class name
-// when the game has one ("UIPanel/UIStore" carries UIStore); asked for another asset type (AudioClip, Material,
-// Texture, ...) it loads a blank asset of that type with that name, and asked for a component type, that component on
-// the prefab. When the caller gives no type (or Object), the game's asset folders say the type: Anim/ AnimationClip,
-// Audio/ AudioClip, Mat/ Material, Tex/ Texture2D, Modle/ and Model/ Mesh; other paths are prefabs. The same path loads
-// the same asset; what the player registered for a prefab's name (PlayerLoop.RegisterPrefab) is added to it when it
-// is loaded. A prefab is an asset, not in the scene (no Awake or Update) until it is Instantiate'd. Asset bundles
-// are files that are not there: CreateFromFile of a missing file returns null, and a bundle holds nothing.
+// when the game has one ("UIPanel/UIStore" carries UIStore) and what the player registered for that name
+// (PlayerLoop.RegisterPrefab); asked for another asset type (AudioClip, Material, Texture, ...) it loads a blank asset
+// of that type with that name, and asked for a component type, that component on the prefab. When the caller gives no
+// type (or Object), the game's asset folders say the type: Anim/ AnimationClip, Audio/ AudioClip, Mat/ Material,
+// Tex/ Texture2D, Modle/ and Model/ Mesh; other paths are prefabs. The same path loads the same asset. A prefab is an
+// asset, not in the scene (no Awake or Update) until it is Instantiate'd. Asset bundles are files that are not there:
+// CreateFromFile of a missing file returns null, and a bundle holds nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,8 +16,6 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<(string, Type), Object> s_cache = new Dictionary<(string, Type), Object>();
-        // what the player gives a prefab of that name beyond the placeholders (PlayerLoop.RegisterPrefab)
-        internal static readonly Dictionary<string, Action<GameObject>> s_prefabContent = new Dictionary<string, Action<GameObject>>();
 
         // the asset type a path holds when the caller does not say (by the top folder of the game's Resources)
         static readonly Dictionary<string, Type> s_folderTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
@@ -50,7 +48,7 @@ namespace UnityEngine
                 var script = Placeholders.ScriptNamed(name);
                 if (script != null) go.AddComponentInternal(script);
                 go.m_prefabScript = script;
-                if (s_prefabContent.TryGetValue(name, out var fill)) fill(go);
+                PlayerLoop.FillPrefab(go);
                 asset = go;
             }
             else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
