@@ -1,0 +1,90 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Sniper.Tests
+{
+    /// <summary>Jobs 13 to 17: mail, leaderboards, achievements, the daily login bonus and video rewards.</summary>
+    public class SocialTests
+    {
+        const string ToHomePage = "wait 0.3; click BtnTutorial; wait 6; ";
+
+        [Fact]
+        public void MailIsReadCollectedAndDeleted()
+        {
+            string serverData = Session.NewFolder();
+            string output = Session.Run(ToHomePage + "click Social/SocialBtn; wait 3; screen; "
+                + "click Grid/1; wait 2; click UIMailWindow(Clone)/Adapte_S/Container/Title Anchor/CrossBtn; wait 2; "
+                + "click Grid/2; wait 2; screen; click BtnCollect; wait 2; screen; click BtnConfirm; wait 2; click BtnDelete; wait 2; screen",
+                null, serverData);
+            string[] screens = output.Split("== ");
+            Assert.Contains("Subject: Season news", screens[1]);
+            Assert.Contains("Subject: A gift from the armoury", screens[1]);
+            Assert.Contains("Subject: Welcome, sniper!", screens[1]);
+            Assert.Contains("LabMailSubject: Welcome, sniper!", screens[2]);
+            Assert.Contains("GoodsNum: x200", screens[2]);
+            Assert.Contains("Coin/Label: 1000", screens[2]);
+            Assert.Contains("Coin/Label: 1200", screens[3]);
+            Assert.Contains("Subject: A gift from the armoury", screens[4]);
+            Assert.DoesNotContain("Welcome, sniper!", screens[4]);
+            Assert.DoesNotContain("Exception", output);
+            // the mail opened and closed is read on the server (State.MailState.mail_state_read)
+            JsonElement account = JsonDocument.Parse(File.ReadAllText(Path.Combine(serverData, "records.json")))
+                .RootElement.GetProperty("ById").EnumerateObject().Single().Value;
+            JsonElement gift = account.GetProperty("Mails").EnumerateArray().Single(m => m.GetProperty("Subject").GetString() == "A gift from the armoury");
+            Assert.Equal(1, gift.GetProperty("State").GetInt32());
+        }
+
+        [Fact]
+        public void LeaderboardListsThePlayersWithTheOwnRowAndTheLeagueAndAwardLists()
+        {
+            string output = Session.Run(ToHomePage + "click BG/SocialBtn; wait 2; screen; click BtnRankLeagueInfo; wait 2; screen; "
+                + "click AwardBtn; wait 2; screen");
+            string[] screens = output.Split("== ");
+            Assert.Contains("0/Child0/Child0/Ladder/ID: Hawkeye", screens[1]);
+            Assert.Matches(@"RankContainer/You/Ladder/ID: Guest\d+", screens[1]);
+            Assert.Contains("RankContainer/You/Ladder/Rank: 11", screens[1]);
+            Assert.Contains("CardLeagueInfo/Container/RankRange: No.1\n", screens[2]);
+            Assert.Contains("RankRange: No.11~100", screens[2]);
+            Assert.Contains("[UICrateInfo]", screens[3]);
+            Assert.Contains("Time/TimeTitle: Season ends in", screens[3]);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void MissionsShowTheirProgressAndAnUncompletedOneCannotBeClaimed()
+        {
+            string output = Session.Run(ToHomePage + "click PlayerInfo/InfoBtn; wait 2; click AchBtn; wait 2; screen; "
+                + "click Grid/0/Cell/CardMission/Container/ClaimBtn; wait 2");
+            Assert.Contains("Grid/0/Cell/CardMission/Container/MissionSplit/MissionName: Winner I", output);
+            Assert.Contains("Grid/0/Cell/CardMission/Container/MissionSplit/MissonProgress/ProgressNumber: 0/1", output);
+            Assert.Contains("MissionName: Bullseye I", output);
+            Assert.Contains("MissionName: Marksman I", output);
+            Assert.Contains("Grid/0/Cell/CardMission/Container/ClaimBtn (inactive)", output);
+            Assert.DoesNotContain("MSG_GET_ACH_REWARD_REQUEST", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void DailyBonusIsClaimedOnceAndVideosAreNotReady()
+        {
+            string output = Session.Run(ToHomePage + "click DailyBonusBtn; wait 2; screen; click BtnClaim; wait 2; click BtnConfirm; wait 2; "
+                + "screen; click BtnClaim; wait 2; click Tab 2; wait 2; screen");
+            string[] screens = output.Split("== ");
+            // the week's first card is what the claim gives
+            Assert.Contains("DailyBonus/Cell 1/CardDailyBonus/Child0/GoodsNum: x100", screens[1]);
+            Assert.Contains("DailyBonus/Cell 1/CardDailyBonus/Child0/DayFloor/Day: Day 1", screens[1]);
+            Assert.Matches(@"Cell 21/BtnClaim\n", screens[1]);
+            Assert.Contains("Cell 22/BtnAdDouble (inactive)", screens[1]);
+            Assert.Contains("Coin/Label: 1000", screens[1]);
+            Assert.Contains("Coin/Label: 1100", screens[2]);
+            Assert.Contains("Cell 21/BtnClaim (inactive)", screens[2]);
+            Assert.Single(Regex.Matches(output, "request 30 MSG_GET_DAILY_LOGIN_REWARD_REQUEST"));
+            Assert.Equal(3, Regex.Matches(screens[3], @"CardVideoReward/Container/BtnWatchVideo \(inactive\)").Count);
+            Assert.Contains("InfosMoney/Name: Free Coins", screens[3]);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
