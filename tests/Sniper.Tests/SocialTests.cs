@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using Sniper.ProtoBuf;
 using Xunit;
 
 namespace Sniper.Tests
@@ -86,5 +87,20 @@ namespace Sniper.Tests
             Assert.Contains("InfosMoney/Name: Free Coins", screens[3]);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void ClaimableMissionsComeFirstAndAClaimedOneGivesWayToTheNextOfItsChain()
+        {
+            var data = new PlayerComData();
+            data.UpdateGetAchStatusResponse(CCGetAchStatusResponse.CreateBuilder().AddAchStates(Ach(1, false)).AddAchStates(Ach(4, false))
+                .AddAchStates(Ach(6, true)).AddAchStates(Ach(7, false, State.AchState.Effective)).Build());
+            Assert.Equal(new[] { 6, 1, 4 }, data.AchIdStates);
+            data.SetAchReward(6, 7);     // what CardMission does on a claim, with AchCfg's m_NextId
+            Assert.Equal(new[] { 7, 1, 4 }, data.AchIdStates);
+            Assert.True(data.GetAchStateItem(6).m_Rewarded);
+        }
+
+        static CCAchState Ach(int id, bool completed, State.AchState state = State.AchState.Visual) =>
+            CCAchState.CreateBuilder().SetId(id).SetProgress(completed ? 3 : 0).SetCompleted(completed).SetRewarded(false).SetState((int)state).Build();
     }
 }
