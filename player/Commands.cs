@@ -26,8 +26,9 @@ public class Commands
         try {
             switch (words[0]) {
             case "click": {
-                GameObject go = Find(words[1]);
-                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + words[1]);
+                string path = string.Join(" ", words.Skip(1));   // the rest of the line: a path may hold spaces
+                GameObject go = Find(path);
+                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + path);
                 break;
             }
             case "press": {
@@ -107,21 +108,22 @@ public class Commands
         output.WriteLine("== " + Application.loadedLevelName);
         foreach (PanelBase panel in panels) {
             output.WriteLine("[" + panel.type + "] " + PathOf(panel.transform));
-            Show(panel.transform, panel.transform);
+            Show(panel.transform, panel.transform, panels);
         }
     }
 
-    void Show(Transform t, Transform panel)
+    /// <summary>An object's labels, sprites and clickable paths, then its children's (a panel listed on its own is shown there).</summary>
+    void Show(Transform t, Transform panel, List<PanelBase> panels)
     {
         if (!t.gameObject.activeInHierarchy) return;
         string path = PathOf(t).Substring(PathOf(panel).Length).TrimStart('/');
-        if (t != panel && Has<PanelBase>(t.gameObject) != null) return;
+        if (t != panel && panels.Contains(Has<PanelBase>(t.gameObject))) return;
         UILabel label = Has<UILabel>(t.gameObject);
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
         UISprite sprite = Has<UISprite>(t.gameObject);
         if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  sprite " + path + ": " + sprite.spriteName);
         if (t != panel && Clickable(t.gameObject)) output.WriteLine("  button " + PathOf(t));
-        foreach (Transform child in t) Show(child, panel);
+        foreach (Transform child in t) Show(child, panel, panels);
     }
 
     static bool Clickable(GameObject go)

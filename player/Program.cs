@@ -15,6 +15,7 @@ public static class Program
     {
         GameServer.Server server = StartServer();
         Scenes.Register();
+        Prefabs.Register();
         PlayerLoop.LoadScene(SceneNameUtil.LoadingScene);
 
         var commands = new BlockingCollection<string>();

@@ -15,6 +15,7 @@ public static class Scenes
         PlayerLoop.RegisterScene(SceneNameUtil.MainUIScene, () => {
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UIMainMenu);
             new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
+            new GameObject("UISceneMgr").AddComponent<UISceneMgr>();   // the 3D displays (weapon, crate, match field)
         });
     }
 

@@ -8,6 +8,9 @@
 //   PlayerLoop.PersistentDataPath overrides Application.persistentDataPath (else $SNIPER_DATA_PATH, else ~/.sniper)
 //   PlayerLoop.LogEnabled         Debug.Log and Debug.LogWarning on/off (errors and exceptions are always written)
 //   PlayerLoop.RegisterScene(name, build)  build creates the root objects of the scene called name
+//   PlayerLoop.RegisterPrefab(name, fill)  fill gives the placeholder prefab that Resources.Load makes for a path whose
+//                                 last part is name what its prefab file holds beyond the placeholder rules (scripts
+//                                 on children, Inspector values and arrays); it runs once, before any clone is made
 //   PlayerLoop.LoadScene(name)    loads a scene now (as Application.LoadLevel does at the end of a frame)
 //   PlayerLoop.Frame()            runs one frame (order below)
 //   PlayerLoop.RunSeconds(s)      runs the frames of s seconds (30 a second)
@@ -23,7 +26,7 @@
 //
 // One frame: time advances; input for the frame; Start of components not started yet; Update; due Invokes;
 // coroutines waiting on yield null / WaitForSeconds / AsyncOperation; animations advance (animation events);
-// LateUpdate; WaitForEndOfFrame coroutines; queued Destroys; a pending level load; PlayerPrefs written if changed.
+// Start of the components made since; LateUpdate; WaitForEndOfFrame coroutines; queued Destroys; a pending level load; PlayerPrefs written if changed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -71,6 +74,16 @@ namespace UnityEngine
         internal static float RealtimeSinceStartup => RealClock ? (float)s_clock.Elapsed.TotalSeconds : s_simRealtime;
 
         public static void RegisterScene(string name, Action build) => s_scenes[name] = build;
+
+        static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>();
+        public static void RegisterPrefab(string name, Action<GameObject> fill) => s_prefabs[name] = fill;
+
+        internal static void FillPrefab(GameObject prefab)
+        {
+            if (!s_prefabs.TryGetValue(prefab.name, out var fill)) return;
+            try { fill(prefab); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
 
         public static void LoadScene(string name)
         {
@@ -121,6 +134,7 @@ namespace UnityEngine
                 RunCoroutines(Phase.Update);
                 foreach (var a in s_animations.ToArray())
                     if (Object.Alive(a) && a.isActiveAndEnabled) a.Advance(s_deltaTime);
+                RunStarts();    // scripts made during Update and the coroutines start before this frame's LateUpdate
                 foreach (var mb in s_behaviours.ToArray())
                     if (CanUpdate(mb)) Messages.Call(mb, "LateUpdate");
                 s_phase = Phase.EndOfFrame;

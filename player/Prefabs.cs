@@ -1,0 +1,73 @@
+// What the game's prefab files would hold beyond what the placeholders make up by themselves (there are no prefab
+// files here): scripts on children that the code finds under a base type, Inspector values and arrays. Each entry
+// fills the placeholder prefab that Resources.Load makes under that name (PlayerLoop.RegisterPrefab).
+using System.Collections.Generic;
+using UnityEngine;
+using Sniper;
+
+public static class Prefabs
+{
+    public static void Register()
+    {
+        // The guns' names (GunBase.gunName, the Inspector's "Gun Name"), by prefab.
+        foreach (var gun in new[] { "MosinFinal:MosinFinal", "AWM:AWM", "DSG1:DSG", "M82A1:M82A1" }) {
+            string[] names = gun.Split(':');
+            PlayerLoop.RegisterPrefab(names[0], go => go.GetComponent<GunBase>().gunName = names[1]);
+        }
+
+        // The arsenal: the weapon shown and its properties, the equipped cards, then a shelf of cards for each item type.
+        PlayerLoop.RegisterPrefab("UIArsenal", go => {
+            Transform table = go.transform.Find("Adapte_S/ArsenalScrollView").GetChild(0);
+            var items = new List<PanelBase>();
+            items.Add(Part<UIArsenalProperties>(table, "Info1/Properties"));
+            var equipped = Part<UIArsenalEquipped>(table, "Info2/Equipped");
+            Add<CardWeaponEquiped>(equipped.transform, "Container/Grid/Cell 0/CardWeaponEquiped");
+            items.Add(equipped);
+            Item.ItemType[] shelves = { Item.ItemType.Gun, Item.ItemType.Sight, Item.ItemType.SupportPlate, Item.ItemType.Handle, Item.ItemType.Muzzle, Item.ItemType.Bullet };
+            for (int i = 0; i < shelves.Length; i++) {
+                var exhibit = Add<UIArsenalExhibit>(table, "Info" + (i + 3) + "/" + shelves[i]);
+                exhibit.ITEM_TYPE = shelves[i];
+                Add<CardWeaponArsenal>(exhibit.transform, "Container/Table/Cell 000/CardWeaponArenal");
+                items.Add(exhibit);
+            }
+            go.GetComponent<UIArsenal>().panelBase_Items = items.ToArray();
+        });
+
+        // Weapon cards with buttons beside the card (CardWeaponPopover's tUpgrade and tSelect): the card itself comes first.
+        PlayerLoop.RegisterPrefab("UIWeaponPopover1", go => Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Card/CardWeaponPopover"));
+        PlayerLoop.RegisterPrefab("UIWeaponPopover2", go => {
+            Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Cell 1/CardWeaponPopover");
+            Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Cell 2/CardWeaponPopover");
+        });
+        PlayerLoop.RegisterPrefab("UIBulletBase", go => Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Cell 1/CardWeaponPopover"));
+        PlayerLoop.RegisterPrefab("UIBulletPurchaseCom", go => Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Card/CardWeaponPopover"));
+    }
+
+    /// <summary>
+    /// A part of a panel that the code tells apart from the others by the scripts it holds: an object with T and its
+    /// bubbles (BubbleMgr) and no more (not a placeholder), its content a placeholder "Container" under it.
+    /// </summary>
+    static T Part<T>(Transform parent, string path) where T : Component
+    {
+        Transform part = parent.Find(path);
+        part.Find("Container");
+        part.gameObject.AddComponent<BubbleMgr>();
+        T script = part.gameObject.AddComponent<T>();
+        part.gameObject.isPlaceholder = false;
+        return script;
+    }
+
+    /// <summary>A card script (CardItem: its card is its first child's first child) whose other parts come after the card.</summary>
+    static T Card<T>(Transform parent, string path) where T : Component
+    {
+        Transform card = parent.Find(path);
+        card.Find("Card/Base");
+        return card.gameObject.AddComponent<T>();
+    }
+
+    /// <summary>The script T on the object at path under parent (placeholders make the missing objects).</summary>
+    static T Add<T>(Transform parent, string path) where T : Component
+    {
+        return parent.Find(path).gameObject.AddComponent<T>();
+    }
+}
