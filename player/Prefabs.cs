@@ -15,6 +15,9 @@ public static class Prefabs
             PlayerLoop.RegisterPrefab(names[0], go => go.GetComponent<GunBase>().gunName = names[1]);
         }
 
+        // The currency bar stays over the main menu's pages (DisableAllPanels leaves static panels).
+        PlayerLoop.RegisterPrefab("UITopInfo", go => go.GetComponent<UITopInfo>().isStatic = true);
+
         // The arsenal: the weapon shown and its properties, the equipped cards, then a shelf of cards for each item type.
         PlayerLoop.RegisterPrefab("UIArsenal", go => {
             Transform table = go.transform.Find("Adapte_S/ArsenalScrollView").GetChild(0);
@@ -31,6 +34,25 @@ public static class Prefabs
                 items.Add(exhibit);
             }
             go.GetComponent<UIArsenal>().panelBase_Items = items.ToArray();
+        });
+
+        // The store: its sections in UIStore.ItemUIType order down one table, each with the cards it repeats.
+        PlayerLoop.RegisterPrefab("UIStore", go => {
+            Transform table = go.transform.Find("Adapte_S/StoreScrollView/Table");
+            table.gameObject.AddComponent<TableStore>();
+            var daily = Part<UIStoreDaily>(table, "Info1/Daily");
+            Add<CardStoreSpecialOffer>(daily.transform, "Container/Daily/CardStoreSpecialOffer");
+            var superSale = Part<UIStoreSuperSale>(table, "Info2/SuperSale");
+            Add<CardSuperSale>(superSale.transform, "Container/SuperSaleScrollView/Grid/0/Cell/CardSuperSale");
+            var crates = Part<UIBattleFieldChest>(table, "Info3/Crates");
+            Add<CardStoreBox>(crates.transform, "Container/Card/CardStoreBox 1");
+            var bullets = Part<UIStoreBullet>(table, "Info4/Bullets");
+            Add<CardStoreBullet>(bullets.transform, "Container/Card/CardStoreBullet 1");
+            var coins = Part<UICoinPurchase>(table, "Info5/Coins");
+            Add<CardStoreCoin>(coins.transform, "Container/Cell/0");
+            var gems = Part<UICashPurchase>(table, "Info6/Gems");
+            Add<CardStoreGem>(gems.transform, "Container/Cell/0");
+            go.GetComponent<UIStore>().panelBase_ItemStore = new PanelBase[] { daily, superSale, crates, bullets, coins, gems };
         });
 
         // Weapon cards with buttons beside the card (CardWeaponPopover's tUpgrade and tSelect): the card itself comes first.

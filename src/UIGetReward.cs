@@ -68,7 +68,7 @@ public class UIGetReward : PanelBase
 
     public void OnDisanlePanel()
     {
-        base.OnEscapeKeyPressed();
+        UIMgr.Instance.DisablePanel(type, false);
     }
 
     private void InitGenerateButtons()

@@ -10,6 +10,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject m_gameObject;
+        internal bool m_prefabContent;    // put on a prefab by what the player registered (PlayerLoop.RegisterPrefab)
 
         public GameObject gameObject => m_gameObject;
         public Transform transform => m_gameObject?.m_transform;

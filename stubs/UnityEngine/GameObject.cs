@@ -61,7 +61,12 @@ namespace UnityEngine
 
         // ---- components ----
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type componentType) => AddComponentInternal(componentType);
+        public Component AddComponent(Type componentType)
+        {
+            var c = AddComponentInternal(componentType);
+            if (c != null) c.m_prefabContent = PlayerLoop.FillingPrefab;
+            return c;
+        }
 
         internal Component AddComponentInternal(Type t)
         {
@@ -94,8 +99,9 @@ namespace UnityEngine
         }
 
         /// <summary>The first component of that type; on a placeholder a missing concrete component is added, unless it is
-        /// the script of a prefab above (the missing content of a prefab holds no second copy of the prefab's own script:
-        /// a script that looks up its parents for it finds that one).</summary>
+        /// the script of a prefab above, or one that the player's registration put on an object above (the missing
+        /// content of a prefab holds no second copy of the prefab's own scripts: a script that looks up its parents for
+        /// one finds that one).</summary>
         public Component GetComponent(Type type)
         {
             var c = FindComponent(type);
@@ -106,7 +112,11 @@ namespace UnityEngine
         bool AncestorHas(Type type)
         {
             for (var p = m_transform.m_parent; p != null; p = p.m_parent)
+            {
                 if (p.m_gameObject.m_prefabScript != null && type.IsAssignableFrom(p.m_gameObject.m_prefabScript)) return true;
+                foreach (var c in p.m_gameObject.m_components)
+                    if (c.m_prefabContent && !c.m_destroyed && type.IsInstanceOfType(c)) return true;
+            }
             return false;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

@@ -78,11 +78,15 @@ namespace UnityEngine
         static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>();
         public static void RegisterPrefab(string name, Action<GameObject> fill) => s_prefabs[name] = fill;
 
+        internal static bool FillingPrefab;
+
         internal static void FillPrefab(GameObject prefab)
         {
             if (!s_prefabs.TryGetValue(prefab.name, out var fill)) return;
+            FillingPrefab = true;
             try { fill(prefab); }
             catch (Exception e) { Debug.LogException(e); }
+            finally { FillingPrefab = false; }
         }
 
         public static void LoadScene(string name)
