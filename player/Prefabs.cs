@@ -55,6 +55,12 @@ public static class Prefabs
             go.GetComponent<UIStore>().panelBase_ItemStore = new PanelBase[] { daily, superSale, crates, bullets, coins, gems };
         });
 
+        // Opening a crate: the card that shows each reward, with its three lines of information.
+        PlayerLoop.RegisterPrefab("UIOpenCrate", go => {
+            var card = Add<CardCrateReward>(go.transform, "Adapte_S/Anchor_Top/CardCrateReward");
+            card.list_TRewardInfos = new[] { card.tRewardInfo.Find("Info 1"), card.tRewardInfo.Find("Info 2"), card.tRewardInfo.Find("Info 3") };
+        });
+
         // Weapon cards with buttons beside the card (CardWeaponPopover's tUpgrade and tSelect): the card itself comes first.
         PlayerLoop.RegisterPrefab("UIWeaponPopover1", go => Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Card/CardWeaponPopover"));
         PlayerLoop.RegisterPrefab("UIWeaponPopover2", go => {

@@ -148,7 +148,8 @@ namespace GameServer
 
         /// <summary>
         /// 20: a timed crate in a slot. op 0 starts unlocking it (one at a time), op 1 opens it once unlocked,
-        /// op 2 opens it at once for its m_ImmediatelyOpenCost (scaled by the time left, as TimeBoxItem counts it).
+        /// op 2 unlocks it at once for its m_ImmediatelyOpenCost (scaled by the time left, as TimeBoxItem counts it):
+        /// the slot then holds the crate ready (unlocking, its time up: the client's state 100), to be opened by op 1.
         /// </summary>
         private static void TimeBox(Session s, byte[] body)
         {
@@ -182,10 +183,11 @@ namespace GameServer
                 return;
             }
             var response = CCHandleTimeBoxResponse.CreateBuilder().SetResult(Account.Ok).SetOpType(request.OpType);
-            if (op == State.BoxTimeOpenType.Open_Box_PrePare)
+            if (op == State.BoxTimeOpenType.Open_Box_PrePare || op == State.BoxTimeOpenType.Open_Box_Imm_Open)
             {
                 box.State = 2;
-                box.OpenTime = now;
+                // unlocked now; at once: as if the unlock had started its whole time ago (a second more for the clocks)
+                box.OpenTime = op == State.BoxTimeOpenType.Open_Box_PrePare ? now : now - UnlockTime(server, box) - 1000;
                 response.SetTimeBoxItem(ToItem(box));
             }
             else
