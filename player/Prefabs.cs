@@ -48,11 +48,11 @@ public static class Prefabs
             Add<CardStoreBox>(crates.transform, "Container/Card/CardStoreBox 1");
             var bullets = Part<UIStoreBullet>(table, "Info4/Bullets");
             Add<CardStoreBullet>(bullets.transform, "Container/Card/CardStoreBullet 1");
-            var coins = Part<UICoinPurchase>(table, "Info5/Coins");
-            Add<CardStoreCoin>(coins.transform, "Container/Cell/0");
-            var gems = Part<UICashPurchase>(table, "Info6/Gems");
+            var gems = Part<UICashPurchase>(table, "Info5/Gems");      // ItemUIType.Coin: the cash (gem) section
             Add<CardStoreGem>(gems.transform, "Container/Cell/0");
-            go.GetComponent<UIStore>().panelBase_ItemStore = new PanelBase[] { daily, superSale, crates, bullets, coins, gems };
+            var coins = Part<UICoinPurchase>(table, "Info6/Coins");    // ItemUIType.Gold: the gold (coin) section
+            Add<CardStoreCoin>(coins.transform, "Container/Cell/0");
+            go.GetComponent<UIStore>().panelBase_ItemStore = new PanelBase[] { daily, superSale, crates, bullets, gems, coins };
         });
 
         // Opening a crate: the card that shows each reward, with its three lines of information.

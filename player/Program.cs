@@ -63,6 +63,11 @@ public static class Program
         server.DataFile = Path.Combine(data, "records.json");
         server.NewClientVersion = Environment.GetEnvironmentVariable("SNIPER_SERVER_NEW_VERSION");
         server.ForceUpdate = Environment.GetEnvironmentVariable("SNIPER_SERVER_FORCE_UPDATE") == "1";
+        long n;   // the stand-in's own settings: a new account's currencies, the offers' and free crates' periods (seconds)
+        if (long.TryParse(Environment.GetEnvironmentVariable("SNIPER_SERVER_START_COINS"), out n)) server.StartCoins = n;
+        if (long.TryParse(Environment.GetEnvironmentVariable("SNIPER_SERVER_START_GEMS"), out n)) server.StartGems = n;
+        if (long.TryParse(Environment.GetEnvironmentVariable("SNIPER_SERVER_OFFER_PERIOD"), out n)) server.SpecialOfferPeriod = TimeSpan.FromSeconds(n);
+        if (long.TryParse(Environment.GetEnvironmentVariable("SNIPER_SERVER_FREE_CRATE_PERIOD"), out n)) server.FreeCratePeriod = TimeSpan.FromSeconds(n);
         server.LogRequests = PlayerLoop.LogEnabled = Environment.GetEnvironmentVariable("SNIPER_QUIET") != "1";
         server.Start();
         GameSetting.ServerHost = "127.0.0.1";

@@ -308,7 +308,7 @@ public class PanelBase : MonoBehaviour {
 
     public virtual void OnEscapeKeyPressed() {
         if (UIMgr.Instance.TopSubPanelType == type) {
-            UIMgr.Instance.DisablePanel(type);
+            UIMgr.Instance.DisablePanel(type, false);
         }
     }
 

@@ -141,6 +141,16 @@ public class PlayerComData
         {
             AccWinStatus.UpdateData(ccAccWinStatus);
         }
+        UpdateCratesUI();
+    }
+
+    /// <summary> 箱子栏 (UICratesPage) 按新的状态刷新: 领取的回应先更新了用户数据, 状态在后 </summary>
+    private static void UpdateCratesUI()
+    {
+        if (null != UIMgr.Instance)
+        {
+            UIMgr.Instance.UpdateUI();
+        }
     }
 
     public void UpdateCycleTimeRewardStatus(CCCycleTimeRewardStatus ccCycleTimeRewardStatus)
@@ -153,6 +163,7 @@ public class PlayerComData
         {
             CycleTimeRewardStatus.UpdateData(ccCycleTimeRewardStatus);
         }
+        UpdateCratesUI();
     }
 
     /// <summary> 开启拥有的宝箱 (CrateOpenMgr.currentOpenBoxItem) 的奖励 </summary>

@@ -264,7 +264,10 @@ namespace GameServer
         private static List<CfgRow> Draw(IEnumerable<CfgRow> rows, int count) =>
             rows.OrderBy(_ => Rng.Next()).Take(count).OrderBy(x => x.Id).ToList();
 
-        /// <summary>The offers as the client reads them (PlayerAssetData.UpdateStecialStatus: item id = config id, first price).</summary>
+        /// <summary>
+        /// The offers as the client reads them (PlayerAssetData.UpdateStecialStatus: item id = config id, an offer's item
+        /// number the number of goods, which CardStoreSpecialOffer shows for coins; first price).
+        /// </summary>
         public static CCStoreSpecialStatus SpecialStatus(Server server, Record r)
         {
             var b = CCStoreSpecialStatus.CreateBuilder().SetRefreshTime(r.OffersRefreshTime);
@@ -276,7 +279,7 @@ namespace GameServer
                 if (row == null) continue;
                 CfgItem price = box ? row.Item("m_Prices") ?? new CfgItem(0, 0, 0) : OfferPrice(row, offer.BuyCnt);
                 var state = CCStoreSpecialOfferState.CreateBuilder()
-                    .SetItem(Items.ToItem(box ? Items.StoreBox : Items.StoreSpecialOffer, id, 1))
+                    .SetItem(Items.ToItem(box ? Items.StoreBox : Items.StoreSpecialOffer, id, box ? 1 : row.Item("m_Goods")?.Num ?? 1))
                     .SetBuyCnt(offer.BuyCnt).SetQuality(Math.Max(1, row.Int("m_Quality", 1)))
                     .AddPrices(Items.ToItem(price.Type, price.Id, price.Num)).Build();
                 if (box) b.AddBoxStates(state); else b.AddSpecialOfferStates(state);
