@@ -15,8 +15,10 @@ public static class Prefabs
             PlayerLoop.RegisterPrefab(names[0], go => go.GetComponent<GunBase>().gunName = names[1]);
         }
 
-        // The currency bar stays over the main menu's pages (DisableAllPanels leaves static panels).
+        // The currency bar and the notice layer (currency particles, prompts) stay over the main menu's pages
+        // (DisableAllPanels leaves static panels).
         PlayerLoop.RegisterPrefab("UITopInfo", go => go.GetComponent<UITopInfo>().isStatic = true);
+        PlayerLoop.RegisterPrefab("UINotify", go => go.GetComponent<UINotify>().isStatic = true);
 
         // The arsenal: the weapon shown and its properties, the equipped cards, then a shelf of cards for each item type.
         PlayerLoop.RegisterPrefab("UIArsenal", go => {

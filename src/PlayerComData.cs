@@ -660,6 +660,8 @@ public class PlayerComData
         {
             User_Other_Show_RewardItems.Add(new RewardItem(rewardItems[i]));
         }
+        // 领奖界面关闭前, 开箱界面等着 (UIGetReward 关闭时 CrateOpenMgr.To_OnGetRewardWindowClose)
+        BaseMgr<CrateOpenMgr>.Instance.IsGetRewardWindowState = true;
         BaseMgr<PopWindowMgr>.Instance.Go_GetReward();
     }
     #endregion
