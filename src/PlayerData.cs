@@ -59,6 +59,10 @@ public class PlayerData : RWData
     {
         BaseItem.UpdateData(ccBaseData);
         OnChangeEquippedWeapon();
+        if (null != UIMgr.Instance)
+        {
+            UIMgr.Instance.UpdateUI();   // 金币, 钻石, 装备 (如装备武器的回复只带基础信息)
+        }
     }
 
     /// <summary>
