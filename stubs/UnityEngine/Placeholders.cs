@@ -2,7 +2,8 @@
 // Inspector wiring) that is not in this project. On a placeholder GameObject:
 //  - Transform.Find/FindChild of a missing path makes the missing children (empty placeholders, named by the path);
 //    Transform.GetChild of a missing index makes children up to it ("Child<i>");
-//  - GetComponent/GetComponentInChildren of a missing concrete component adds it to the object;
+//  - GetComponent/GetComponentInChildren of a missing concrete component adds it to the object (not a script that a
+//    prefab above holds at its root or by the player's registration, PlayerLoop.RegisterPrefab);
 //  - a MonoBehaviour added to it gets, before its Awake, what the Inspector would have wired: each public or
 //    [SerializeField] field (inherited ones too, [HideInInspector] ones not) left null that has a component type gets a
 //    placeholder child named after the field carrying that component (its GameObject for GameObject fields, its

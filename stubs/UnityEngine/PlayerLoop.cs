@@ -26,7 +26,8 @@
 //
 // One frame: time advances; input for the frame; Start of components not started yet; Update; due Invokes;
 // coroutines waiting on yield null / WaitForSeconds / AsyncOperation; animations advance (animation events);
-// Start of the components made since; LateUpdate; WaitForEndOfFrame coroutines; queued Destroys; a pending level load; PlayerPrefs written if changed.
+// Start of the components made since; LateUpdate; WaitForEndOfFrame coroutines; queued Destroys; a pending level
+// load; PlayerPrefs written if changed.
 using System;
 using System.Collections;
 using System.Collections.Generic;

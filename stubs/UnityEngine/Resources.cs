@@ -1,12 +1,12 @@
 // Part of the stand-in for the Unity engine: Resources (the Resources folder) and AssetBundle. There is no art: a path
 // loads a blank placeholder prefab named after the path's last part, carrying the MonoBehaviour of that class name
-// when the game has one ("UIPanel/UIStore" carries UIStore) and what the player registered for that name
-// (PlayerLoop.RegisterPrefab); asked for another asset type (AudioClip, Material, Texture, ...) it loads a blank asset
-// of that type with that name, and asked for a component type, that component on the prefab. When the caller gives no
-// type (or Object), the game's asset folders say the type: Anim/ AnimationClip, Audio/ AudioClip, Mat/ Material,
-// Tex/ Texture2D, Modle/ and Model/ Mesh; other paths are prefabs. The same path loads the same asset. A prefab is an
-// asset, not in the scene (no Awake or Update) until it is Instantiate'd. Asset bundles are files that are not there:
-// CreateFromFile of a missing file returns null, and a bundle holds nothing.
+// when the game has one ("UIPanel/UIStore" carries UIStore); asked for another asset type (AudioClip, Material,
+// Texture, ...) it loads a blank asset of that type with that name, and asked for a component type, that component on
+// the prefab. When the caller gives no type (or Object), the game's asset folders say the type: Anim/ AnimationClip,
+// Audio/ AudioClip, Mat/ Material, Tex/ Texture2D, Modle/ and Model/ Mesh; other paths are prefabs. The same path loads
+// the same asset. A prefab is an asset, not in the scene (no Awake or Update) until it is Instantiate'd. Asset bundles
+// are files that are not there: CreateFromFile of a missing file returns null, and a bundle holds nothing.
+// A prefab gets what the player registered for its name (PlayerLoop.RegisterPrefab) when it is made.
 using System;
 using System.Collections.Generic;
 using System.IO;
