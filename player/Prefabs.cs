@@ -26,13 +26,15 @@ public static class Prefabs
             var items = new List<PanelBase>();
             items.Add(Part<UIArsenalProperties>(table, "Info1/Properties"));
             var equipped = Part<UIArsenalEquipped>(table, "Info2/Equipped");
-            Add<CardWeaponEquiped>(equipped.transform, "Container/Grid/Cell 0/CardWeaponEquiped");
+            var equippedCard = Card<CardWeaponEquiped>(equipped.transform, "Container/Grid/Cell 0/CardWeaponEquiped");
+            equippedCard.buttonBase = OwnButton(equippedCard);
             items.Add(equipped);
             Item.ItemType[] shelves = { Item.ItemType.Gun, Item.ItemType.Sight, Item.ItemType.SupportPlate, Item.ItemType.Handle, Item.ItemType.Muzzle, Item.ItemType.Bullet };
             for (int i = 0; i < shelves.Length; i++) {
                 var exhibit = Add<UIArsenalExhibit>(table, "Info" + (i + 3) + "/" + shelves[i]);
                 exhibit.ITEM_TYPE = shelves[i];
-                Add<CardWeaponArsenal>(exhibit.transform, "Container/Table/Cell 000/CardWeaponArenal");
+                var card = Card<CardWeaponArsenal>(exhibit.transform, "Container/Table/Cell 000/CardWeaponArenal");
+                card.buttonBase = OwnButton(card);
                 items.Add(exhibit);
             }
             go.GetComponent<UIArsenal>().panelBase_Items = items.ToArray();
@@ -93,6 +95,13 @@ public static class Prefabs
         Transform card = parent.Find(path);
         card.Find("Card/Base");
         return card.gameObject.AddComponent<T>();
+    }
+
+    /// <summary>A card that is its own button (the object the placeholder rule made for its buttonBase field goes).</summary>
+    static ButtonBase OwnButton(Component card)
+    {
+        Object.DestroyImmediate(card.transform.Find("buttonBase").gameObject);
+        return card.gameObject.AddComponent<ButtonBase>();
     }
 
     /// <summary>The script T on the object at path under parent (placeholders make the missing objects).</summary>

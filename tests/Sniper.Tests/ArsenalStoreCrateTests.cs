@@ -6,7 +6,7 @@ namespace Sniper.Tests
     public class ArsenalStoreCrateTests
     {
         const string Home = "wait 0.3; click BtnTutorial; wait 6; ";
-        const string AwmCard = "click Gun/Container/Table/Cell 001/CardWeaponArenal/buttonBase; wait 2; ";
+        const string AwmCard = "click Gun/Container/Table/Cell 001/CardWeaponArenal; wait 2; ";
 
         /// <summary>What the last `screen` printed.</summary>
         static string Last(string output) => output.Substring(output.LastIndexOf("== "));
@@ -24,7 +24,7 @@ namespace Sniper.Tests
                 env: new[] { "SNIPER_QUIET", "1", "SNIPER_SERVER_START_COINS", "500" });
             Assert.DoesNotContain("Exception:", output);
             string shortOfCoins = output.Substring(0, output.LastIndexOf("== "));
-            Assert.Contains("Equipped/Container/Grid/Cell 0/CardWeaponEquiped/buttonBase/Child0/NameFloor/Name: AWM", shortOfCoins);
+            Assert.Contains("Equipped/Container/Grid/Cell 0/CardWeaponEquiped/Card/Base/NameFloor/Name: AWM", shortOfCoins);
             Assert.Contains("Coin/Label: 0", shortOfCoins);
             Assert.Contains("wenzi: NOT ENOUGH COINS", shortOfCoins);
             string upgraded = Last(output);
