@@ -6,6 +6,7 @@
 // Audio/ AudioClip, Mat/ Material, Tex/ Texture2D, Modle/ and Model/ Mesh; other paths are prefabs. The same path loads
 // the same asset. A prefab is an asset, not in the scene (no Awake or Update) until it is Instantiate'd. Asset bundles
 // are files that are not there: CreateFromFile of a missing file returns null, and a bundle holds nothing.
+// A prefab gets what the player registered for its name (PlayerLoop.RegisterPrefab) when it is made.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +48,7 @@ namespace UnityEngine
                 var script = Placeholders.ScriptNamed(name);
                 if (script != null) go.AddComponentInternal(script);
                 go.m_prefabScript = script;
+                PlayerLoop.FillPrefab(go);
                 asset = go;
             }
             else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
