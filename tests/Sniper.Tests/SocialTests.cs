@@ -71,8 +71,8 @@ namespace Sniper.Tests
         [Fact]
         public void DailyBonusIsClaimedOnceAndVideosAreNotReady()
         {
-            string output = Session.Run(ToHomePage + "click DailyBonusBtn; wait 2; screen; click BtnClaim; wait 2; click BtnConfirm; wait 2; "
-                + "screen; click BtnClaim; wait 2; click Tab 2; wait 2; screen");
+            string output = Session.Run(ToHomePage + "click DailyBonusBtn; wait 2; screen; click BtnClaim; wait 3; click BtnConfirm; wait 2; "
+                + "click DailyBonusBtn; wait 2; click Tab 1; wait 2; screen; click BtnClaim; wait 2; click Tab 2; wait 2; screen");
             string[] screens = output.Split("== ");
             // the week's first card is what the claim gives
             Assert.Contains("DailyBonus/Cell 1/CardDailyBonus/Child0/GoodsNum: x100", screens[1]);
