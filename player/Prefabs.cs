@@ -20,9 +20,10 @@ public static class Prefabs
             }
             prefab.GetComponent<UILevelSelect>().levelTableList = tables;
         });
-        // the stage screen's round score
-        PlayerLoop.RegisterPrefab("UISingleGame", prefab =>
-            prefab.transform.Find("Adapte_S/Anchor_Top/RoundScore").gameObject.AddComponent<RoundScoreSingle>());
+        // the round score of the stage screen and of the tutorial stage's
+        foreach (string screen in new[] { "UISingleGame", "UITutorial_Play" })
+            PlayerLoop.RegisterPrefab(screen, prefab =>
+                prefab.transform.Find("Adapte_S/Anchor_Top/RoundScore").gameObject.AddComponent<RoundScoreSingle>());
         // the sight model: the eye's place, then the centre of the lens in front of it (the aim direction)
         PlayerLoop.RegisterPrefab("Sight", prefab => {
             Transform model = prefab.transform.GetChild(0);

@@ -16,6 +16,10 @@ public static class Scenes
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UIMainMenu);
             new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
         });
+        PlayerLoop.RegisterScene(SceneNameUtil.TutorialMatch, () => {   // the tutorial match's rules and matching
+            UIRoot();
+            new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
+        });
         foreach (SceneNameUtil.SceneType type in System.Enum.GetValues(typeof(SceneNameUtil.SceneType)))
             PlayerLoop.RegisterScene(type.ToString(), BattleScene);
         Prefabs.Register();

@@ -49,6 +49,7 @@ namespace Sniper.Tutorial
             switch (step)
             {
                 case TutorialStep.tutorial_shoot:
+                    GameData.Instance().GameStateManager.GameMode = State.GameMode.Single;
                     UILoadingLogic.LoadToTutorialScene();
                     break;
                 case TutorialStep.tutorial_match:
