@@ -41,6 +41,7 @@ namespace GameServer
                 foreach (CCLevelItemData level in request.ItemDatasList)
                     r.StageStars[level.LevelId] = System.Math.Max(level.StarCnt, r.StageStars.TryGetValue(level.LevelId, out int had) ? had : 0);
             Account.Ack(s, Msg.MSG_UPDATE_SINGLE_LEVEL_ITEM_REQUEST);
+            if (r != null) Social.PushAchStatus(s, r);    // the stage-star missions count them
         }
 
         /// <summary>The player's play and match state for 600 (no match yet: none).</summary>

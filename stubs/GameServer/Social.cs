@@ -304,6 +304,12 @@ namespace GameServer
         private static CCGetAchStatusResponse AchStatus(Server server, Record r, bool push) =>
             CCGetAchStatusResponse.CreateBuilder().SetResult(Account.Ok).SetServerPush(push).AddRangeAchStates(AchStates(server, r)).Build();
 
+        /// <summary>
+        /// The achievements pushed to the client (which asks for them once, then keeps what the server pushes): after a
+        /// change of what they count (stage stars, matches, wins, shots) and after a claim.
+        /// </summary>
+        public static void PushAchStatus(Session s, Record r) => s.Send(Msg.MSG_GET_ACH_STATUS_RESPONSE, AchStatus(s.Server, r, true));
+
         /// <summary>32: collect a completed achievement's m_Rewards; the chain's next one is then pushed as shown.</summary>
         private static void AchReward(Session s, byte[] body)
         {
@@ -317,16 +323,16 @@ namespace GameServer
                 return;
             }
             r.AchRewarded.Add(request.AchId);
+            // its state now: done (Active) when the chain's next is shown, still shown (Visual) when it was the last
             var response = CCGetAchRewardResponse.CreateBuilder().SetResult(Account.Ok)
-                .SetAchState(CCAchState.CreateBuilder().SetId(state.Id).SetProgress(state.Progress).SetCompleted(true).SetRewarded(true)
-                    .SetState(state.State).Build());
+                .SetAchState(AchStates(s.Server, r).First(x => x.Id == request.AchId));
             foreach (CfgItem reward in s.Server.Tables["AchCfg"][request.AchId].Items("m_Rewards"))
             {
                 Items.Give(s.Server, r, reward.Type, reward.Id, reward.Num);
                 response.AddRitems(Items.Reward(reward.Type, reward.Id, reward.Num));
             }
             s.Send(Msg.MSG_GET_ACH_REWARD_RESPONSE, response.SetUserData(Proto.UserData(s.Server, r)).Build());
-            s.Send(Msg.MSG_GET_ACH_STATUS_RESPONSE, AchStatus(s.Server, r, true));
+            PushAchStatus(s, r);
         }
         #endregion
 

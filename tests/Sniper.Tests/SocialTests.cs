@@ -55,17 +55,24 @@ namespace Sniper.Tests
         }
 
         [Fact]
-        public void MissionsShowTheirProgressAndAnUncompletedOneCannotBeClaimed()
+        public void StageStarsCompleteAMissionWhoseClaimAddsItsRewardAndShowsTheNextWhileAnUncompletedOneCannotBeClaimed()
         {
-            string output = Session.Run(ToHomePage + "click PlayerInfo/InfoBtn; wait 2; click AchBtn; wait 2; screen; "
-                + "click Grid/0/Cell/CardMission/Container/ClaimBtn; wait 2");
-            Assert.Contains("Grid/0/Cell/CardMission/Container/MissionSplit/MissionName: Winner I", output);
-            Assert.Contains("Grid/0/Cell/CardMission/Container/MissionSplit/MissonProgress/ProgressNumber: 0/1", output);
-            Assert.Contains("MissionName: Bullseye I", output);
-            Assert.Contains("MissionName: Marksman I", output);
-            Assert.Contains("Grid/0/Cell/CardMission/Container/ClaimBtn (inactive)", output);
-            Assert.DoesNotContain("MSG_GET_ACH_REWARD_REQUEST", output);
-            Assert.DoesNotContain("Exception", output);
+            string output = Session.Run(Touches.Stage1 + Touches.Hit + Touches.Hit + Touches.Hit + Touches.Hit + Touches.Hit
+                + "click LeaveBtn; wait 4; click BG/HomeBtn; wait 2; click PlayerInfo/InfoBtn; wait 2; click AchBtn; wait 3; screen; "
+                + "click Grid/1/Cell/CardMission/Container/ClaimBtn; wait 2; click Grid/0/Cell/CardMission/Container/ClaimBtn; wait 3; screen");
+            string[] screens = Touches.Screens(output);
+            Assert.Contains("Grid/0/Cell/CardMission/Container/MissionSplit/MissionName: Marksman I\n", screens[1]);
+            Assert.Contains("Grid/0/Cell/CardMission/Container/MissionSplit/MissonProgress/ProgressNumber: 3/3", screens[1]);
+            Assert.Contains("Grid/0/Cell/CardMission/Container/ClaimBtn\n", screens[1]);
+            Assert.Contains("Grid/1/Cell/CardMission/Container/MissionSplit/MissionName: Winner I", screens[1]);
+            Assert.Contains("Grid/1/Cell/CardMission/Container/MissionSplit/MissonProgress/ProgressNumber: 0/1", screens[1]);
+            Assert.Contains("Grid/1/Cell/CardMission/Container/ClaimBtn (inactive)", screens[1]);
+            Assert.Contains("Coin/Label: 1000", screens[1]);
+            Assert.Single(Regex.Matches(output, "request 32 MSG_GET_ACH_REWARD_REQUEST"));
+            Assert.Contains("Coin/Label: 1100", screens[2]);
+            Assert.Contains("MissionName: Marksman II", screens[2]);
+            Assert.Contains("ProgressNumber: 3/30", screens[2]);
+            Assert.DoesNotContain("Marksman I\n", screens[2]);
         }
 
         [Fact]
