@@ -34,8 +34,9 @@ public class Commands
             case "press": {
                 GameObject go = Find(words[1]);
                 touchPos = new Vector2(float.Parse(words[2]), float.Parse(words[3]));
-                if (go != null) UICamera.Press(go, touchPos);
                 PlayerLoop.Touch(TouchPhase.Began, touchPos);
+                PlayerLoop.Frame();     // the finger is down in Input when NGUI sends the press, as in Unity's frame
+                if (go != null) UICamera.Press(go, touchPos);
                 break;
             }
             case "move":
@@ -129,7 +130,10 @@ public class Commands
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
         UISprite sprite = Has<UISprite>(t.gameObject);
         if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  sprite " + path + ": " + sprite.spriteName);
-        if (t != panel && Clickable(t.gameObject)) output.WriteLine("  button " + PathOf(t));
+        if (t != panel && Clickable(t.gameObject)) {
+            ButtonBase button = Has<ButtonBase>(t.gameObject);   // a game button that ignores clicks shows greyed
+            output.WriteLine("  button " + PathOf(t) + (button != null && !(button.enabled && button.isActive) ? " (inactive)" : ""));
+        }
         foreach (Transform child in t) Show(child, panel, panels);
     }
 

@@ -6,7 +6,6 @@ public static class Scenes
 {
     public static void Register()
     {
-        Prefabs();
         PlayerLoop.RegisterScene(SceneNameUtil.LoadingScene, () => {
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UILoadingLogic);
             var kept = new GameObject("SniperNetWork");   // kept across scenes (SniperNetWork's DontDestroyOnLoad)
@@ -18,6 +17,53 @@ public static class Scenes
             new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
             new GameObject("UISceneMgr").AddComponent<UISceneMgr>();   // the 3D displays (weapon, crate, match field)
         });
+        PlayerLoop.RegisterScene(SceneNameUtil.TutorialMatch, () => {   // the tutorial match's rules and matching
+            UIRoot();
+            new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
+        });
+        foreach (SceneNameUtil.SceneType type in System.Enum.GetValues(typeof(SceneNameUtil.SceneType)))
+            PlayerLoop.RegisterScene(type.ToString(), BattleScene);
+    }
+
+    /// <summary>A battle scene (single stages, the tutorial stage, matches): the UI root with the shoot area, the scene's
+    /// SceneInfo, and the GameMgr object with the children it and CameraCtl look up.</summary>
+    static void BattleScene()
+    {
+        GameObject ui = UIRoot();
+        GameObject shootArea = Child(Child(ui, "CamCtlWidget"), "CamCtlWidget");   // the touch area of the aim gesture
+        shootArea.AddComponent<ButtonBase>();
+        shootArea.AddComponent<GestureRecognitionShoot>();
+
+        var info = new GameObject("SceneInfo").AddComponent<SceneInfo>();   // both shooters face -z
+        info.playerPos = new[] { new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f) };
+        info.playerEulerAngle = new[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) };
+
+        var game = new GameObject("GameMgr");      // its children first: GameMgr's Awake moves the camera to the shooter
+        GameObject camera = Child(game, "MainCamera");
+        camera.tag = "MainCamera";
+        camera.transform.position = info.playerPos[0] + new Vector3(0f, Prefabs.EyeHeight, 0f);   // at the first shooter's eye
+        camera.AddComponent<Camera>();
+        camera.AddComponent<Animation>();
+        GameObject bulletCam = Child(camera, "BulletEffectCam");
+        bulletCam.AddComponent<Camera>();
+        bulletCam.AddComponent<BulletCamCtl>();
+        GameObject blurCam = Child(bulletCam, "MotionBlurCam");
+        blurCam.AddComponent<Camera>();
+        blurCam.AddComponent<MotionBlur>();
+        GameObject targets = Child(game, "Targets");
+        targets.transform.position = new Vector3(0f, Prefabs.EyeHeight, 0f);   // the targets stand at the shooters' eye height
+        targets.AddComponent<TargetsMgr>();
+        Child(game, "PlayerDir");
+        GameMgr mgr = game.AddComponent<GameMgr>();
+        mgr._animCurve1 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));   // Inspector curves
+        mgr._animCurve2 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
     }
 
     /// <summary>The UI root: UIRoot, its UICamera, UIMgr.</summary>
@@ -39,19 +85,5 @@ public static class Scenes
         GameObject panel = AssetsFileDataMgr.LoadUIAsset(type.ToString());
         panel.transform.parent = root.transform;
         panel.GetComponent<PanelBase>().type = type;
-    }
-
-    /// <summary>What the panel prefabs hold that the game's logic reads (set on the loaded prefab; instances copy it).
-    /// The main menu's pages and the notify overlay take no escape key of their own (UIMainMenu's handler, under them,
-    /// goes home or opens the exit prompt; a second escape reaches the handler that quits); the exit prompt is hidden
-    /// until shown and says what the second escape does.</summary>
-    static void Prefabs()
-    {
-        foreach (UIMgr.UIPanelType type in new[] { UIMgr.UIPanelType.UINotify, UIMgr.UIPanelType.UIHomePage, UIMgr.UIPanelType.UICratesPage,
-                UIMgr.UIPanelType.UITopInfo, UIMgr.UIPanelType.UIStore, UIMgr.UIPanelType.UIRank, UIMgr.UIPanelType.UILevelSelect })
-            Resources.Load<PanelBase>("UIPanel/" + type).isEscapeKey = false;
-        Transform exitGame = Resources.Load<GameObject>("UIPanel/UINotify").transform.Find("Container/Adapte_S/Anchor_Bottom/ExitGame");
-        exitGame.Find("Label").GetComponent<UILabel>().text = "Press back again to exit";
-        exitGame.gameObject.SetActive(false);
     }
 }
