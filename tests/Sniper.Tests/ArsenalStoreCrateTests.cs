@@ -5,7 +5,8 @@ namespace Sniper.Tests
     /// <summary>Jobs 10, 11 and 12 through the player: the arsenal, the store and the crates.</summary>
     public class ArsenalStoreCrateTests
     {
-        const string Home = "wait 0.3; click BtnTutorial; wait 6; ";
+        // to the home page, then escape closes the main menu's pop-ups of a first arrival (the rank award, the gift pack)
+        const string Home = "wait 0.3; click BtnTutorial; wait 6; key Escape; wait 1; key Escape; wait 1; ";
         const string AwmCard = "click Gun/Container/Table/Cell 001/CardWeaponArenal; wait 2; ";
 
         /// <summary>What the last `screen` printed.</summary>

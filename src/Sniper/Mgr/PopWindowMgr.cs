@@ -254,7 +254,7 @@ namespace Sniper.Mgr
 				public void Go_GetReward ()
 				{
 						if (!SceneNameUtil.IsLoading () && null != UIMgr.Instance) {
-								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIGetReward, UIMgr.UIPanelMode.SubPanel_NoCache);
+								UIMgr.Instance.EnablePanel (UIMgr.UIPanelType.UIGetReward);
 								getRewardPopoverStep = PopoverStep.None;
 						} else {
 								getRewardPopoverStep = PopoverStep.GetReward;
