@@ -102,10 +102,6 @@ public class UIHintSingle : UIHint {
         ClearAction();
 	}
 	
-	public override void UpdateVal() {
-		SetHintInfo();
-	}
-
 	public override void UpdateLanguage() {
 		
 	}
