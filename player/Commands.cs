@@ -26,8 +26,9 @@ public class Commands
         try {
             switch (words[0]) {
             case "click": {
-                GameObject go = Find(string.Join(" ", words.Skip(1)));    // the rest of the line: paths may hold spaces
-                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + words[1]);
+                string path = string.Join(" ", words.Skip(1));   // the rest of the line: a path may hold spaces
+                GameObject go = Find(path);
+                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + path);
                 break;
             }
             case "press": {
@@ -76,11 +77,18 @@ public class Commands
         return 0;
     }
 
-    /// <summary>The object at PATH: a full path from a scene root, or the one active object whose path ends with it.</summary>
+    /// <summary>The object at PATH: a full path from a scene root, or the one active object whose path ends with it
+    /// (PATH#N: the N-th of several, in the order `screen` lists them).</summary>
     public GameObject Find(string path)
     {
         var all = new List<Transform>();
         foreach (GameObject root in PlayerLoop.RootObjects) Collect(root.transform, all);
+        int hash = path.LastIndexOf('#'), nth;
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) {
+            string end = "/" + path.Substring(0, hash);
+            var several = all.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith(end)).ToList();
+            if (nth >= 1 && nth <= several.Count) return several[nth - 1].gameObject;
+        }
         Transform exact = all.FirstOrDefault(t => PathOf(t) == path);
         if (exact != null) return exact.gameObject;
         var matches = all.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path)).ToList();
@@ -108,21 +116,25 @@ public class Commands
         output.WriteLine("== " + Application.loadedLevelName);
         foreach (PanelBase panel in panels) {
             output.WriteLine("[" + panel.type + "] " + PathOf(panel.transform));
-            Show(panel.transform, panel.transform);
+            Show(panel.transform, panel.transform, panels);
         }
     }
 
-    void Show(Transform t, Transform panel)
+    /// <summary>An object's labels, sprites and clickable paths, then its children's (a panel listed on its own is shown there).</summary>
+    void Show(Transform t, Transform panel, List<PanelBase> panels)
     {
         if (!t.gameObject.activeInHierarchy) return;
         string path = PathOf(t).Substring(PathOf(panel).Length).TrimStart('/');
-        if (t != panel && Has<PanelBase>(t.gameObject) != null) return;
+        if (t != panel && panels.Contains(Has<PanelBase>(t.gameObject))) return;
         UILabel label = Has<UILabel>(t.gameObject);
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
         UISprite sprite = Has<UISprite>(t.gameObject);
         if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  sprite " + path + ": " + sprite.spriteName);
-        if (t != panel && Clickable(t.gameObject)) output.WriteLine("  button " + PathOf(t));
-        foreach (Transform child in t) Show(child, panel);
+        if (t != panel && Clickable(t.gameObject)) {
+            ButtonBase button = Has<ButtonBase>(t.gameObject);   // a game button that ignores clicks shows greyed
+            output.WriteLine("  button " + PathOf(t) + (button != null && !(button.enabled && button.isActive) ? " (inactive)" : ""));
+        }
+        foreach (Transform child in t) Show(child, panel, panels);
     }
 
     static bool Clickable(GameObject go)

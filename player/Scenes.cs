@@ -6,8 +6,6 @@ public static class Scenes
 {
     public static void Register()
     {
-        global::Prefabs.Register();     // before the prefabs are first loaded
-        Prefabs();
         PlayerLoop.RegisterScene(SceneNameUtil.LoadingScene, () => {
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UILoadingLogic);
             var kept = new GameObject("SniperNetWork");   // kept across scenes (SniperNetWork's DontDestroyOnLoad)
@@ -18,6 +16,10 @@ public static class Scenes
             ScenePanel(UIRoot(), UIMgr.UIPanelType.UIMainMenu);
             new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
             new GameObject("UISceneMgr").AddComponent<UISceneMgr>();   // the 3D displays (weapon, crate, match field)
+        });
+        PlayerLoop.RegisterScene(SceneNameUtil.TutorialMatch, () => {   // the tutorial match's rules and matching
+            UIRoot();
+            new GameObject("TutorialCtrl").AddComponent<Sniper.Tutorial.TutorialCtrl>();
         });
         foreach (SceneNameUtil.SceneType type in System.Enum.GetValues(typeof(SceneNameUtil.SceneType)))
             PlayerLoop.RegisterScene(type.ToString(), BattleScene);
@@ -39,17 +41,9 @@ public static class Scenes
         var game = new GameObject("GameMgr");      // its children first: GameMgr's Awake moves the camera to the shooter
         GameObject camera = Child(game, "MainCamera");
         camera.tag = "MainCamera";
-        camera.transform.position = info.playerPos[0] + new Vector3(0f, global::Prefabs.EyeHeight, 0f);   // at the first shooter's eye
+        camera.transform.position = info.playerPos[0] + new Vector3(0f, Prefabs.EyeHeight, 0f);   // at the first shooter's eye
         camera.AddComponent<Camera>();
-        Animation cameraAnimation = camera.AddComponent<Animation>();
-        foreach (string gun in new[] { "MosinFinal", "AWM", "DSG1", "M82A1" }) {   // the standing view of each gun: at the eye
-            var stand = new AnimationClip { legacy = true };
-            foreach (string axis in new[] { "x", "y", "z" }) {
-                stand.SetCurve("", typeof(Transform), "localPosition." + axis, new AnimationCurve(new Keyframe(0f, axis == "y" ? global::Prefabs.EyeHeight : 0f, 0f, 0f)));
-                stand.SetCurve("", typeof(Transform), "localEulerAngles." + axis, new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f)));
-            }
-            cameraAnimation.AddClip(stand, gun + "_StandCameraState");
-        }
+        camera.AddComponent<Animation>();
         GameObject bulletCam = Child(camera, "BulletEffectCam");
         bulletCam.AddComponent<Camera>();
         bulletCam.AddComponent<BulletCamCtl>();
@@ -57,7 +51,7 @@ public static class Scenes
         blurCam.AddComponent<Camera>();
         blurCam.AddComponent<MotionBlur>();
         GameObject targets = Child(game, "Targets");
-        targets.transform.position = new Vector3(0f, global::Prefabs.EyeHeight, 0f);   // the targets stand at the shooters' eye height
+        targets.transform.position = new Vector3(0f, Prefabs.EyeHeight, 0f);   // the targets stand at the shooters' eye height
         targets.AddComponent<TargetsMgr>();
         Child(game, "PlayerDir");
         GameMgr mgr = game.AddComponent<GameMgr>();
@@ -91,19 +85,5 @@ public static class Scenes
         GameObject panel = AssetsFileDataMgr.LoadUIAsset(type.ToString());
         panel.transform.parent = root.transform;
         panel.GetComponent<PanelBase>().type = type;
-    }
-
-    /// <summary>What the panel prefabs hold that the game's logic reads (set on the loaded prefab; instances copy it).
-    /// The main menu's pages and the notify overlay take no escape key of their own (UIMainMenu's handler, under them,
-    /// goes home or opens the exit prompt; a second escape reaches the handler that quits); the exit prompt is hidden
-    /// until shown and says what the second escape does.</summary>
-    static void Prefabs()
-    {
-        foreach (UIMgr.UIPanelType type in new[] { UIMgr.UIPanelType.UINotify, UIMgr.UIPanelType.UIHomePage, UIMgr.UIPanelType.UICratesPage,
-                UIMgr.UIPanelType.UITopInfo, UIMgr.UIPanelType.UIStore, UIMgr.UIPanelType.UIRank, UIMgr.UIPanelType.UILevelSelect })
-            Resources.Load<PanelBase>("UIPanel/" + type).isEscapeKey = false;
-        Transform exitGame = Resources.Load<GameObject>("UIPanel/UINotify").transform.Find("Container/Adapte_S/Anchor_Bottom/ExitGame");
-        exitGame.Find("Label").GetComponent<UILabel>().text = "Press back again to exit";
-        exitGame.gameObject.SetActive(false);
     }
 }

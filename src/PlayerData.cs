@@ -59,6 +59,10 @@ public class PlayerData : RWData
     {
         BaseItem.UpdateData(ccBaseData);
         OnChangeEquippedWeapon();
+        if (null != UIMgr.Instance)
+        {
+            UIMgr.Instance.UpdateUI();   // 金币, 钻石, 装备 (如装备武器的回复只带基础信息)
+        }
     }
 
     /// <summary>
@@ -111,7 +115,7 @@ public class PlayerData : RWData
     }
 
     /// <summary>
-    /// 本地先改名字和/或头像 (State.AlterBaseInfoFlag), 服务器的回复随后更新
+    /// 本地先改名字和/或头像 (State.AlterBaseInfoFlag) 并刷新界面, 服务器的回复随后更新
     /// </summary>
     public void AlterBaseInfoAlter(string name, int avatarId, State.AlterBaseInfoFlag flag)
     {
@@ -127,6 +131,10 @@ public class PlayerData : RWData
         if (Sniper.Tutorial.TutorialInfoMgr.GetTutorialStep() == Sniper.Tutorial.TutorialStep.tutorial_alter_name)
         {
             Sniper.Tutorial.TutorialInfoMgr.CompleteTutorial(Sniper.Tutorial.TutorialStep.tutorial_alter_name);
+        }
+        if (null != UIMgr.Instance)
+        {
+            UIMgr.Instance.UpdateUI();
         }
     }
 

@@ -56,11 +56,14 @@ namespace GameServer
             AddMail(r, "Season news", "The weekly leaderboard closes every Monday. Climb the ranks to win a crate.");
         }
 
+        /// <summary>A mail; its id is its sending time in milliseconds (CardMail shows the id / 1000 as the send time).</summary>
         public static void AddMail(Record r, string subject, string content, params Thing[] attachments)
         {
+            long id = Math.Max(Proto.Now, r.NextMailId);
+            r.NextMailId = id + 1;
             r.Mails.Add(new Mail
             {
-                Id = r.NextMailId++, Subject = subject, Content = content, SenderName = "Sniper HQ",
+                Id = id, Subject = subject, Content = content, SenderName = "Sniper HQ",
                 Attachments = attachments.ToList(), ValidEnd = Proto.Now + 30 * Day,
             });
         }
@@ -301,6 +304,12 @@ namespace GameServer
         private static CCGetAchStatusResponse AchStatus(Server server, Record r, bool push) =>
             CCGetAchStatusResponse.CreateBuilder().SetResult(Account.Ok).SetServerPush(push).AddRangeAchStates(AchStates(server, r)).Build();
 
+        /// <summary>
+        /// The achievements pushed to the client (which asks for them once, then keeps what the server pushes): after a
+        /// change of what they count (stage stars, matches, wins, shots) and after a claim.
+        /// </summary>
+        public static void PushAchStatus(Session s, Record r) => s.Send(Msg.MSG_GET_ACH_STATUS_RESPONSE, AchStatus(s.Server, r, true));
+
         /// <summary>32: collect a completed achievement's m_Rewards; the chain's next one is then pushed as shown.</summary>
         private static void AchReward(Session s, byte[] body)
         {
@@ -314,16 +323,16 @@ namespace GameServer
                 return;
             }
             r.AchRewarded.Add(request.AchId);
+            // its state now: done (Active) when the chain's next is shown, still shown (Visual) when it was the last
             var response = CCGetAchRewardResponse.CreateBuilder().SetResult(Account.Ok)
-                .SetAchState(CCAchState.CreateBuilder().SetId(state.Id).SetProgress(state.Progress).SetCompleted(true).SetRewarded(true)
-                    .SetState(state.State).Build());
+                .SetAchState(AchStates(s.Server, r).First(x => x.Id == request.AchId));
             foreach (CfgItem reward in s.Server.Tables["AchCfg"][request.AchId].Items("m_Rewards"))
             {
                 Items.Give(s.Server, r, reward.Type, reward.Id, reward.Num);
                 response.AddRitems(Items.Reward(reward.Type, reward.Id, reward.Num));
             }
             s.Send(Msg.MSG_GET_ACH_REWARD_RESPONSE, response.SetUserData(Proto.UserData(s.Server, r)).Build());
-            s.Send(Msg.MSG_GET_ACH_STATUS_RESPONSE, AchStatus(s.Server, r, true));
+            PushAchStatus(s, r);
         }
         #endregion
 

@@ -8,9 +8,13 @@
 //   PlayerLoop.PersistentDataPath overrides Application.persistentDataPath (else $SNIPER_DATA_PATH, else ~/.sniper)
 //   PlayerLoop.LogEnabled         Debug.Log and Debug.LogWarning on/off (errors and exceptions are always written)
 //   PlayerLoop.RegisterScene(name, build)  build creates the root objects of the scene called name
-//   PlayerLoop.RegisterPrefab(name, build)  build adds to the placeholder prefab of that name (Resources.Load's last path
-//                                 part) the content its prefab file would hold that placeholders cannot make (Inspector
-//                                 arrays and values, scripts on children)
+//   PlayerLoop.RegisterPrefab(name, fill)  fill gives the placeholder prefab that Resources.Load makes for a path whose
+//                                 last part is name what its prefab file holds beyond the placeholder rules (scripts
+//                                 on children, Inspector values and arrays); it runs once, before any clone is made;
+//                                 registrations under one name add up
+//   PlayerLoop.RegisterPrefabLacks(script, scripts)  the prefab carrying that script holds none of those scripts: the
+//                                 placeholders of its content never make them up (a script asking its parents for
+//                                 one finds none, as in the prefab)
 //   PlayerLoop.LoadScene(name)    loads a scene now (as Application.LoadLevel does at the end of a frame)
 //   PlayerLoop.Frame()            runs one frame (order below)
 //   PlayerLoop.RunSeconds(s)      runs the frames of s seconds (30 a second)
@@ -27,7 +31,8 @@
 //
 // One frame: time advances; input for the frame; Start of components not started yet; Update; due Invokes;
 // coroutines waiting on yield null / WaitForSeconds / AsyncOperation; animations advance (animation events);
-// LateUpdate; WaitForEndOfFrame coroutines; queued Destroys; a pending level load; PlayerPrefs written if changed.
+// Start of the components made since; LateUpdate; WaitForEndOfFrame coroutines; queued Destroys; a pending level
+// load; PlayerPrefs written if changed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,12 +82,23 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => s_scenes[name] = build;
 
         static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>();
-        public static void RegisterPrefab(string name, Action<GameObject> build) => s_prefabs[name] = build;
-        internal static void BuildPrefab(GameObject prefab)
+        public static void RegisterPrefab(string name, Action<GameObject> fill) =>
+            s_prefabs[name] = s_prefabs.TryGetValue(name, out var before) ? before + fill : fill;
+
+        internal static bool FillingPrefab;
+
+        static readonly Dictionary<Type, Type[]> s_prefabLacks = new Dictionary<Type, Type[]>();
+        public static void RegisterPrefabLacks(Type prefabScript, params Type[] scripts) => s_prefabLacks[prefabScript] = scripts;
+        internal static bool PrefabLacks(Type prefabScript, Type script) =>
+            s_prefabLacks.TryGetValue(prefabScript, out var lacks) && lacks.Any(t => t.IsAssignableFrom(script));
+
+        internal static void FillPrefab(GameObject prefab)
         {
-            if (!s_prefabs.TryGetValue(prefab.m_name, out var build)) return;
-            try { build(prefab); }
+            if (!s_prefabs.TryGetValue(prefab.name, out var fill)) return;
+            FillingPrefab = true;
+            try { fill(prefab); }
             catch (Exception e) { Debug.LogException(e); }
+            finally { FillingPrefab = false; }
         }
 
         public static void LoadScene(string name)
@@ -134,6 +150,7 @@ namespace UnityEngine
                 RunCoroutines(Phase.Update);
                 foreach (var a in s_animations.ToArray())
                     if (Object.Alive(a) && a.isActiveAndEnabled) a.Advance(s_deltaTime);
+                RunStarts();    // scripts made during Update and the coroutines start before this frame's LateUpdate
                 foreach (var mb in s_behaviours.ToArray())
                     if (CanUpdate(mb)) Messages.Call(mb, "LateUpdate");
                 s_phase = Phase.EndOfFrame;
