@@ -433,12 +433,13 @@ namespace GameServer
 
         private static float Round3(double v) => (float)(Math.Round(v * 1000, MidpointRounding.AwayFromZero) / 1000);
 
-        /// <summary>The bot's next shot: an outcome drawn (a middling shooter: mostly 7 to 9), a point in that ring, and three aims closing on it.</summary>
+        /// <summary>The bot's next shot: an outcome drawn (a middling shooter: mostly 7 to 9; none in a player's first match), a point in that ring, and three aims closing on it.</summary>
         private static void PlanBot(Room room, long at)
         {
             Random rng = Of(room.Server).Rng;
             int roll = rng.Next(100);
             int ring = roll < 15 ? 10 : roll < 40 ? 9 : roll < 65 ? 8 : roll < 85 ? 7 : roll < 95 ? 6 : -1;
+            if (room.Record?.Matches == 0) ring = -1;   // a player's first match, the tutorial's ("You won your first match!"): it misses
             CCTargetProperties rings = room.Scene != null && room.Scene.TargetPropertiesCount > 0 ? room.Scene.GetTargetProperties(0) : null;
             float cx = rings?.Center.X ?? 0, cy = rings?.Center.Y ?? 0;
             double inner = 0, outer = 0.05;

@@ -81,7 +81,8 @@ namespace Sniper.Tutorial
         public static void CompleteTutorialMatchStep(TutorialMatchStep step)
         {
             matchStep = step + 1;
-            OnCompleteStep(TutorialStep.tutorial_match, step.ToString(), matchStep >= TutorialMatchStep.none);
+            // done once the match begins: its result screen already leads to the crate tutorial (UIGameResult)
+            OnCompleteStep(TutorialStep.tutorial_match, step.ToString(), matchStep >= TutorialMatchStep.back_mainMenu);
         }
         #endregion
 
