@@ -5,6 +5,4 @@ using UnityEngine;
 /// </summary>
 public class MotionBlur : MonoBehaviour
 {
-    /// <summary> 模糊程度 </summary>
-    public float blurAmount = 0.8f;
 }

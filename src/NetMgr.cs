@@ -52,11 +52,6 @@ public class NetMgr : BaseNetMgr
         get { return m_NetQualityMgr; }
     }
 
-    public SendMsgHandle M_SendMsgHandle
-    {
-        get { return m_SendMsgHandle; }
-    }
-
     public ConnectState M_ConnectState
     {
         get { return (ConnectState)Interlocked.CompareExchange(ref m_ConnectResult, 0, 0); }

@@ -21,11 +21,6 @@ public class NetQualityMgr
         get { return delay; }
     }
 
-    public NetQualityState M_NetQualityState
-    {
-        get { return netQualityState; }
-    }
-
     public void Reset()
     {
         delay = -1;

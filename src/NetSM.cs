@@ -209,11 +209,6 @@ public class NetSM
 
         private Step step = Step.WaitResponse;
 
-        public Step CurStep
-        {
-            get { return step; }
-        }
-
         public override void Enter()
         {
             base.Enter();

@@ -49,11 +49,6 @@ public class TargetMoveBase : MonoBehaviour
         get { return m_goTarget; }
     }
 
-    public bool IsMoving
-    {
-        get { return m_bMoving; }
-    }
-
     void Awake()
     {
         Init();
@@ -109,15 +104,6 @@ public class TargetMoveBase : MonoBehaviour
     public void StopMove()
     {
         m_bMoving = false;
-    }
-
-    /// <summary>
-    /// 按给定的运动时间摆放靶子(恢复对局时使用)
-    /// </summary>
-    public void SetMoveTime(float moveTime)
-    {
-        m_fMoveTime = moveTime;
-        TargetMovType();
     }
 
     void Update()

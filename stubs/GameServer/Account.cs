@@ -259,17 +259,6 @@ namespace GameServer
             s.Send(Msg.MSG_GET_THIRD_TOKEN_RESPONSE, CCGetThirdTokenResponse.CreateBuilder().SetResult(Ok).SetTokenValidTime(CodeValidMillis).Build());
         }
 
-        /// <summary>The code last issued for this address (to any account), if it is still valid.</summary>
-        public static string IssuedCode(Server server, string address)
-        {
-            lock (server.Sync)
-            {
-                ThirdCode code = server.Records.ById.Values.Select(x => x.PendingCode)
-                    .FirstOrDefault(c => c != null && c.Address == address && c.ValidUntil >= Proto.Now);
-                return code?.Code;
-            }
-        }
-
         private static bool CodeMatches(Record r, CCThirdAccountItem item)
         {
             ThirdCode code = r.PendingCode;

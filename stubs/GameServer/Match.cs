@@ -212,7 +212,7 @@ namespace GameServer
             int move = moveTypes.Count > 0 ? rng.Next(moveTypes.Count) : 0;
             bool moving = move < moveTypes.Count && moveTypes[move] != 0;
             room.Start = CCPVPStartData.CreateBuilder()
-                .SetAiSendDataInternal((int)BotAimStep).SetInitPosOff(0)
+                .SetAiSendDataInternal((int)BotAimStep).SetInitPosOff(arena.Int("m_TargetInitOffset"))
                 .SetTargetId(targets.Count > 0 ? targets[rng.Next(targets.Count)] : 1)
                 .SetCarrierId(carriers.Count > 0 ? carriers[rng.Next(carriers.Count)] : 1)
                 .SetMoveSpeed(moving && move < speeds.Count ? speeds[move] / 100f : 0f)
@@ -620,7 +620,7 @@ namespace GameServer
             room.Result = CCGameResultStatus.CreateBuilder().SetState(state).SetReason((int)reason).SetAuthorId(author)
                 .AddRangeRewardItems(rewards).SetPlayerArenaTotalCup(rec.Cup).SetPlayerArenaCurGainCup(gain)
                 .SetOpponArenaTotalCup(Math.Max(0, room.BotCup + botGain)).SetOpponArenaCurGainCup(botGain)
-                .SetNextBoxQuaGe1WinTimes(0).SetUserData(Proto.UserData(server, r)).SetArenaStatus(ArenaStatus(server, r)).Build();
+                .SetUserData(Proto.UserData(server, r)).SetArenaStatus(ArenaStatus(server, r)).Build();
             // the bot asks for a rematch when it did not win, and agrees to one then
             room.BotRematch = State.RematchState.RematchNone;
             server.Log("room " + arena.Id + " for " + r.Id + " over: " + (state == 0 ? "win" : state == 1 ? "loss" : "draw")

@@ -219,7 +219,7 @@ namespace GameServer
         #region player info
         private static CCContestStatisStatus Stats(Record r)
         {
-            return CCContestStatisStatus.CreateBuilder().SetAllCnt(r?.Matches ?? 0).SetWinCnt(r?.Wins ?? 0).SetWinStreak(0).SetMaxWinStreak(0)
+            return CCContestStatisStatus.CreateBuilder().SetAllCnt(r?.Matches ?? 0).SetWinCnt(r?.Wins ?? 0)
                 .SetRoundModeEnterTotalTimes(r?.Matches ?? 0).SetRoundModeWinTotalTimes(r?.Wins ?? 0)
                 .SetRoundModeHitCenterTimes(r?.CenterHits ?? 0).SetRoundModeTotalShootTimes(r?.Shots ?? 0)
                 .SetCwStatStatus(CCCWStatStatus.CreateBuilder().SetCwRoundModeEnterTotalTimes(r?.Matches ?? 0)

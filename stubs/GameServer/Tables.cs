@@ -30,7 +30,6 @@ namespace GameServer
                 long.Parse(p[2], CultureInfo.InvariantCulture), p.Length > 3 ? int.Parse(p[3], CultureInfo.InvariantCulture) : 0);
         }
 
-        public Thing ToThing() => new Thing(Type, Id, Num);
     }
 
     /// <summary>One row, its cells by column name.</summary>

@@ -2,7 +2,7 @@
 // device info, client version, billing, Unity Ads, Facebook link, local notifications, Flurry analytics,
 // rating and store upgrade. Nothing here reaches a store, an ad network or Facebook:
 // billing answers unpaid, ads are never ready and a Facebook link never signs in, unless a test's own call
-// sets PurchasePaid, UnityAdsReady or FacebookAccountId; the other calls are recorded in the public lists and logged.
+// sets PurchasePaid, UnityAdsReady or FacebookAccountId; the other calls are logged.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -41,19 +41,8 @@ public class Platform
     public static string FacebookToken = null;
     #endregion
 
-    #region what the game asked for
-    public static readonly List<string> BillingSkus = new List<string>();
     /// <summary> Paid purchases the game has not yet certified (PurchaseCertifySucess consumes them) </summary>
     public static readonly List<string> PendingPurchases = new List<string>();
-    public static readonly List<string> CertifiedPurchases = new List<string>();
-    public static readonly List<string> NotificationAlarms = new List<string>();
-    public static bool NotificationStatus = true;
-    public static readonly List<string> FlurryEvents = new List<string>();
-    public static int FacebookLinkCount = 0;
-    public static int UnityAdsShowCount = 0;
-    public static int RatingCount = 0;
-    public static int UpgradeClientVersionCount = 0;
-    #endregion
 
     private const string PackageName = "com.sniper.standin";
 
@@ -107,7 +96,6 @@ public class Platform
     /// </summary>
     public static void Billing(string sku)
     {
-        BillingSkus.Add(sku);
         if (!PurchasePaid)
         {
             Debug.Log("[Platform] Billing " + sku + ": not paid");
@@ -132,10 +120,7 @@ public class Platform
     public static void PurchaseCertifySucess(string productId)
     {
         Debug.Log("[Platform] PurchaseCertifySucess " + productId);
-        if (PendingPurchases.Remove(productId))
-        {
-            CertifiedPurchases.Add(productId);
-        }
+        PendingPurchases.Remove(productId);
     }
 
     private static void DeliverPurchase(string sku)
@@ -174,7 +159,6 @@ public class Platform
     /// <summary> Shows a video ad; when one is ready it is watched to the end and the listener is called </summary>
     public static void ShowUnityAds()
     {
-        UnityAdsShowCount++;
         if (!UnityAdsReady)
         {
             Debug.Log("[Platform] ShowUnityAds: not ready");
@@ -204,7 +188,6 @@ public class Platform
     /// </summary>
     public static void FacebookLink(Action<bool, string, string> callback)
     {
-        FacebookLinkCount++;
         bool signedIn = !string.IsNullOrEmpty(FacebookAccountId);
         Debug.Log("[Platform] FacebookLink: " + (signedIn ? "signed in " + FacebookAccountId : "not signed in"));
         if (callback != null)
@@ -219,38 +202,25 @@ public class Platform
     public static void SetNotificationAlarm(string notificationInfo)
     {
         Debug.Log("[Platform] SetNotificationAlarm " + (notificationInfo ?? "(clear)"));
-        if (notificationInfo == null)
-        {
-            NotificationAlarms.Clear();
-        }
-        else
-        {
-            NotificationAlarms.Add(notificationInfo);
-        }
     }
 
     public static void SetNotificationStatus(bool isOn)
     {
         Debug.Log("[Platform] SetNotificationStatus " + isOn);
-        NotificationStatus = isOn;
     }
 
     public static void FlurryLogEventMap(string titleID, string nameID, string value)
     {
-        string flurryEvent = titleID + "/" + nameID + "/" + value;
-        Debug.Log("[Platform] Flurry " + flurryEvent);
-        FlurryEvents.Add(flurryEvent);
+        Debug.Log("[Platform] Flurry " + titleID + "/" + nameID + "/" + value);
     }
 
     public static void Rating()
     {
-        RatingCount++;
         Debug.Log("[Platform] Rating");
     }
 
     public static void UpgradeClientVersion()
     {
-        UpgradeClientVersionCount++;
         Debug.Log("[Platform] UpgradeClientVersion");
     }
     #endregion

@@ -49,13 +49,6 @@ namespace Google.ProtocolBuffers
             return This;
         }
 
-        /// <summary>Unsets a singular field or empties a repeated one.</summary>
-        protected TBuilder Clear(int index)
-        {
-            Writable().Values[index] = null;
-            return This;
-        }
-
         /// <summary>Appends to a repeated field.</summary>
         protected TBuilder Add<T>(int index, T value)
         {

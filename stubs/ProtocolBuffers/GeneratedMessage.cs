@@ -160,7 +160,6 @@ namespace Google.ProtocolBuffers
         }
 
         /// <summary>The message with every field unset.</summary>
-        public static TMessage DefaultInstance => DefaultOf<TMessage>.Instance;
 
         public static TBuilder CreateBuilder() => new TBuilder();
 

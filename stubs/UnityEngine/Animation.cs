@@ -33,7 +33,6 @@ namespace UnityEngine
             m_curves.RemoveAll(c => c.Path == relativePath && c.Type == type && c.Property == propertyName);
             if (curve != null) m_curves.Add((relativePath, type, propertyName, curve));
         }
-        public void ClearCurves() => m_curves.Clear();
         internal override Object CloneAsset()
         {
             var c = (AnimationClip)base.CloneAsset();

@@ -13,13 +13,10 @@ namespace UnityEngine
         float m_startedAt = float.NegativeInfinity;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool isPlaying => clip != null && (loop ? m_startedAt > float.NegativeInfinity : Time.time - m_startedAt < clip.length);
         public void Play() => m_startedAt = Time.time;
         public void Stop() => m_startedAt = float.NegativeInfinity;
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
-
-    public class AudioListener : Behaviour { }
 }

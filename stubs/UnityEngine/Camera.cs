@@ -23,7 +23,6 @@ namespace UnityEngine
         public static Camera main => PlayerLoop.FindObjects(typeof(Camera), false).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.CompareTag("MainCamera"));
 
         // camera space: x right, y up, z forward (distance in front of the camera); viewport: 0..1 across the screen
-        Vector3 ToCamera(Vector3 world) => Quaternion.Inverse(transform.rotation) * (world - transform.position);
         Vector3 FromCamera(Vector3 local) => transform.position + transform.rotation * local;
         float TanHalfFov => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
@@ -33,20 +32,7 @@ namespace UnityEngine
             if (orthographic) return new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, v.z);
             return new Vector3(nx * TanHalfFov * aspect * v.z, ny * TanHalfFov * v.z, v.z);
         }
-        Vector3 CameraToViewport(Vector3 c)
-        {
-            if (orthographic) return new Vector3((c.x / (orthographicSize * aspect) + 1) / 2, (c.y / orthographicSize + 1) / 2, c.z);
-            float z = Math.Abs(c.z) < 1e-7f ? 1e-7f : c.z;
-            return new Vector3((c.x / (z * TanHalfFov * aspect) + 1) / 2, (c.y / (z * TanHalfFov) + 1) / 2, c.z);
-        }
         static Vector3 ScreenToViewport(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
-        static Vector3 ViewportToScreen(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-
-        /// <summary>z of the point is its distance in front of the camera.</summary>
-        public Vector3 ViewportToWorldPoint(Vector3 v) => FromCamera(ViewportToCamera(v));
-        public Vector3 WorldToViewportPoint(Vector3 p) => CameraToViewport(ToCamera(p));
-        public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(ScreenToViewport(p));
-        public Vector3 WorldToScreenPoint(Vector3 p) => ViewportToScreen(WorldToViewportPoint(p));
 
         /// <summary>The ray from the near plane through that screen point.</summary>
         public Ray ScreenPointToRay(Vector3 p)

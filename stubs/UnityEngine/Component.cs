@@ -88,11 +88,9 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => PlayerLoop.StopCoroutines(this, c => c.m_methodName == methodName);
         public void StopCoroutine(IEnumerator routine) => PlayerLoop.StopCoroutines(this, c => c.m_routine == routine);
         public void StopCoroutine(Coroutine routine) => PlayerLoop.StopCoroutines(this, c => c == routine);
-        public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this, c => true);
 
         // ---- invokes (game time, Time.time) ----
-        public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
+        public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time);
         public void CancelInvoke() => PlayerLoop.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => PlayerLoop.CancelInvokes(this, methodName);
         public bool IsInvoking() => PlayerLoop.IsInvoking(this, null);

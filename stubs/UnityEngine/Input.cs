@@ -25,7 +25,6 @@ namespace UnityEngine
         static bool s_fingerDown;
         static Vector2 s_lastPos;
         static Touch[] s_touches = new Touch[0];
-        static bool s_mouseDown, s_mouseHeld, s_mouseUp;
 
         internal static void QueueTouch(TouchPhase phase, Vector2 position) { lock (s_lock) s_touchQueue.Enqueue((phase, position)); }
         internal static void QueueKey(KeyCode key) { lock (s_lock) s_pendingKeys.Add(key); }
@@ -36,7 +35,6 @@ namespace UnityEngine
             {
                 s_touchQueue.Clear(); s_pendingKeys.Clear(); s_down.Clear(); s_up.Clear();
                 s_fingerDown = false; s_lastPos = Vector2.zero; s_touches = new Touch[0];
-                s_mouseDown = s_mouseHeld = s_mouseUp = false;
             }
         }
 
@@ -48,22 +46,18 @@ namespace UnityEngine
                 s_down = new HashSet<KeyCode>(s_pendingKeys);
                 s_pendingKeys.Clear();
 
-                s_mouseDown = s_mouseUp = false;
                 if (s_touchQueue.Count > 0)
                 {
                     var (phase, pos) = s_touchQueue.Dequeue();
                     var delta = s_fingerDown && phase != TouchPhase.Began ? pos - s_lastPos : Vector2.zero;
                     s_touches = new[] { new Touch { fingerId = 0, position = pos, deltaPosition = delta, deltaTime = Time.unscaledDeltaTime, tapCount = 1, phase = phase } };
                     bool down = phase == TouchPhase.Began || phase == TouchPhase.Moved || phase == TouchPhase.Stationary;
-                    s_mouseDown = down && !s_fingerDown || phase == TouchPhase.Began;
-                    s_mouseUp = !down && s_fingerDown;
                     s_fingerDown = down;
                     s_lastPos = pos;
                 }
                 else if (s_fingerDown)
                     s_touches = new[] { new Touch { fingerId = 0, position = s_lastPos, deltaTime = Time.unscaledDeltaTime, tapCount = 1, phase = TouchPhase.Stationary } };
                 else s_touches = new Touch[0];
-                s_mouseHeld = s_fingerDown;
             }
         }
 
@@ -71,9 +65,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => s_touches[index];
 
         public static Vector3 mousePosition => new Vector3(s_lastPos.x, s_lastPos.y, 0);
-        public static bool GetMouseButton(int button) => button == 0 && s_mouseHeld;
-        public static bool GetMouseButtonDown(int button) => button == 0 && s_mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && s_mouseUp;
 
         public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
         public static bool GetKey(KeyCode key) => s_down.Contains(key);

@@ -22,7 +22,6 @@ namespace UnityEngine
             set { if (this is Component c && c.m_gameObject != null) c.m_gameObject.m_name = value; else m_name = value ?? ""; }
         }
 
-        public int GetInstanceID() => m_id;
 
         internal static bool Alive(Object o) => (object)o != null && !o.m_destroyed;
 

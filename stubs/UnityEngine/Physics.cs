@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: Physics.Raycast against the colliders' shapes (BoxCollider, SphereCollider,
+// Part of the stand-in for the Unity engine: Physics.Raycast against the colliders' shapes (BoxCollider,
 // placed by their Transform's position, rotation and scale), layers and layer masks, Rigidbody (inert).
 using System;
 using System.Collections.Generic;
@@ -106,32 +106,6 @@ namespace UnityEngine
             hit.point = world;
             hit.distance = Vector3.Distance(origin, world);
             hit.normal = t.TransformDirection(Transform.SafeDivide(n, t.lossyScale)).normalized;
-            return true;
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-
-        internal override bool Intersect(Vector3 origin, Vector3 dir, out RaycastHit hit)
-        {
-            hit = default;
-            var t = transform;
-            Vector3 c = t.TransformPoint(center);
-            Vector3 s = t.lossyScale;
-            float r = Math.Abs(radius) * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-            Vector3 oc = origin - c;
-            float b = Vector3.Dot(oc, dir), q = oc.sqrMagnitude - r * r;
-            if (q <= 0) return false;                  // starts inside
-            float disc = b * b - q;
-            if (disc < 0) return false;
-            float dist = -b - (float)Math.Sqrt(disc);
-            if (dist < 0) return false;
-            hit.point = origin + dir * dist;
-            hit.distance = dist;
-            hit.normal = (hit.point - c).normalized;
             return true;
         }
     }

@@ -73,7 +73,7 @@ namespace UnityEngine
         enum Phase { Idle, Update, EndOfFrame }
         static Phase s_phase = Phase.Idle;
 
-        class InvokeEntry { public MonoBehaviour mb; public string method; public float at; public float repeat; public bool cancelled; }
+        class InvokeEntry { public MonoBehaviour mb; public string method; public float at; public bool cancelled; }
 
         public static IEnumerable<GameObject> RootObjects => s_roots.Where(Object.Alive).ToArray();
 
@@ -524,8 +524,8 @@ namespace UnityEngine
         }
 
         // ---- invokes ----
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat) =>
-            s_invokes.Add(new InvokeEntry { mb = mb, method = method, at = s_time + delay, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay) =>
+            s_invokes.Add(new InvokeEntry { mb = mb, method = method, at = s_time + delay });
 
         internal static void CancelInvokes(MonoBehaviour mb, string method)
         {
@@ -543,7 +543,7 @@ namespace UnityEngine
             {
                 if (e.cancelled || e.mb.m_destroyed) { e.cancelled = true; continue; }
                 if (s_time < e.at - 1e-5f) continue;
-                if (e.repeat > 0) e.at += e.repeat; else if (e.repeat == 0) e.at = s_time + 1e-4f; else e.cancelled = true;
+                e.cancelled = true;
                 var m = Messages.Find(e.mb.GetType(), e.method);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + e.mb.GetType().Name + "." + e.method + " couldn't be called."); e.cancelled = true; continue; }
                 Messages.Invoke(e.mb, m, null);

@@ -48,8 +48,6 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) { lock (s_lock) return Data.Strings.TryGetValue(key, out var v) ? v : defaultValue; }
         public static bool HasKey(string key) { lock (s_lock) { var d = Data; return d.Ints.ContainsKey(key) || d.Floats.ContainsKey(key) || d.Strings.ContainsKey(key); } }
-        public static void DeleteKey(string key) { lock (s_lock) { Remove(Data, key); s_dirty = true; } }
-        public static void DeleteAll() { lock (s_lock) { s_store = new Store(); s_dirty = true; } }
         public static void Save() { lock (s_lock) { s_dirty = true; Flush(); } }
 
         internal static void Flush()

@@ -12,7 +12,6 @@ namespace UnityEngine
             get => PlayerLoop.s_timeScale;
             set => PlayerLoop.s_timeScale = value < 0 ? 0 : value;
         }
-        public static int frameCount => PlayerLoop.s_frameCount;
         /// <summary>Seconds since start (the real clock; with PlayerLoop.RealClock off, the frames' simulated time).</summary>
         public static float realtimeSinceStartup => PlayerLoop.RealtimeSinceStartup;
     }

@@ -131,7 +131,6 @@ namespace UnityEngine
 
         public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount => m_children.Count;
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 
         /// <summary>The child at that index; on a placeholder, missing children up to that index are made.</summary>
         public Transform GetChild(int index)

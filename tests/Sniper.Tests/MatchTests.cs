@@ -18,7 +18,7 @@ namespace Sniper.Tests
             string shots = string.Concat(Enumerable.Repeat("; press CamCtlWidget/CamCtlWidget 400 300; wait 2; release; wait 1.5", 21));
             string output = Session.Run("wait 0.3; click BtnTutorial; wait 6; click BattleBtn; wait 2; "
                 + "click Child0/Child0/Container/MatchField/Entrance/BtnEntranceFee; wait 2; screen; wait 10; "
-                + "click BtnSocial; click ScrollView Emoji/Grid/Child0; wait 2; screen" + shots + "; wait 5; screen; "
+                + "click BtnSocial; click ScrollView Emoji/Grid/Child0; wait 2; screen" + shots + "; expect over: (win|loss|draw); wait 9; screen; "
                 + "click BtnLeave; wait 9; screen");
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("[UIMatching]", output);

@@ -14,14 +14,14 @@ namespace Sniper.ProtoBuf
         public CCUserAccount() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public string Token { get { return Get<string>(1); } } public bool HasToken { get { return Has(1); } }
+        public string Token { get { return Get<string>(1); } }
         public CCThirdAccountInfo ThirdAccount { get { return Get<CCThirdAccountInfo>(2); } } public bool HasThirdAccount { get { return Has(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCUserAccount, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetToken(string value) { return Set(1, value); } public Builder ClearToken() { return Clear(1); }
-            public Builder SetThirdAccount(CCThirdAccountInfo value) { return Set(2, value); } public Builder ClearThirdAccount() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetToken(string value) { return Set(1, value); }
+            public Builder SetThirdAccount(CCThirdAccountInfo value) { return Set(2, value); }
         }
     }
 
@@ -32,14 +32,14 @@ namespace Sniper.ProtoBuf
         public CCThirdAccountInfo() : base(Fields) { }
 
         public string SocialId { get { return Get<string>(0); } } public bool HasSocialId { get { return Has(0); } }
-        public string MailAddr { get { return Get<string>(1); } } public bool HasMailAddr { get { return Has(1); } }
-        public string PhoneNo { get { return Get<string>(2); } } public bool HasPhoneNo { get { return Has(2); } }
+        public string MailAddr { get { return Get<string>(1); } }
+        public string PhoneNo { get { return Get<string>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCThirdAccountInfo, Builder>
         {
-            public Builder SetSocialId(string value) { return Set(0, value); } public Builder ClearSocialId() { return Clear(0); }
-            public Builder SetMailAddr(string value) { return Set(1, value); } public Builder ClearMailAddr() { return Clear(1); }
-            public Builder SetPhoneNo(string value) { return Set(2, value); } public Builder ClearPhoneNo() { return Clear(2); }
+            public Builder SetSocialId(string value) { return Set(0, value); }
+            public Builder SetMailAddr(string value) { return Set(1, value); }
+            public Builder SetPhoneNo(string value) { return Set(2, value); }
         }
     }
 
@@ -51,15 +51,14 @@ namespace Sniper.ProtoBuf
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
         public int Type { get { return Get<int>(1); } } public bool HasType { get { return Has(1); } }
-        public int SubType { get { return Get<int>(2); } } public bool HasSubType { get { return Has(2); } }
-        public string Token { get { return Get<string>(3); } } public bool HasToken { get { return Has(3); } }
+        public string Token { get { return Get<string>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCThirdAccountItem, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetType(int value) { return Set(1, value); } public Builder ClearType() { return Clear(1); }
-            public Builder SetSubType(int value) { return Set(2, value); } public Builder ClearSubType() { return Clear(2); }
-            public Builder SetToken(string value) { return Set(3, value); } public Builder ClearToken() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetType(int value) { return Set(1, value); }
+            public Builder SetSubType(int value) { return Set(2, value); }
+            public Builder SetToken(string value) { return Set(3, value); }
         }
     }
 
@@ -74,8 +73,8 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCLinkThirdAccountRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCThirdAccountItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCThirdAccountItem value) { return Set(1, value); }
         }
     }
 
@@ -86,15 +85,15 @@ namespace Sniper.ProtoBuf
             Field.Message<CCLinkThirdRewardStatus>(3, "link_third_reward_status"));
         public CCLinkThirdAccountResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } } public bool HasUserAccount { get { return Has(1); } }
-        public CCLinkThirdRewardStatus LinkThirdRewardStatus { get { return Get<CCLinkThirdRewardStatus>(2); } } public bool HasLinkThirdRewardStatus { get { return Has(2); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } }
+        public CCLinkThirdRewardStatus LinkThirdRewardStatus { get { return Get<CCLinkThirdRewardStatus>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCLinkThirdAccountResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); } public Builder ClearUserAccount() { return Clear(1); }
-            public Builder SetLinkThirdRewardStatus(CCLinkThirdRewardStatus value) { return Set(2, value); } public Builder ClearLinkThirdRewardStatus() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); }
+            public Builder SetLinkThirdRewardStatus(CCLinkThirdRewardStatus value) { return Set(2, value); }
         }
     }
 
@@ -109,8 +108,8 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCRestoreAccountRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCThirdAccountItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCThirdAccountItem value) { return Set(1, value); }
         }
     }
 
@@ -121,15 +120,15 @@ namespace Sniper.ProtoBuf
             Field.Message<CCBaseData>(3, "base_data"));
         public CCRestoreAccountResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } } public bool HasUserAccount { get { return Has(1); } }
-        public CCBaseData BaseData { get { return Get<CCBaseData>(2); } } public bool HasBaseData { get { return Has(2); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } }
+        public CCBaseData BaseData { get { return Get<CCBaseData>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCRestoreAccountResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); } public Builder ClearUserAccount() { return Clear(1); }
-            public Builder SetBaseData(CCBaseData value) { return Set(2, value); } public Builder ClearBaseData() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); }
+            public Builder SetBaseData(CCBaseData value) { return Set(2, value); }
         }
     }
 
@@ -140,14 +139,14 @@ namespace Sniper.ProtoBuf
         public CCGetThirdTokenRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public bool IsLink { get { return Get<bool>(1); } } public bool HasIsLink { get { return Has(1); } }
+        public bool IsLink { get { return Get<bool>(1); } }
         public CCThirdAccountItem Item { get { return Get<CCThirdAccountItem>(2); } } public bool HasItem { get { return Has(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetThirdTokenRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetIsLink(bool value) { return Set(1, value); } public Builder ClearIsLink() { return Clear(1); }
-            public Builder SetItem(CCThirdAccountItem value) { return Set(2, value); } public Builder ClearItem() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetIsLink(bool value) { return Set(1, value); }
+            public Builder SetItem(CCThirdAccountItem value) { return Set(2, value); }
         }
     }
 
@@ -157,13 +156,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Int64(2, "token_valid_time"));
         public CCGetThirdTokenResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public long TokenValidTime { get { return Get<long>(1); } } public bool HasTokenValidTime { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public long TokenValidTime { get { return Get<long>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetThirdTokenResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetTokenValidTime(long value) { return Set(1, value); } public Builder ClearTokenValidTime() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetTokenValidTime(long value) { return Set(1, value); }
         }
     }
 
@@ -177,7 +176,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCSyncUserAccountRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -187,13 +186,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCUserAccount>(2, "user_account"));
         public CCSyncUserAccountResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } } public bool HasUserAccount { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCSyncUserAccountResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); } public Builder ClearUserAccount() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); }
         }
     }
 
@@ -207,7 +206,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGainLinkThirdAccountRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -217,11 +216,11 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"));
         public CCGainLinkThirdAccountRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCGainLinkThirdAccountRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
+            public Builder SetResult(int value) { return Set(0, value); }
         }
     }
 
@@ -235,7 +234,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCLinkThirdRewardStatus, Builder>
         {
-            public Builder SetFbRewardState(int value) { return Set(0, value); } public Builder ClearFbRewardState() { return Clear(0); }
+            public Builder SetFbRewardState(int value) { return Set(0, value); }
         }
     }
 
@@ -248,14 +247,14 @@ namespace Sniper.ProtoBuf
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
         public string Name { get { return Get<string>(1); } } public bool HasName { get { return Has(1); } }
         public int AvatarId { get { return Get<int>(2); } } public bool HasAvatarId { get { return Has(2); } }
-        public int OpFlag { get { return Get<int>(3); } } public bool HasOpFlag { get { return Has(3); } }
+        public int OpFlag { get { return Get<int>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCUpdateBaseInfoRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetName(string value) { return Set(1, value); } public Builder ClearName() { return Clear(1); }
-            public Builder SetAvatarId(int value) { return Set(2, value); } public Builder ClearAvatarId() { return Clear(2); }
-            public Builder SetOpFlag(int value) { return Set(3, value); } public Builder ClearOpFlag() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetName(string value) { return Set(1, value); }
+            public Builder SetAvatarId(int value) { return Set(2, value); }
+            public Builder SetOpFlag(int value) { return Set(3, value); }
         }
     }
 
@@ -265,13 +264,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCBaseData>(2, "base_data"));
         public CCUpdateBaseInfoResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCBaseData BaseData { get { return Get<CCBaseData>(1); } } public bool HasBaseData { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCBaseData BaseData { get { return Get<CCBaseData>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCUpdateBaseInfoResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetBaseData(CCBaseData value) { return Set(1, value); } public Builder ClearBaseData() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetBaseData(CCBaseData value) { return Set(1, value); }
         }
     }
 
@@ -294,14 +293,14 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCSimpleUserData, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetName(string value) { return Set(1, value); } public Builder ClearName() { return Clear(1); }
-            public Builder SetCup(long value) { return Set(2, value); } public Builder ClearCup() { return Clear(2); }
-            public Builder SetLv(int value) { return Set(3, value); } public Builder ClearLv() { return Clear(3); }
-            public Builder SetExp(long value) { return Set(4, value); } public Builder ClearExp() { return Clear(4); }
-            public Builder SetAvatarId(int value) { return Set(5, value); } public Builder ClearAvatarId() { return Clear(5); }
-            public Builder SetSocialId(string value) { return Set(6, value); } public Builder ClearSocialId() { return Clear(6); }
-            public Builder SetRegionId(int value) { return Set(7, value); } public Builder ClearRegionId() { return Clear(7); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetName(string value) { return Set(1, value); }
+            public Builder SetCup(long value) { return Set(2, value); }
+            public Builder SetLv(int value) { return Set(3, value); }
+            public Builder SetExp(long value) { return Set(4, value); }
+            public Builder SetAvatarId(int value) { return Set(5, value); }
+            public Builder SetSocialId(string value) { return Set(6, value); }
+            public Builder SetRegionId(int value) { return Set(7, value); }
         }
     }
 
@@ -312,12 +311,12 @@ namespace Sniper.ProtoBuf
         public CCGetUserInfoRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public string TgtId { get { return Get<string>(1); } } public bool HasTgtId { get { return Has(1); } }
+        public string TgtId { get { return Get<string>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetUserInfoRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetTgtId(string value) { return Set(1, value); } public Builder ClearTgtId() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetTgtId(string value) { return Set(1, value); }
         }
     }
 
@@ -329,21 +328,21 @@ namespace Sniper.ProtoBuf
             Field.Int32(5, "cur_match_rank"), Field.Int32(6, "last_match_rank"));
         public CCGetUserInfoResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCSimpleUserData SUserData { get { return Get<CCSimpleUserData>(1); } } public bool HasSUserData { get { return Has(1); } }
-        public CCContestStatisStatus CStatisStatus { get { return Get<CCContestStatisStatus>(2); } } public bool HasCStatisStatus { get { return Has(2); } }
-        public int PreMatchBestRank { get { return Get<int>(3); } } public bool HasPreMatchBestRank { get { return Has(3); } }
-        public int CurMatchRank { get { return Get<int>(4); } } public bool HasCurMatchRank { get { return Has(4); } }
-        public int LastMatchRank { get { return Get<int>(5); } } public bool HasLastMatchRank { get { return Has(5); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCSimpleUserData SUserData { get { return Get<CCSimpleUserData>(1); } }
+        public CCContestStatisStatus CStatisStatus { get { return Get<CCContestStatisStatus>(2); } }
+        public int PreMatchBestRank { get { return Get<int>(3); } }
+        public int CurMatchRank { get { return Get<int>(4); } }
+        public int LastMatchRank { get { return Get<int>(5); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetUserInfoResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetSUserData(CCSimpleUserData value) { return Set(1, value); } public Builder ClearSUserData() { return Clear(1); }
-            public Builder SetCStatisStatus(CCContestStatisStatus value) { return Set(2, value); } public Builder ClearCStatisStatus() { return Clear(2); }
-            public Builder SetPreMatchBestRank(int value) { return Set(3, value); } public Builder ClearPreMatchBestRank() { return Clear(3); }
-            public Builder SetCurMatchRank(int value) { return Set(4, value); } public Builder ClearCurMatchRank() { return Clear(4); }
-            public Builder SetLastMatchRank(int value) { return Set(5, value); } public Builder ClearLastMatchRank() { return Clear(5); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetSUserData(CCSimpleUserData value) { return Set(1, value); }
+            public Builder SetCStatisStatus(CCContestStatisStatus value) { return Set(2, value); }
+            public Builder SetPreMatchBestRank(int value) { return Set(3, value); }
+            public Builder SetCurMatchRank(int value) { return Set(4, value); }
+            public Builder SetLastMatchRank(int value) { return Set(5, value); }
         }
     }
 
@@ -358,33 +357,28 @@ namespace Sniper.ProtoBuf
             Field.Message<CCCWStatStatus>(12, "cw_stat_status"));
         public CCContestStatisStatus() : base(Fields) { }
 
-        public int AllCnt { get { return Get<int>(0); } } public bool HasAllCnt { get { return Has(0); } }
-        public int WinCnt { get { return Get<int>(1); } } public bool HasWinCnt { get { return Has(1); } }
-        public int WinStreak { get { return Get<int>(2); } } public bool HasWinStreak { get { return Has(2); } }
-        public int MaxWinStreak { get { return Get<int>(3); } } public bool HasMaxWinStreak { get { return Has(3); } }
-        public int RoundModeEnterTotalTimes { get { return Get<int>(4); } } public bool HasRoundModeEnterTotalTimes { get { return Has(4); } }
-        public int RoundModeWinTotalTimes { get { return Get<int>(5); } } public bool HasRoundModeWinTotalTimes { get { return Has(5); } }
-        public int TimingModeEnterTotalTimes { get { return Get<int>(6); } } public bool HasTimingModeEnterTotalTimes { get { return Has(6); } }
-        public int TimingModeWinTotalTimes { get { return Get<int>(7); } } public bool HasTimingModeWinTotalTimes { get { return Has(7); } }
-        public int RoundModeHitCenterTimes { get { return Get<int>(8); } } public bool HasRoundModeHitCenterTimes { get { return Has(8); } }
-        public int RoundModeTotalRingNumber { get { return Get<int>(9); } } public bool HasRoundModeTotalRingNumber { get { return Has(9); } }
-        public int RoundModeTotalShootTimes { get { return Get<int>(10); } } public bool HasRoundModeTotalShootTimes { get { return Has(10); } }
-        public CCCWStatStatus CwStatStatus { get { return Get<CCCWStatStatus>(11); } } public bool HasCwStatStatus { get { return Has(11); } }
+        public int AllCnt { get { return Get<int>(0); } }
+        public int WinCnt { get { return Get<int>(1); } }
+        public int WinStreak { get { return Get<int>(2); } }
+        public int MaxWinStreak { get { return Get<int>(3); } }
+        public int RoundModeEnterTotalTimes { get { return Get<int>(4); } }
+        public int RoundModeWinTotalTimes { get { return Get<int>(5); } }
+        public int TimingModeEnterTotalTimes { get { return Get<int>(6); } }
+        public int TimingModeWinTotalTimes { get { return Get<int>(7); } }
+        public int RoundModeHitCenterTimes { get { return Get<int>(8); } }
+        public int RoundModeTotalRingNumber { get { return Get<int>(9); } }
+        public int RoundModeTotalShootTimes { get { return Get<int>(10); } }
+        public CCCWStatStatus CwStatStatus { get { return Get<CCCWStatStatus>(11); } }
 
         public sealed class Builder : GeneratedBuilder<CCContestStatisStatus, Builder>
         {
-            public Builder SetAllCnt(int value) { return Set(0, value); } public Builder ClearAllCnt() { return Clear(0); }
-            public Builder SetWinCnt(int value) { return Set(1, value); } public Builder ClearWinCnt() { return Clear(1); }
-            public Builder SetWinStreak(int value) { return Set(2, value); } public Builder ClearWinStreak() { return Clear(2); }
-            public Builder SetMaxWinStreak(int value) { return Set(3, value); } public Builder ClearMaxWinStreak() { return Clear(3); }
-            public Builder SetRoundModeEnterTotalTimes(int value) { return Set(4, value); } public Builder ClearRoundModeEnterTotalTimes() { return Clear(4); }
-            public Builder SetRoundModeWinTotalTimes(int value) { return Set(5, value); } public Builder ClearRoundModeWinTotalTimes() { return Clear(5); }
-            public Builder SetTimingModeEnterTotalTimes(int value) { return Set(6, value); } public Builder ClearTimingModeEnterTotalTimes() { return Clear(6); }
-            public Builder SetTimingModeWinTotalTimes(int value) { return Set(7, value); } public Builder ClearTimingModeWinTotalTimes() { return Clear(7); }
-            public Builder SetRoundModeHitCenterTimes(int value) { return Set(8, value); } public Builder ClearRoundModeHitCenterTimes() { return Clear(8); }
-            public Builder SetRoundModeTotalRingNumber(int value) { return Set(9, value); } public Builder ClearRoundModeTotalRingNumber() { return Clear(9); }
-            public Builder SetRoundModeTotalShootTimes(int value) { return Set(10, value); } public Builder ClearRoundModeTotalShootTimes() { return Clear(10); }
-            public Builder SetCwStatStatus(CCCWStatStatus value) { return Set(11, value); } public Builder ClearCwStatStatus() { return Clear(11); }
+            public Builder SetAllCnt(int value) { return Set(0, value); }
+            public Builder SetWinCnt(int value) { return Set(1, value); }
+            public Builder SetRoundModeEnterTotalTimes(int value) { return Set(4, value); }
+            public Builder SetRoundModeWinTotalTimes(int value) { return Set(5, value); }
+            public Builder SetRoundModeHitCenterTimes(int value) { return Set(8, value); }
+            public Builder SetRoundModeTotalShootTimes(int value) { return Set(10, value); }
+            public Builder SetCwStatStatus(CCCWStatStatus value) { return Set(11, value); }
         }
     }
 
@@ -395,17 +389,15 @@ namespace Sniper.ProtoBuf
             Field.Int32(3, "cw_timing_mode_enter_total_times"), Field.Int32(4, "cw_timing_mode_win_total_times"));
         public CCCWStatStatus() : base(Fields) { }
 
-        public int CwRoundModeEnterTotalTimes { get { return Get<int>(0); } } public bool HasCwRoundModeEnterTotalTimes { get { return Has(0); } }
-        public int CwRoundModeWinTotalTimes { get { return Get<int>(1); } } public bool HasCwRoundModeWinTotalTimes { get { return Has(1); } }
-        public int CwTimingModeEnterTotalTimes { get { return Get<int>(2); } } public bool HasCwTimingModeEnterTotalTimes { get { return Has(2); } }
-        public int CwTimingModeWinTotalTimes { get { return Get<int>(3); } } public bool HasCwTimingModeWinTotalTimes { get { return Has(3); } }
+        public int CwRoundModeEnterTotalTimes { get { return Get<int>(0); } }
+        public int CwRoundModeWinTotalTimes { get { return Get<int>(1); } }
+        public int CwTimingModeEnterTotalTimes { get { return Get<int>(2); } }
+        public int CwTimingModeWinTotalTimes { get { return Get<int>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCCWStatStatus, Builder>
         {
-            public Builder SetCwRoundModeEnterTotalTimes(int value) { return Set(0, value); } public Builder ClearCwRoundModeEnterTotalTimes() { return Clear(0); }
-            public Builder SetCwRoundModeWinTotalTimes(int value) { return Set(1, value); } public Builder ClearCwRoundModeWinTotalTimes() { return Clear(1); }
-            public Builder SetCwTimingModeEnterTotalTimes(int value) { return Set(2, value); } public Builder ClearCwTimingModeEnterTotalTimes() { return Clear(2); }
-            public Builder SetCwTimingModeWinTotalTimes(int value) { return Set(3, value); } public Builder ClearCwTimingModeWinTotalTimes() { return Clear(3); }
+            public Builder SetCwRoundModeEnterTotalTimes(int value) { return Set(0, value); }
+            public Builder SetCwRoundModeWinTotalTimes(int value) { return Set(1, value); }
         }
     }
 
@@ -419,7 +411,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetRandomSocialIdsRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -429,15 +421,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.String(2, "social_ids").Repeated());
         public CCGetRandomSocialIdsResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public IList<string> SocialIdsList { get { return GetList<string>(1); } } public int SocialIdsCount { get { return GetCount(1); } }
-        public string GetSocialIds(int index) { return GetAt<string>(1, index); }
 
         public sealed class Builder : GeneratedBuilder<CCGetRandomSocialIdsResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder AddSocialIds(string value) { return Add(1, value); } public Builder AddRangeSocialIds(IEnumerable<string> values) { return AddRange(1, values); }
-            public Builder SetSocialIds(int index, string value) { return SetAt(1, index, value); } public Builder ClearSocialIds() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder AddRangeSocialIds(IEnumerable<string> values) { return AddRange(1, values); }
         }
     }
 }

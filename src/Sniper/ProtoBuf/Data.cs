@@ -19,9 +19,9 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCItem, Builder>
         {
-            public Builder SetType(int value) { return Set(0, value); } public Builder ClearType() { return Clear(0); }
-            public Builder SetId(int value) { return Set(1, value); } public Builder ClearId() { return Clear(1); }
-            public Builder SetNum(long value) { return Set(2, value); } public Builder ClearNum() { return Clear(2); }
+            public Builder SetType(int value) { return Set(0, value); }
+            public Builder SetId(int value) { return Set(1, value); }
+            public Builder SetNum(long value) { return Set(2, value); }
         }
     }
 
@@ -31,15 +31,15 @@ namespace Sniper.ProtoBuf
             Field.Float(1, "x"), Field.Float(2, "y"), Field.Float(3, "z"));
         public CCVector3() : base(Fields) { }
 
-        public float X { get { return Get<float>(0); } } public bool HasX { get { return Has(0); } }
-        public float Y { get { return Get<float>(1); } } public bool HasY { get { return Has(1); } }
-        public float Z { get { return Get<float>(2); } } public bool HasZ { get { return Has(2); } }
+        public float X { get { return Get<float>(0); } }
+        public float Y { get { return Get<float>(1); } }
+        public float Z { get { return Get<float>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCVector3, Builder>
         {
-            public Builder SetX(float value) { return Set(0, value); } public Builder ClearX() { return Clear(0); }
-            public Builder SetY(float value) { return Set(1, value); } public Builder ClearY() { return Clear(1); }
-            public Builder SetZ(float value) { return Set(2, value); } public Builder ClearZ() { return Clear(2); }
+            public Builder SetX(float value) { return Set(0, value); }
+            public Builder SetY(float value) { return Set(1, value); }
+            public Builder SetZ(float value) { return Set(2, value); }
         }
     }
 
@@ -51,13 +51,12 @@ namespace Sniper.ProtoBuf
 
         public int State { get { return Get<int>(0); } } public bool HasState { get { return Has(0); } }
         public CCItem Item { get { return Get<CCItem>(1); } } public bool HasItem { get { return Has(1); } }
-        public CCItem RepItem { get { return Get<CCItem>(2); } } public bool HasRepItem { get { return Has(2); } }
+        public CCItem RepItem { get { return Get<CCItem>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCRewardItem, Builder>
         {
-            public Builder SetState(int value) { return Set(0, value); } public Builder ClearState() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
-            public Builder SetRepItem(CCItem value) { return Set(2, value); } public Builder ClearRepItem() { return Clear(2); }
+            public Builder SetState(int value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
         }
     }
 
@@ -73,9 +72,9 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCWeaponItem, Builder>
         {
-            public Builder SetId(int value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetLv(int value) { return Set(1, value); } public Builder ClearLv() { return Clear(1); }
-            public Builder SetNum(int value) { return Set(2, value); } public Builder ClearNum() { return Clear(2); }
+            public Builder SetId(int value) { return Set(0, value); }
+            public Builder SetLv(int value) { return Set(1, value); }
+            public Builder SetNum(int value) { return Set(2, value); }
         }
     }
 
@@ -87,21 +86,21 @@ namespace Sniper.ProtoBuf
             Field.Message<CCWeaponItem>(5, "handle"), Field.Message<CCWeaponItem>(6, "muzzle"));
         public CCEquippedWeapon() : base(Fields) { }
 
-        public CCWeaponItem Gun { get { return Get<CCWeaponItem>(0); } } public bool HasGun { get { return Has(0); } }
-        public CCWeaponItem Bullet { get { return Get<CCWeaponItem>(1); } } public bool HasBullet { get { return Has(1); } }
-        public CCWeaponItem Sight { get { return Get<CCWeaponItem>(2); } } public bool HasSight { get { return Has(2); } }
-        public CCWeaponItem SupportPlate { get { return Get<CCWeaponItem>(3); } } public bool HasSupportPlate { get { return Has(3); } }
-        public CCWeaponItem Handle { get { return Get<CCWeaponItem>(4); } } public bool HasHandle { get { return Has(4); } }
-        public CCWeaponItem Muzzle { get { return Get<CCWeaponItem>(5); } } public bool HasMuzzle { get { return Has(5); } }
+        public CCWeaponItem Gun { get { return Get<CCWeaponItem>(0); } }
+        public CCWeaponItem Bullet { get { return Get<CCWeaponItem>(1); } }
+        public CCWeaponItem Sight { get { return Get<CCWeaponItem>(2); } }
+        public CCWeaponItem SupportPlate { get { return Get<CCWeaponItem>(3); } }
+        public CCWeaponItem Handle { get { return Get<CCWeaponItem>(4); } }
+        public CCWeaponItem Muzzle { get { return Get<CCWeaponItem>(5); } }
 
         public sealed class Builder : GeneratedBuilder<CCEquippedWeapon, Builder>
         {
-            public Builder SetGun(CCWeaponItem value) { return Set(0, value); } public Builder ClearGun() { return Clear(0); }
-            public Builder SetBullet(CCWeaponItem value) { return Set(1, value); } public Builder ClearBullet() { return Clear(1); }
-            public Builder SetSight(CCWeaponItem value) { return Set(2, value); } public Builder ClearSight() { return Clear(2); }
-            public Builder SetSupportPlate(CCWeaponItem value) { return Set(3, value); } public Builder ClearSupportPlate() { return Clear(3); }
-            public Builder SetHandle(CCWeaponItem value) { return Set(4, value); } public Builder ClearHandle() { return Clear(4); }
-            public Builder SetMuzzle(CCWeaponItem value) { return Set(5, value); } public Builder ClearMuzzle() { return Clear(5); }
+            public Builder SetGun(CCWeaponItem value) { return Set(0, value); }
+            public Builder SetBullet(CCWeaponItem value) { return Set(1, value); }
+            public Builder SetSight(CCWeaponItem value) { return Set(2, value); }
+            public Builder SetSupportPlate(CCWeaponItem value) { return Set(3, value); }
+            public Builder SetHandle(CCWeaponItem value) { return Set(4, value); }
+            public Builder SetMuzzle(CCWeaponItem value) { return Set(5, value); }
         }
     }
 
@@ -117,9 +116,9 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCComBoxItem, Builder>
         {
-            public Builder SetType(int value) { return Set(0, value); } public Builder ClearType() { return Clear(0); }
-            public Builder SetId(int value) { return Set(1, value); } public Builder ClearId() { return Clear(1); }
-            public Builder SetNum(int value) { return Set(2, value); } public Builder ClearNum() { return Clear(2); }
+            public Builder SetType(int value) { return Set(0, value); }
+            public Builder SetId(int value) { return Set(1, value); }
+            public Builder SetNum(int value) { return Set(2, value); }
         }
     }
 
@@ -138,11 +137,11 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCTimeBoxItem, Builder>
         {
-            public Builder SetType(int value) { return Set(0, value); } public Builder ClearType() { return Clear(0); }
-            public Builder SetId(int value) { return Set(1, value); } public Builder ClearId() { return Clear(1); }
-            public Builder SetOt(long value) { return Set(2, value); } public Builder ClearOt() { return Clear(2); }
-            public Builder SetState(int value) { return Set(3, value); } public Builder ClearState() { return Clear(3); }
-            public Builder SetLocId(int value) { return Set(4, value); } public Builder ClearLocId() { return Clear(4); }
+            public Builder SetType(int value) { return Set(0, value); }
+            public Builder SetId(int value) { return Set(1, value); }
+            public Builder SetOt(long value) { return Set(2, value); }
+            public Builder SetState(int value) { return Set(3, value); }
+            public Builder SetLocId(int value) { return Set(4, value); }
         }
     }
 
@@ -171,19 +170,19 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCBaseData, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetName(string value) { return Set(1, value); } public Builder ClearName() { return Clear(1); }
-            public Builder SetCoin(long value) { return Set(2, value); } public Builder ClearCoin() { return Clear(2); }
-            public Builder SetGem(long value) { return Set(3, value); } public Builder ClearGem() { return Clear(3); }
-            public Builder SetCup(long value) { return Set(4, value); } public Builder ClearCup() { return Clear(4); }
-            public Builder SetExp(long value) { return Set(5, value); } public Builder ClearExp() { return Clear(5); }
-            public Builder SetLv(int value) { return Set(6, value); } public Builder ClearLv() { return Clear(6); }
-            public Builder SetAvatarId(int value) { return Set(7, value); } public Builder ClearAvatarId() { return Clear(7); }
-            public Builder SetSocialId(string value) { return Set(8, value); } public Builder ClearSocialId() { return Clear(8); }
-            public Builder SetRegionId(int value) { return Set(9, value); } public Builder ClearRegionId() { return Clear(9); }
-            public Builder SetScore(int value) { return Set(10, value); } public Builder ClearScore() { return Clear(10); }
-            public Builder SetEquippedWeapon(CCEquippedWeapon value) { return Set(11, value); } public Builder ClearEquippedWeapon() { return Clear(11); }
-            public Builder SetSyncAccountFlag(bool value) { return Set(12, value); } public Builder ClearSyncAccountFlag() { return Clear(12); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetName(string value) { return Set(1, value); }
+            public Builder SetCoin(long value) { return Set(2, value); }
+            public Builder SetGem(long value) { return Set(3, value); }
+            public Builder SetCup(long value) { return Set(4, value); }
+            public Builder SetExp(long value) { return Set(5, value); }
+            public Builder SetLv(int value) { return Set(6, value); }
+            public Builder SetAvatarId(int value) { return Set(7, value); }
+            public Builder SetSocialId(string value) { return Set(8, value); }
+            public Builder SetRegionId(int value) { return Set(9, value); }
+            public Builder SetScore(int value) { return Set(10, value); }
+            public Builder SetEquippedWeapon(CCEquippedWeapon value) { return Set(11, value); }
+            public Builder SetSyncAccountFlag(bool value) { return Set(12, value); }
         }
     }
 
@@ -201,50 +200,32 @@ namespace Sniper.ProtoBuf
         public CCAssetData() : base(Fields) { }
 
         public IList<CCWeaponItem> GunsList { get { return GetList<CCWeaponItem>(0); } } public int GunsCount { get { return GetCount(0); } }
-        public CCWeaponItem GetGuns(int index) { return GetAt<CCWeaponItem>(0, index); }
         public IList<CCWeaponItem> BulletsList { get { return GetList<CCWeaponItem>(1); } } public int BulletsCount { get { return GetCount(1); } }
-        public CCWeaponItem GetBullets(int index) { return GetAt<CCWeaponItem>(1, index); }
         public IList<CCWeaponItem> SightsList { get { return GetList<CCWeaponItem>(2); } } public int SightsCount { get { return GetCount(2); } }
-        public CCWeaponItem GetSights(int index) { return GetAt<CCWeaponItem>(2, index); }
         public IList<CCWeaponItem> SupportPlatesList { get { return GetList<CCWeaponItem>(3); } } public int SupportPlatesCount { get { return GetCount(3); } }
-        public CCWeaponItem GetSupportPlates(int index) { return GetAt<CCWeaponItem>(3, index); }
         public IList<CCWeaponItem> HandlesList { get { return GetList<CCWeaponItem>(4); } } public int HandlesCount { get { return GetCount(4); } }
-        public CCWeaponItem GetHandles(int index) { return GetAt<CCWeaponItem>(4, index); }
         public IList<CCWeaponItem> MuzzlesList { get { return GetList<CCWeaponItem>(5); } } public int MuzzlesCount { get { return GetCount(5); } }
-        public CCWeaponItem GetMuzzles(int index) { return GetAt<CCWeaponItem>(5, index); }
         public IList<CCItem> AvatarsList { get { return GetList<CCItem>(6); } } public int AvatarsCount { get { return GetCount(6); } }
         public CCItem GetAvatars(int index) { return GetAt<CCItem>(6, index); }
         public IList<CCComBoxItem> ComBoxesList { get { return GetList<CCComBoxItem>(7); } } public int ComBoxesCount { get { return GetCount(7); } }
-        public CCComBoxItem GetComBoxes(int index) { return GetAt<CCComBoxItem>(7, index); }
         public IList<CCTimeBoxItem> TimeBoxesList { get { return GetList<CCTimeBoxItem>(8); } } public int TimeBoxesCount { get { return GetCount(8); } }
-        public CCTimeBoxItem GetTimeBoxes(int index) { return GetAt<CCTimeBoxItem>(8, index); }
         public IList<CCItem> FreeEnterTicketsList { get { return GetList<CCItem>(9); } } public int FreeEnterTicketsCount { get { return GetCount(9); } }
         public CCItem GetFreeEnterTickets(int index) { return GetAt<CCItem>(9, index); }
         public CCAssetRelatedData RelatedData { get { return Get<CCAssetRelatedData>(10); } } public bool HasRelatedData { get { return Has(10); } }
 
         public sealed class Builder : GeneratedBuilder<CCAssetData, Builder>
         {
-            public Builder AddGuns(CCWeaponItem value) { return Add(0, value); } public Builder AddRangeGuns(IEnumerable<CCWeaponItem> values) { return AddRange(0, values); }
-            public Builder SetGuns(int index, CCWeaponItem value) { return SetAt(0, index, value); } public Builder ClearGuns() { return Clear(0); }
-            public Builder AddBullets(CCWeaponItem value) { return Add(1, value); } public Builder AddRangeBullets(IEnumerable<CCWeaponItem> values) { return AddRange(1, values); }
-            public Builder SetBullets(int index, CCWeaponItem value) { return SetAt(1, index, value); } public Builder ClearBullets() { return Clear(1); }
-            public Builder AddSights(CCWeaponItem value) { return Add(2, value); } public Builder AddRangeSights(IEnumerable<CCWeaponItem> values) { return AddRange(2, values); }
-            public Builder SetSights(int index, CCWeaponItem value) { return SetAt(2, index, value); } public Builder ClearSights() { return Clear(2); }
-            public Builder AddSupportPlates(CCWeaponItem value) { return Add(3, value); } public Builder AddRangeSupportPlates(IEnumerable<CCWeaponItem> values) { return AddRange(3, values); }
-            public Builder SetSupportPlates(int index, CCWeaponItem value) { return SetAt(3, index, value); } public Builder ClearSupportPlates() { return Clear(3); }
-            public Builder AddHandles(CCWeaponItem value) { return Add(4, value); } public Builder AddRangeHandles(IEnumerable<CCWeaponItem> values) { return AddRange(4, values); }
-            public Builder SetHandles(int index, CCWeaponItem value) { return SetAt(4, index, value); } public Builder ClearHandles() { return Clear(4); }
-            public Builder AddMuzzles(CCWeaponItem value) { return Add(5, value); } public Builder AddRangeMuzzles(IEnumerable<CCWeaponItem> values) { return AddRange(5, values); }
-            public Builder SetMuzzles(int index, CCWeaponItem value) { return SetAt(5, index, value); } public Builder ClearMuzzles() { return Clear(5); }
-            public Builder AddAvatars(CCItem value) { return Add(6, value); } public Builder AddRangeAvatars(IEnumerable<CCItem> values) { return AddRange(6, values); }
-            public Builder SetAvatars(int index, CCItem value) { return SetAt(6, index, value); } public Builder ClearAvatars() { return Clear(6); }
-            public Builder AddComBoxes(CCComBoxItem value) { return Add(7, value); } public Builder AddRangeComBoxes(IEnumerable<CCComBoxItem> values) { return AddRange(7, values); }
-            public Builder SetComBoxes(int index, CCComBoxItem value) { return SetAt(7, index, value); } public Builder ClearComBoxes() { return Clear(7); }
-            public Builder AddTimeBoxes(CCTimeBoxItem value) { return Add(8, value); } public Builder AddRangeTimeBoxes(IEnumerable<CCTimeBoxItem> values) { return AddRange(8, values); }
-            public Builder SetTimeBoxes(int index, CCTimeBoxItem value) { return SetAt(8, index, value); } public Builder ClearTimeBoxes() { return Clear(8); }
-            public Builder AddFreeEnterTickets(CCItem value) { return Add(9, value); } public Builder AddRangeFreeEnterTickets(IEnumerable<CCItem> values) { return AddRange(9, values); }
-            public Builder SetFreeEnterTickets(int index, CCItem value) { return SetAt(9, index, value); } public Builder ClearFreeEnterTickets() { return Clear(9); }
-            public Builder SetRelatedData(CCAssetRelatedData value) { return Set(10, value); } public Builder ClearRelatedData() { return Clear(10); }
+            public Builder AddRangeGuns(IEnumerable<CCWeaponItem> values) { return AddRange(0, values); }
+            public Builder AddRangeBullets(IEnumerable<CCWeaponItem> values) { return AddRange(1, values); }
+            public Builder AddRangeSights(IEnumerable<CCWeaponItem> values) { return AddRange(2, values); }
+            public Builder AddRangeSupportPlates(IEnumerable<CCWeaponItem> values) { return AddRange(3, values); }
+            public Builder AddRangeHandles(IEnumerable<CCWeaponItem> values) { return AddRange(4, values); }
+            public Builder AddRangeMuzzles(IEnumerable<CCWeaponItem> values) { return AddRange(5, values); }
+            public Builder AddRangeAvatars(IEnumerable<CCItem> values) { return AddRange(6, values); }
+            public Builder AddRangeComBoxes(IEnumerable<CCComBoxItem> values) { return AddRange(7, values); }
+            public Builder AddRangeTimeBoxes(IEnumerable<CCTimeBoxItem> values) { return AddRange(8, values); }
+            public Builder AddRangeFreeEnterTickets(IEnumerable<CCItem> values) { return AddRange(9, values); }
+            public Builder SetRelatedData(CCAssetRelatedData value) { return Set(10, value); }
         }
     }
 
@@ -254,11 +235,11 @@ namespace Sniper.ProtoBuf
             Field.Message<CCStoreSpecialStatus>(1, "store_special_status"));
         public CCAssetRelatedData() : base(Fields) { }
 
-        public CCStoreSpecialStatus StoreSpecialStatus { get { return Get<CCStoreSpecialStatus>(0); } } public bool HasStoreSpecialStatus { get { return Has(0); } }
+        public CCStoreSpecialStatus StoreSpecialStatus { get { return Get<CCStoreSpecialStatus>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCAssetRelatedData, Builder>
         {
-            public Builder SetStoreSpecialStatus(CCStoreSpecialStatus value) { return Set(0, value); } public Builder ClearStoreSpecialStatus() { return Clear(0); }
+            public Builder SetStoreSpecialStatus(CCStoreSpecialStatus value) { return Set(0, value); }
         }
     }
 
@@ -268,13 +249,13 @@ namespace Sniper.ProtoBuf
             Field.Message<CCBaseData>(1, "base_data"), Field.Message<CCAssetData>(2, "asset_data"));
         public CCUserData() : base(Fields) { }
 
-        public CCBaseData BaseData { get { return Get<CCBaseData>(0); } } public bool HasBaseData { get { return Has(0); } }
-        public CCAssetData AssetData { get { return Get<CCAssetData>(1); } } public bool HasAssetData { get { return Has(1); } }
+        public CCBaseData BaseData { get { return Get<CCBaseData>(0); } }
+        public CCAssetData AssetData { get { return Get<CCAssetData>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCUserData, Builder>
         {
-            public Builder SetBaseData(CCBaseData value) { return Set(0, value); } public Builder ClearBaseData() { return Clear(0); }
-            public Builder SetAssetData(CCAssetData value) { return Set(1, value); } public Builder ClearAssetData() { return Clear(1); }
+            public Builder SetBaseData(CCBaseData value) { return Set(0, value); }
+            public Builder SetAssetData(CCAssetData value) { return Set(1, value); }
         }
     }
 
@@ -286,18 +267,14 @@ namespace Sniper.ProtoBuf
         public CCStoreSpecialStatus() : base(Fields) { }
 
         public IList<CCStoreSpecialOfferState> SpecialOfferStatesList { get { return GetList<CCStoreSpecialOfferState>(0); } } public int SpecialOfferStatesCount { get { return GetCount(0); } }
-        public CCStoreSpecialOfferState GetSpecialOfferStates(int index) { return GetAt<CCStoreSpecialOfferState>(0, index); }
         public IList<CCStoreSpecialOfferState> BoxStatesList { get { return GetList<CCStoreSpecialOfferState>(1); } } public int BoxStatesCount { get { return GetCount(1); } }
-        public CCStoreSpecialOfferState GetBoxStates(int index) { return GetAt<CCStoreSpecialOfferState>(1, index); }
         public long RefreshTime { get { return Get<long>(2); } } public bool HasRefreshTime { get { return Has(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCStoreSpecialStatus, Builder>
         {
-            public Builder AddSpecialOfferStates(CCStoreSpecialOfferState value) { return Add(0, value); } public Builder AddRangeSpecialOfferStates(IEnumerable<CCStoreSpecialOfferState> values) { return AddRange(0, values); }
-            public Builder SetSpecialOfferStates(int index, CCStoreSpecialOfferState value) { return SetAt(0, index, value); } public Builder ClearSpecialOfferStates() { return Clear(0); }
-            public Builder AddBoxStates(CCStoreSpecialOfferState value) { return Add(1, value); } public Builder AddRangeBoxStates(IEnumerable<CCStoreSpecialOfferState> values) { return AddRange(1, values); }
-            public Builder SetBoxStates(int index, CCStoreSpecialOfferState value) { return SetAt(1, index, value); } public Builder ClearBoxStates() { return Clear(1); }
-            public Builder SetRefreshTime(long value) { return Set(2, value); } public Builder ClearRefreshTime() { return Clear(2); }
+            public Builder AddSpecialOfferStates(CCStoreSpecialOfferState value) { return Add(0, value); }
+            public Builder AddBoxStates(CCStoreSpecialOfferState value) { return Add(1, value); }
+            public Builder SetRefreshTime(long value) { return Set(2, value); }
         }
     }
 
@@ -312,15 +289,13 @@ namespace Sniper.ProtoBuf
         public int BuyCnt { get { return Get<int>(1); } } public bool HasBuyCnt { get { return Has(1); } }
         public int Quality { get { return Get<int>(2); } } public bool HasQuality { get { return Has(2); } }
         public IList<CCItem> PricesList { get { return GetList<CCItem>(3); } } public int PricesCount { get { return GetCount(3); } }
-        public CCItem GetPrices(int index) { return GetAt<CCItem>(3, index); }
 
         public sealed class Builder : GeneratedBuilder<CCStoreSpecialOfferState, Builder>
         {
-            public Builder SetItem(CCItem value) { return Set(0, value); } public Builder ClearItem() { return Clear(0); }
-            public Builder SetBuyCnt(int value) { return Set(1, value); } public Builder ClearBuyCnt() { return Clear(1); }
-            public Builder SetQuality(int value) { return Set(2, value); } public Builder ClearQuality() { return Clear(2); }
-            public Builder AddPrices(CCItem value) { return Add(3, value); } public Builder AddRangePrices(IEnumerable<CCItem> values) { return AddRange(3, values); }
-            public Builder SetPrices(int index, CCItem value) { return SetAt(3, index, value); } public Builder ClearPrices() { return Clear(3); }
+            public Builder SetItem(CCItem value) { return Set(0, value); }
+            public Builder SetBuyCnt(int value) { return Set(1, value); }
+            public Builder SetQuality(int value) { return Set(2, value); }
+            public Builder AddPrices(CCItem value) { return Add(3, value); }
         }
     }
 
@@ -331,12 +306,12 @@ namespace Sniper.ProtoBuf
         public CCLevelItemData() : base(Fields) { }
 
         public int LevelId { get { return Get<int>(0); } } public bool HasLevelId { get { return Has(0); } }
-        public int StarCnt { get { return Get<int>(1); } } public bool HasStarCnt { get { return Has(1); } }
+        public int StarCnt { get { return Get<int>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCLevelItemData, Builder>
         {
-            public Builder SetLevelId(int value) { return Set(0, value); } public Builder ClearLevelId() { return Clear(0); }
-            public Builder SetStarCnt(int value) { return Set(1, value); } public Builder ClearStarCnt() { return Clear(1); }
+            public Builder SetLevelId(int value) { return Set(0, value); }
+            public Builder SetStarCnt(int value) { return Set(1, value); }
         }
     }
 }

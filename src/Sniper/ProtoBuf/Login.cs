@@ -13,11 +13,11 @@ namespace Sniper.ProtoBuf
             Field.Int64(1, "request_time"));
         public CCHeartbeatRequest() : base(Fields) { }
 
-        public long RequestTime { get { return Get<long>(0); } } public bool HasRequestTime { get { return Has(0); } }
+        public long RequestTime { get { return Get<long>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCHeartbeatRequest, Builder>
         {
-            public Builder SetRequestTime(long value) { return Set(0, value); } public Builder ClearRequestTime() { return Clear(0); }
+            public Builder SetRequestTime(long value) { return Set(0, value); }
         }
     }
 
@@ -27,11 +27,11 @@ namespace Sniper.ProtoBuf
             Field.Int64(1, "request_time"));
         public CCHeartbeatResponse() : base(Fields) { }
 
-        public long RequestTime { get { return Get<long>(0); } } public bool HasRequestTime { get { return Has(0); } }
+        public long RequestTime { get { return Get<long>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCHeartbeatResponse, Builder>
         {
-            public Builder SetRequestTime(long value) { return Set(0, value); } public Builder ClearRequestTime() { return Clear(0); }
+            public Builder SetRequestTime(long value) { return Set(0, value); }
         }
     }
 
@@ -41,11 +41,11 @@ namespace Sniper.ProtoBuf
             Field.String(1, "client_version"));
         public CCCheckRsAndVersionRequest() : base(Fields) { }
 
-        public string ClientVersion { get { return Get<string>(0); } } public bool HasClientVersion { get { return Has(0); } }
+        public string ClientVersion { get { return Get<string>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCCheckRsAndVersionRequest, Builder>
         {
-            public Builder SetClientVersion(string value) { return Set(0, value); } public Builder ClearClientVersion() { return Clear(0); }
+            public Builder SetClientVersion(string value) { return Set(0, value); }
         }
     }
 
@@ -56,17 +56,14 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRsInfo>(3, "rs_info").Repeated());
         public CCCheckRsAndVersionResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCVersionInf VersionInf { get { return Get<CCVersionInf>(1); } } public bool HasVersionInf { get { return Has(1); } }
-        public IList<CCRsInfo> RsInfoList { get { return GetList<CCRsInfo>(2); } } public int RsInfoCount { get { return GetCount(2); } }
-        public CCRsInfo GetRsInfo(int index) { return GetAt<CCRsInfo>(2, index); }
+        public int Result { get { return Get<int>(0); } }
+        public CCVersionInf VersionInf { get { return Get<CCVersionInf>(1); } }
+        public IList<CCRsInfo> RsInfoList { get { return GetList<CCRsInfo>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCCheckRsAndVersionResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetVersionInf(CCVersionInf value) { return Set(1, value); } public Builder ClearVersionInf() { return Clear(1); }
-            public Builder AddRsInfo(CCRsInfo value) { return Add(2, value); } public Builder AddRangeRsInfo(IEnumerable<CCRsInfo> values) { return AddRange(2, values); }
-            public Builder SetRsInfo(int index, CCRsInfo value) { return SetAt(2, index, value); } public Builder ClearRsInfo() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetVersionInf(CCVersionInf value) { return Set(1, value); }
         }
     }
 
@@ -77,16 +74,13 @@ namespace Sniper.ProtoBuf
         public CCRsInfo() : base(Fields) { }
 
         public string Name { get { return Get<string>(0); } } public bool HasName { get { return Has(0); } }
-        public string Md5 { get { return Get<string>(1); } } public bool HasMd5 { get { return Has(1); } }
-        public long Size { get { return Get<long>(2); } } public bool HasSize { get { return Has(2); } }
-        public int Priority { get { return Get<int>(3); } } public bool HasPriority { get { return Has(3); } }
+        public string Md5 { get { return Get<string>(1); } }
+        public long Size { get { return Get<long>(2); } }
+        public int Priority { get { return Get<int>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCRsInfo, Builder>
         {
-            public Builder SetName(string value) { return Set(0, value); } public Builder ClearName() { return Clear(0); }
-            public Builder SetMd5(string value) { return Set(1, value); } public Builder ClearMd5() { return Clear(1); }
-            public Builder SetSize(long value) { return Set(2, value); } public Builder ClearSize() { return Clear(2); }
-            public Builder SetPriority(int value) { return Set(3, value); } public Builder ClearPriority() { return Clear(3); }
+            public Builder SetName(string value) { return Set(0, value); }
         }
     }
 
@@ -96,13 +90,13 @@ namespace Sniper.ProtoBuf
             Field.String(1, "server_version"), Field.Int32(2, "client_upgrade_state"));
         public CCVersionInf() : base(Fields) { }
 
-        public string ServerVersion { get { return Get<string>(0); } } public bool HasServerVersion { get { return Has(0); } }
-        public int ClientUpgradeState { get { return Get<int>(1); } } public bool HasClientUpgradeState { get { return Has(1); } }
+        public string ServerVersion { get { return Get<string>(0); } }
+        public int ClientUpgradeState { get { return Get<int>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCVersionInf, Builder>
         {
-            public Builder SetServerVersion(string value) { return Set(0, value); } public Builder ClearServerVersion() { return Clear(0); }
-            public Builder SetClientUpgradeState(int value) { return Set(1, value); } public Builder ClearClientUpgradeState() { return Clear(1); }
+            public Builder SetServerVersion(string value) { return Set(0, value); }
+            public Builder SetClientUpgradeState(int value) { return Set(1, value); }
         }
     }
 
@@ -116,7 +110,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCServerTimeRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -126,13 +120,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Int64(2, "server_time"));
         public CCServerTimeResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public long ServerTime { get { return Get<long>(1); } } public bool HasServerTime { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public long ServerTime { get { return Get<long>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCServerTimeResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetServerTime(long value) { return Set(1, value); } public Builder ClearServerTime() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetServerTime(long value) { return Set(1, value); }
         }
     }
 
@@ -146,7 +140,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCQuitGameRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -157,12 +151,11 @@ namespace Sniper.ProtoBuf
         public CCApplicationFocusRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public bool Focus { get { return Get<bool>(1); } } public bool HasFocus { get { return Has(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCApplicationFocusRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetFocus(bool value) { return Set(1, value); } public Builder ClearFocus() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetFocus(bool value) { return Set(1, value); }
         }
     }
 
@@ -172,11 +165,11 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"));
         public CCApplicationFocusResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCApplicationFocusResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
+            public Builder SetResult(int value) { return Set(0, value); }
         }
     }
 
@@ -188,16 +181,15 @@ namespace Sniper.ProtoBuf
         public CCLoginRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public string Token { get { return Get<string>(1); } } public bool HasToken { get { return Has(1); } }
-        public string ClientVersion { get { return Get<string>(2); } } public bool HasClientVersion { get { return Has(2); } }
-        public CCLoginExtraData ExtraData { get { return Get<CCLoginExtraData>(3); } } public bool HasExtraData { get { return Has(3); } }
+        public string Token { get { return Get<string>(1); } }
+        public string ClientVersion { get { return Get<string>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCLoginRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetToken(string value) { return Set(1, value); } public Builder ClearToken() { return Clear(1); }
-            public Builder SetClientVersion(string value) { return Set(2, value); } public Builder ClearClientVersion() { return Clear(2); }
-            public Builder SetExtraData(CCLoginExtraData value) { return Set(3, value); } public Builder ClearExtraData() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetToken(string value) { return Set(1, value); }
+            public Builder SetClientVersion(string value) { return Set(2, value); }
+            public Builder SetExtraData(CCLoginExtraData value) { return Set(3, value); }
         }
     }
 
@@ -208,19 +200,14 @@ namespace Sniper.ProtoBuf
             Field.String(4, "cpu"), Field.String(5, "phone_name"));
         public CCLoginExtraData() : base(Fields) { }
 
-        public int VersionSdkInt { get { return Get<int>(0); } } public bool HasVersionSdkInt { get { return Has(0); } }
-        public int OsType { get { return Get<int>(1); } } public bool HasOsType { get { return Has(1); } }
-        public string Country { get { return Get<string>(2); } } public bool HasCountry { get { return Has(2); } }
-        public string Cpu { get { return Get<string>(3); } } public bool HasCpu { get { return Has(3); } }
-        public string PhoneName { get { return Get<string>(4); } } public bool HasPhoneName { get { return Has(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCLoginExtraData, Builder>
         {
-            public Builder SetVersionSdkInt(int value) { return Set(0, value); } public Builder ClearVersionSdkInt() { return Clear(0); }
-            public Builder SetOsType(int value) { return Set(1, value); } public Builder ClearOsType() { return Clear(1); }
-            public Builder SetCountry(string value) { return Set(2, value); } public Builder ClearCountry() { return Clear(2); }
-            public Builder SetCpu(string value) { return Set(3, value); } public Builder ClearCpu() { return Clear(3); }
-            public Builder SetPhoneName(string value) { return Set(4, value); } public Builder ClearPhoneName() { return Clear(4); }
+            public Builder SetVersionSdkInt(int value) { return Set(0, value); }
+            public Builder SetOsType(int value) { return Set(1, value); }
+            public Builder SetCountry(string value) { return Set(2, value); }
+            public Builder SetCpu(string value) { return Set(3, value); }
+            public Builder SetPhoneName(string value) { return Set(4, value); }
         }
     }
 
@@ -234,23 +221,23 @@ namespace Sniper.ProtoBuf
             Field.Message<CCSettingStatus>(7, "setting_status"));
         public CCLoginResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public long ServerTime { get { return Get<long>(1); } } public bool HasServerTime { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public long ServerTime { get { return Get<long>(1); } }
         public CCUserData UserData { get { return Get<CCUserData>(2); } } public bool HasUserData { get { return Has(2); } }
-        public CCAccWinStatus AccWinStatus { get { return Get<CCAccWinStatus>(3); } } public bool HasAccWinStatus { get { return Has(3); } }
-        public CCCycleTimeRewardStatus CycleTimeRewardStatus { get { return Get<CCCycleTimeRewardStatus>(4); } } public bool HasCycleTimeRewardStatus { get { return Has(4); } }
+        public CCAccWinStatus AccWinStatus { get { return Get<CCAccWinStatus>(3); } }
+        public CCCycleTimeRewardStatus CycleTimeRewardStatus { get { return Get<CCCycleTimeRewardStatus>(4); } }
         public CCDailyLoginRewardStatus DailyLoginRewardStatus { get { return Get<CCDailyLoginRewardStatus>(5); } } public bool HasDailyLoginRewardStatus { get { return Has(5); } }
-        public CCSettingStatus SettingStatus { get { return Get<CCSettingStatus>(6); } } public bool HasSettingStatus { get { return Has(6); } }
+        public CCSettingStatus SettingStatus { get { return Get<CCSettingStatus>(6); } }
 
         public sealed class Builder : GeneratedBuilder<CCLoginResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetServerTime(long value) { return Set(1, value); } public Builder ClearServerTime() { return Clear(1); }
-            public Builder SetUserData(CCUserData value) { return Set(2, value); } public Builder ClearUserData() { return Clear(2); }
-            public Builder SetAccWinStatus(CCAccWinStatus value) { return Set(3, value); } public Builder ClearAccWinStatus() { return Clear(3); }
-            public Builder SetCycleTimeRewardStatus(CCCycleTimeRewardStatus value) { return Set(4, value); } public Builder ClearCycleTimeRewardStatus() { return Clear(4); }
-            public Builder SetDailyLoginRewardStatus(CCDailyLoginRewardStatus value) { return Set(5, value); } public Builder ClearDailyLoginRewardStatus() { return Clear(5); }
-            public Builder SetSettingStatus(CCSettingStatus value) { return Set(6, value); } public Builder ClearSettingStatus() { return Clear(6); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetServerTime(long value) { return Set(1, value); }
+            public Builder SetUserData(CCUserData value) { return Set(2, value); }
+            public Builder SetAccWinStatus(CCAccWinStatus value) { return Set(3, value); }
+            public Builder SetCycleTimeRewardStatus(CCCycleTimeRewardStatus value) { return Set(4, value); }
+            public Builder SetDailyLoginRewardStatus(CCDailyLoginRewardStatus value) { return Set(5, value); }
+            public Builder SetSettingStatus(CCSettingStatus value) { return Set(6, value); }
         }
     }
 
@@ -270,13 +257,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCUserAccount>(2, "user_account"));
         public CCCreateAccountResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } } public bool HasUserAccount { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCUserAccount UserAccount { get { return Get<CCUserAccount>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCCreateAccountResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); } public Builder ClearUserAccount() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetUserAccount(CCUserAccount value) { return Set(1, value); }
         }
     }
 
@@ -290,7 +277,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCRequireDataRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -306,31 +293,25 @@ namespace Sniper.ProtoBuf
             Field.Message<CCLinkThirdRewardStatus>(8, "link_third_reward_status"));
         public CCRequireDataResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCArenaStatus ArenaStatus { get { return Get<CCArenaStatus>(1); } } public bool HasArenaStatus { get { return Has(1); } }
-        public CCLeaderboardStatus LdbdStatus { get { return Get<CCLeaderboardStatus>(2); } } public bool HasLdbdStatus { get { return Has(2); } }
-        public IList<CCLevelItemData> SingleLevelStatusList { get { return GetList<CCLevelItemData>(3); } } public int SingleLevelStatusCount { get { return GetCount(3); } }
-        public CCLevelItemData GetSingleLevelStatus(int index) { return GetAt<CCLevelItemData>(3, index); }
-        public IList<CCPromotionItem> PromotionItemsList { get { return GetList<CCPromotionItem>(4); } } public int PromotionItemsCount { get { return GetCount(4); } }
-        public CCPromotionItem GetPromotionItems(int index) { return GetAt<CCPromotionItem>(4, index); }
-        public IList<CCIncentiveRewardItem> IncentiveRewardStatusList { get { return GetList<CCIncentiveRewardItem>(5); } } public int IncentiveRewardStatusCount { get { return GetCount(5); } }
-        public CCIncentiveRewardItem GetIncentiveRewardStatus(int index) { return GetAt<CCIncentiveRewardItem>(5, index); }
+        public int Result { get { return Get<int>(0); } }
+        public CCArenaStatus ArenaStatus { get { return Get<CCArenaStatus>(1); } }
+        public CCLeaderboardStatus LdbdStatus { get { return Get<CCLeaderboardStatus>(2); } }
+        public IList<CCLevelItemData> SingleLevelStatusList { get { return GetList<CCLevelItemData>(3); } }
+        public IList<CCPromotionItem> PromotionItemsList { get { return GetList<CCPromotionItem>(4); } }
+        public IList<CCIncentiveRewardItem> IncentiveRewardStatusList { get { return GetList<CCIncentiveRewardItem>(5); } }
         public CCVideoRewardStatus VideoRewardStatus { get { return Get<CCVideoRewardStatus>(6); } } public bool HasVideoRewardStatus { get { return Has(6); } }
-        public CCLinkThirdRewardStatus LinkThirdRewardStatus { get { return Get<CCLinkThirdRewardStatus>(7); } } public bool HasLinkThirdRewardStatus { get { return Has(7); } }
+        public CCLinkThirdRewardStatus LinkThirdRewardStatus { get { return Get<CCLinkThirdRewardStatus>(7); } }
 
         public sealed class Builder : GeneratedBuilder<CCRequireDataResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetArenaStatus(CCArenaStatus value) { return Set(1, value); } public Builder ClearArenaStatus() { return Clear(1); }
-            public Builder SetLdbdStatus(CCLeaderboardStatus value) { return Set(2, value); } public Builder ClearLdbdStatus() { return Clear(2); }
-            public Builder AddSingleLevelStatus(CCLevelItemData value) { return Add(3, value); } public Builder AddRangeSingleLevelStatus(IEnumerable<CCLevelItemData> values) { return AddRange(3, values); }
-            public Builder SetSingleLevelStatus(int index, CCLevelItemData value) { return SetAt(3, index, value); } public Builder ClearSingleLevelStatus() { return Clear(3); }
-            public Builder AddPromotionItems(CCPromotionItem value) { return Add(4, value); } public Builder AddRangePromotionItems(IEnumerable<CCPromotionItem> values) { return AddRange(4, values); }
-            public Builder SetPromotionItems(int index, CCPromotionItem value) { return SetAt(4, index, value); } public Builder ClearPromotionItems() { return Clear(4); }
-            public Builder AddIncentiveRewardStatus(CCIncentiveRewardItem value) { return Add(5, value); } public Builder AddRangeIncentiveRewardStatus(IEnumerable<CCIncentiveRewardItem> values) { return AddRange(5, values); }
-            public Builder SetIncentiveRewardStatus(int index, CCIncentiveRewardItem value) { return SetAt(5, index, value); } public Builder ClearIncentiveRewardStatus() { return Clear(5); }
-            public Builder SetVideoRewardStatus(CCVideoRewardStatus value) { return Set(6, value); } public Builder ClearVideoRewardStatus() { return Clear(6); }
-            public Builder SetLinkThirdRewardStatus(CCLinkThirdRewardStatus value) { return Set(7, value); } public Builder ClearLinkThirdRewardStatus() { return Clear(7); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetArenaStatus(CCArenaStatus value) { return Set(1, value); }
+            public Builder SetLdbdStatus(CCLeaderboardStatus value) { return Set(2, value); }
+            public Builder AddRangeSingleLevelStatus(IEnumerable<CCLevelItemData> values) { return AddRange(3, values); }
+            public Builder AddRangePromotionItems(IEnumerable<CCPromotionItem> values) { return AddRange(4, values); }
+            public Builder AddRangeIncentiveRewardStatus(IEnumerable<CCIncentiveRewardItem> values) { return AddRange(5, values); }
+            public Builder SetVideoRewardStatus(CCVideoRewardStatus value) { return Set(6, value); }
+            public Builder SetLinkThirdRewardStatus(CCLinkThirdRewardStatus value) { return Set(7, value); }
         }
     }
 
@@ -344,7 +325,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCUserDataRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -354,13 +335,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCUserData>(2, "user_data"));
         public CCUserDataResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCUserData UserData { get { return Get<CCUserData>(1); } } public bool HasUserData { get { return Has(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCUserDataResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetUserData(CCUserData value) { return Set(1, value); } public Builder ClearUserData() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetUserData(CCUserData value) { return Set(1, value); }
         }
     }
 
@@ -374,7 +355,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCAssetDataRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -388,7 +369,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCPlayerStateRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -398,15 +379,15 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Int32(2, "state"), Field.Int32(3, "match_state"));
         public CCPlayerStateResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public int State { get { return Get<int>(1); } } public bool HasState { get { return Has(1); } }
-        public int MatchState { get { return Get<int>(2); } } public bool HasMatchState { get { return Has(2); } }
+        public int MatchState { get { return Get<int>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCPlayerStateResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetState(int value) { return Set(1, value); } public Builder ClearState() { return Clear(1); }
-            public Builder SetMatchState(int value) { return Set(2, value); } public Builder ClearMatchState() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetState(int value) { return Set(1, value); }
+            public Builder SetMatchState(int value) { return Set(2, value); }
         }
     }
 
@@ -416,13 +397,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.String(2, "content"));
         public CCManualChangePlayDataResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public string Content { get { return Get<string>(1); } } public bool HasContent { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public string Content { get { return Get<string>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCManualChangePlayDataResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetContent(string value) { return Set(1, value); } public Builder ClearContent() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetContent(string value) { return Set(1, value); }
         }
     }
 
@@ -432,13 +413,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCNoticeItem>(2, "item"));
         public CCNoticeResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCNoticeItem Item { get { return Get<CCNoticeItem>(1); } } public bool HasItem { get { return Has(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCNoticeResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetItem(CCNoticeItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetItem(CCNoticeItem value) { return Set(1, value); }
         }
     }
 
@@ -448,11 +429,11 @@ namespace Sniper.ProtoBuf
             Field.String(1, "content"));
         public CCNoticeItem() : base(Fields) { }
 
-        public string Content { get { return Get<string>(0); } } public bool HasContent { get { return Has(0); } }
+        public string Content { get { return Get<string>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCNoticeItem, Builder>
         {
-            public Builder SetContent(string value) { return Set(0, value); } public Builder ClearContent() { return Clear(0); }
+            public Builder SetContent(string value) { return Set(0, value); }
         }
     }
 
@@ -468,21 +449,21 @@ namespace Sniper.ProtoBuf
         public bool AlterName { get { return Get<bool>(1); } } public bool HasAlterName { get { return Has(1); } }
         public bool TutorialOpenBox { get { return Get<bool>(2); } } public bool HasTutorialOpenBox { get { return Has(2); } }
         public bool TutorialUpgrade { get { return Get<bool>(3); } } public bool HasTutorialUpgrade { get { return Has(3); } }
-        public bool TutorialEquip { get { return Get<bool>(4); } } public bool HasTutorialEquip { get { return Has(4); } }
+        public bool TutorialEquip { get { return Get<bool>(4); } }
         public bool TutorialBuySpecialoffer { get { return Get<bool>(5); } } public bool HasTutorialBuySpecialoffer { get { return Has(5); } }
         public bool TutorialMatch { get { return Get<bool>(6); } } public bool HasTutorialMatch { get { return Has(6); } }
         public bool TutorialShoot { get { return Get<bool>(7); } } public bool HasTutorialShoot { get { return Has(7); } }
 
         public sealed class Builder : GeneratedBuilder<CCSettingStatus, Builder>
         {
-            public Builder SetAlterAvatarBehaviour(int value) { return Set(0, value); } public Builder ClearAlterAvatarBehaviour() { return Clear(0); }
-            public Builder SetAlterName(bool value) { return Set(1, value); } public Builder ClearAlterName() { return Clear(1); }
-            public Builder SetTutorialOpenBox(bool value) { return Set(2, value); } public Builder ClearTutorialOpenBox() { return Clear(2); }
-            public Builder SetTutorialUpgrade(bool value) { return Set(3, value); } public Builder ClearTutorialUpgrade() { return Clear(3); }
-            public Builder SetTutorialEquip(bool value) { return Set(4, value); } public Builder ClearTutorialEquip() { return Clear(4); }
-            public Builder SetTutorialBuySpecialoffer(bool value) { return Set(5, value); } public Builder ClearTutorialBuySpecialoffer() { return Clear(5); }
-            public Builder SetTutorialMatch(bool value) { return Set(6, value); } public Builder ClearTutorialMatch() { return Clear(6); }
-            public Builder SetTutorialShoot(bool value) { return Set(7, value); } public Builder ClearTutorialShoot() { return Clear(7); }
+            public Builder SetAlterAvatarBehaviour(int value) { return Set(0, value); }
+            public Builder SetAlterName(bool value) { return Set(1, value); }
+            public Builder SetTutorialOpenBox(bool value) { return Set(2, value); }
+            public Builder SetTutorialUpgrade(bool value) { return Set(3, value); }
+            public Builder SetTutorialEquip(bool value) { return Set(4, value); }
+            public Builder SetTutorialBuySpecialoffer(bool value) { return Set(5, value); }
+            public Builder SetTutorialMatch(bool value) { return Set(6, value); }
+            public Builder SetTutorialShoot(bool value) { return Set(7, value); }
         }
     }
 
@@ -493,12 +474,12 @@ namespace Sniper.ProtoBuf
         public CCUpdateSettingRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public CCSettingStatus SettingStatus { get { return Get<CCSettingStatus>(1); } } public bool HasSettingStatus { get { return Has(1); } }
+        public CCSettingStatus SettingStatus { get { return Get<CCSettingStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCUpdateSettingRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetSettingStatus(CCSettingStatus value) { return Set(1, value); } public Builder ClearSettingStatus() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetSettingStatus(CCSettingStatus value) { return Set(1, value); }
         }
     }
 
@@ -509,12 +490,11 @@ namespace Sniper.ProtoBuf
         public CCSetAttendScore() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int AttendScore { get { return Get<int>(1); } } public bool HasAttendScore { get { return Has(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCSetAttendScore, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetAttendScore(int value) { return Set(1, value); } public Builder ClearAttendScore() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetAttendScore(int value) { return Set(1, value); }
         }
     }
 
@@ -525,14 +505,12 @@ namespace Sniper.ProtoBuf
         public CCUpdateSingleLevelItemRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public IList<CCLevelItemData> ItemDatasList { get { return GetList<CCLevelItemData>(1); } } public int ItemDatasCount { get { return GetCount(1); } }
-        public CCLevelItemData GetItemDatas(int index) { return GetAt<CCLevelItemData>(1, index); }
+        public IList<CCLevelItemData> ItemDatasList { get { return GetList<CCLevelItemData>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCUpdateSingleLevelItemRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder AddItemDatas(CCLevelItemData value) { return Add(1, value); } public Builder AddRangeItemDatas(IEnumerable<CCLevelItemData> values) { return AddRange(1, values); }
-            public Builder SetItemDatas(int index, CCLevelItemData value) { return SetAt(1, index, value); } public Builder ClearItemDatas() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder AddItemDatas(CCLevelItemData value) { return Add(1, value); }
         }
     }
 }

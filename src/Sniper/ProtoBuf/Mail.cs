@@ -17,30 +17,28 @@ namespace Sniper.ProtoBuf
         public CCMailItem() : base(Fields) { }
 
         public int Type { get { return Get<int>(0); } } public bool HasType { get { return Has(0); } }
-        public long MailId { get { return Get<long>(1); } } public bool HasMailId { get { return Has(1); } }
-        public string Subject { get { return Get<string>(2); } } public bool HasSubject { get { return Has(2); } }
-        public string Content { get { return Get<string>(3); } } public bool HasContent { get { return Has(3); } }
+        public long MailId { get { return Get<long>(1); } }
+        public string Subject { get { return Get<string>(2); } }
+        public string Content { get { return Get<string>(3); } }
         public IList<CCItem> AttachmentList { get { return GetList<CCItem>(4); } } public int AttachmentCount { get { return GetCount(4); } }
-        public CCItem GetAttachment(int index) { return GetAt<CCItem>(4, index); }
-        public string SenderId { get { return Get<string>(5); } } public bool HasSenderId { get { return Has(5); } }
-        public string SenderName { get { return Get<string>(6); } } public bool HasSenderName { get { return Has(6); } }
-        public long ValidEt { get { return Get<long>(7); } } public bool HasValidEt { get { return Has(7); } }
-        public int DeleteType { get { return Get<int>(8); } } public bool HasDeleteType { get { return Has(8); } }
+        public string SenderId { get { return Get<string>(5); } }
+        public string SenderName { get { return Get<string>(6); } }
+        public long ValidEt { get { return Get<long>(7); } }
+        public int DeleteType { get { return Get<int>(8); } }
         public int State { get { return Get<int>(9); } } public bool HasState { get { return Has(9); } }
 
         public sealed class Builder : GeneratedBuilder<CCMailItem, Builder>
         {
-            public Builder SetType(int value) { return Set(0, value); } public Builder ClearType() { return Clear(0); }
-            public Builder SetMailId(long value) { return Set(1, value); } public Builder ClearMailId() { return Clear(1); }
-            public Builder SetSubject(string value) { return Set(2, value); } public Builder ClearSubject() { return Clear(2); }
-            public Builder SetContent(string value) { return Set(3, value); } public Builder ClearContent() { return Clear(3); }
-            public Builder AddAttachment(CCItem value) { return Add(4, value); } public Builder AddRangeAttachment(IEnumerable<CCItem> values) { return AddRange(4, values); }
-            public Builder SetAttachment(int index, CCItem value) { return SetAt(4, index, value); } public Builder ClearAttachment() { return Clear(4); }
-            public Builder SetSenderId(string value) { return Set(5, value); } public Builder ClearSenderId() { return Clear(5); }
-            public Builder SetSenderName(string value) { return Set(6, value); } public Builder ClearSenderName() { return Clear(6); }
-            public Builder SetValidEt(long value) { return Set(7, value); } public Builder ClearValidEt() { return Clear(7); }
-            public Builder SetDeleteType(int value) { return Set(8, value); } public Builder ClearDeleteType() { return Clear(8); }
-            public Builder SetState(int value) { return Set(9, value); } public Builder ClearState() { return Clear(9); }
+            public Builder SetType(int value) { return Set(0, value); }
+            public Builder SetMailId(long value) { return Set(1, value); }
+            public Builder SetSubject(string value) { return Set(2, value); }
+            public Builder SetContent(string value) { return Set(3, value); }
+            public Builder AddRangeAttachment(IEnumerable<CCItem> values) { return AddRange(4, values); }
+            public Builder SetSenderId(string value) { return Set(5, value); }
+            public Builder SetSenderName(string value) { return Set(6, value); }
+            public Builder SetValidEt(long value) { return Set(7, value); }
+            public Builder SetDeleteType(int value) { return Set(8, value); }
+            public Builder SetState(int value) { return Set(9, value); }
         }
     }
 
@@ -55,8 +53,8 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCExMailItem, Builder>
         {
-            public Builder SetItem(CCMailItem value) { return Set(0, value); } public Builder ClearItem() { return Clear(0); }
-            public Builder SetSenderBaseData(CCBaseData value) { return Set(1, value); } public Builder ClearSenderBaseData() { return Clear(1); }
+            public Builder SetItem(CCMailItem value) { return Set(0, value); }
+            public Builder SetSenderBaseData(CCBaseData value) { return Set(1, value); }
         }
     }
 
@@ -70,7 +68,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetMailsRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -80,17 +78,16 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Bool(2, "server_push"), Field.Message<CCExMailItem>(3, "mails").Repeated());
         public CCGetMailsResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public bool ServerPush { get { return Get<bool>(1); } } public bool HasServerPush { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public bool ServerPush { get { return Get<bool>(1); } }
         public IList<CCExMailItem> MailsList { get { return GetList<CCExMailItem>(2); } } public int MailsCount { get { return GetCount(2); } }
         public CCExMailItem GetMails(int index) { return GetAt<CCExMailItem>(2, index); }
 
         public sealed class Builder : GeneratedBuilder<CCGetMailsResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetServerPush(bool value) { return Set(1, value); } public Builder ClearServerPush() { return Clear(1); }
-            public Builder AddMails(CCExMailItem value) { return Add(2, value); } public Builder AddRangeMails(IEnumerable<CCExMailItem> values) { return AddRange(2, values); }
-            public Builder SetMails(int index, CCExMailItem value) { return SetAt(2, index, value); } public Builder ClearMails() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetServerPush(bool value) { return Set(1, value); }
+            public Builder AddRangeMails(IEnumerable<CCExMailItem> values) { return AddRange(2, values); }
         }
     }
 
@@ -102,18 +99,16 @@ namespace Sniper.ProtoBuf
         public CCHandleMailsRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int HandleType { get { return Get<int>(1); } } public bool HasHandleType { get { return Has(1); } }
-        public int MailType { get { return Get<int>(2); } } public bool HasMailType { get { return Has(2); } }
+        public int HandleType { get { return Get<int>(1); } }
+        public int MailType { get { return Get<int>(2); } }
         public IList<long> MailIdsList { get { return GetList<long>(3); } } public int MailIdsCount { get { return GetCount(3); } }
-        public long GetMailIds(int index) { return GetAt<long>(3, index); }
 
         public sealed class Builder : GeneratedBuilder<CCHandleMailsRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetHandleType(int value) { return Set(1, value); } public Builder ClearHandleType() { return Clear(1); }
-            public Builder SetMailType(int value) { return Set(2, value); } public Builder ClearMailType() { return Clear(2); }
-            public Builder AddMailIds(long value) { return Add(3, value); } public Builder AddRangeMailIds(IEnumerable<long> values) { return AddRange(3, values); }
-            public Builder SetMailIds(int index, long value) { return SetAt(3, index, value); } public Builder ClearMailIds() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetHandleType(int value) { return Set(1, value); }
+            public Builder SetMailType(int value) { return Set(2, value); }
+            public Builder AddMailIds(long value) { return Add(3, value); }
         }
     }
 
@@ -124,23 +119,19 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRewardItem>(4, "ritems").Repeated(), Field.Message<CCUserData>(5, "user_data"));
         public CCHandleMailsResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public int HandleType { get { return Get<int>(1); } } public bool HasHandleType { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public int HandleType { get { return Get<int>(1); } }
         public IList<long> MailIdsList { get { return GetList<long>(2); } } public int MailIdsCount { get { return GetCount(2); } }
-        public long GetMailIds(int index) { return GetAt<long>(2, index); }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(3); } } public int RitemsCount { get { return GetCount(3); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(3, index); }
         public CCUserData UserData { get { return Get<CCUserData>(4); } } public bool HasUserData { get { return Has(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCHandleMailsResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetHandleType(int value) { return Set(1, value); } public Builder ClearHandleType() { return Clear(1); }
-            public Builder AddMailIds(long value) { return Add(2, value); } public Builder AddRangeMailIds(IEnumerable<long> values) { return AddRange(2, values); }
-            public Builder SetMailIds(int index, long value) { return SetAt(2, index, value); } public Builder ClearMailIds() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetHandleType(int value) { return Set(1, value); }
+            public Builder AddMailIds(long value) { return Add(2, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(3, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(3, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(3, index, value); } public Builder ClearRitems() { return Clear(3); }
-            public Builder SetUserData(CCUserData value) { return Set(4, value); } public Builder ClearUserData() { return Clear(4); }
+            public Builder SetUserData(CCUserData value) { return Set(4, value); }
         }
     }
 }

@@ -13,13 +13,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "room_type"), Field.Int32(2, "arena_id"));
         public CCMatchRequest() : base(Fields) { }
 
-        public int RoomType { get { return Get<int>(0); } } public bool HasRoomType { get { return Has(0); } }
-        public int ArenaId { get { return Get<int>(1); } } public bool HasArenaId { get { return Has(1); } }
+        public int RoomType { get { return Get<int>(0); } }
+        public int ArenaId { get { return Get<int>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCMatchRequest, Builder>
         {
-            public Builder SetRoomType(int value) { return Set(0, value); } public Builder ClearRoomType() { return Clear(0); }
-            public Builder SetArenaId(int value) { return Set(1, value); } public Builder ClearArenaId() { return Clear(1); }
+            public Builder SetRoomType(int value) { return Set(0, value); }
+            public Builder SetArenaId(int value) { return Set(1, value); }
         }
     }
 
@@ -30,19 +30,19 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRoomStatus>(4, "room_status"), Field.Message<CCPVPStartData>(5, "pvp_start_data"));
         public CCMatchResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public int ArenaId { get { return Get<int>(1); } } public bool HasArenaId { get { return Has(1); } }
-        public int RoomType { get { return Get<int>(2); } } public bool HasRoomType { get { return Has(2); } }
-        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(3); } } public bool HasRoomStatus { get { return Has(3); } }
-        public CCPVPStartData PvpStartData { get { return Get<CCPVPStartData>(4); } } public bool HasPvpStartData { get { return Has(4); } }
+        public int Result { get { return Get<int>(0); } }
+        public int ArenaId { get { return Get<int>(1); } }
+        public int RoomType { get { return Get<int>(2); } }
+        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(3); } }
+        public CCPVPStartData PvpStartData { get { return Get<CCPVPStartData>(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCMatchResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetArenaId(int value) { return Set(1, value); } public Builder ClearArenaId() { return Clear(1); }
-            public Builder SetRoomType(int value) { return Set(2, value); } public Builder ClearRoomType() { return Clear(2); }
-            public Builder SetRoomStatus(CCRoomStatus value) { return Set(3, value); } public Builder ClearRoomStatus() { return Clear(3); }
-            public Builder SetPvpStartData(CCPVPStartData value) { return Set(4, value); } public Builder ClearPvpStartData() { return Clear(4); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetArenaId(int value) { return Set(1, value); }
+            public Builder SetRoomType(int value) { return Set(2, value); }
+            public Builder SetRoomStatus(CCRoomStatus value) { return Set(3, value); }
+            public Builder SetPvpStartData(CCPVPStartData value) { return Set(4, value); }
         }
     }
 
@@ -53,14 +53,14 @@ namespace Sniper.ProtoBuf
         public CCMatchActive() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int RoomType { get { return Get<int>(1); } } public bool HasRoomType { get { return Has(1); } }
-        public int ArenaId { get { return Get<int>(2); } } public bool HasArenaId { get { return Has(2); } }
+        public int RoomType { get { return Get<int>(1); } }
+        public int ArenaId { get { return Get<int>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCMatchActive, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetRoomType(int value) { return Set(1, value); } public Builder ClearRoomType() { return Clear(1); }
-            public Builder SetArenaId(int value) { return Set(2, value); } public Builder ClearArenaId() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetRoomType(int value) { return Set(1, value); }
+            public Builder SetArenaId(int value) { return Set(2, value); }
         }
     }
 
@@ -71,14 +71,14 @@ namespace Sniper.ProtoBuf
         public CCMatchConfirm() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int RoomType { get { return Get<int>(1); } } public bool HasRoomType { get { return Has(1); } }
-        public int ArenaId { get { return Get<int>(2); } } public bool HasArenaId { get { return Has(2); } }
+        public int RoomType { get { return Get<int>(1); } }
+        public int ArenaId { get { return Get<int>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCMatchConfirm, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetRoomType(int value) { return Set(1, value); } public Builder ClearRoomType() { return Clear(1); }
-            public Builder SetArenaId(int value) { return Set(2, value); } public Builder ClearArenaId() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetRoomType(int value) { return Set(1, value); }
+            public Builder SetArenaId(int value) { return Set(2, value); }
         }
     }
 
@@ -89,14 +89,14 @@ namespace Sniper.ProtoBuf
         public CCMatchCancelRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int RoomType { get { return Get<int>(1); } } public bool HasRoomType { get { return Has(1); } }
-        public int ArenaId { get { return Get<int>(2); } } public bool HasArenaId { get { return Has(2); } }
+        public int RoomType { get { return Get<int>(1); } }
+        public int ArenaId { get { return Get<int>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCMatchCancelRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetRoomType(int value) { return Set(1, value); } public Builder ClearRoomType() { return Clear(1); }
-            public Builder SetArenaId(int value) { return Set(2, value); } public Builder ClearArenaId() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetRoomType(int value) { return Set(1, value); }
+            public Builder SetArenaId(int value) { return Set(2, value); }
         }
     }
 
@@ -106,11 +106,11 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"));
         public CCMatchCancelResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCMatchCancelResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
+            public Builder SetResult(int value) { return Set(0, value); }
         }
     }
 
@@ -122,13 +122,13 @@ namespace Sniper.ProtoBuf
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
         public int State { get { return Get<int>(1); } } public bool HasState { get { return Has(1); } }
-        public long MsgValidTime { get { return Get<long>(2); } } public bool HasMsgValidTime { get { return Has(2); } }
+        public long MsgValidTime { get { return Get<long>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCRematchRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetState(int value) { return Set(1, value); } public Builder ClearState() { return Clear(1); }
-            public Builder SetMsgValidTime(long value) { return Set(2, value); } public Builder ClearMsgValidTime() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetState(int value) { return Set(1, value); }
+            public Builder SetMsgValidTime(long value) { return Set(2, value); }
         }
     }
 
@@ -139,17 +139,17 @@ namespace Sniper.ProtoBuf
             Field.Message<CCPVPStartData>(4, "pvp_start_data"));
         public CCRematchResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public int State { get { return Get<int>(1); } } public bool HasState { get { return Has(1); } }
-        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(2); } } public bool HasRoomStatus { get { return Has(2); } }
-        public CCPVPStartData PvpStartData { get { return Get<CCPVPStartData>(3); } } public bool HasPvpStartData { get { return Has(3); } }
+        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(2); } }
+        public CCPVPStartData PvpStartData { get { return Get<CCPVPStartData>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCRematchResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetState(int value) { return Set(1, value); } public Builder ClearState() { return Clear(1); }
-            public Builder SetRoomStatus(CCRoomStatus value) { return Set(2, value); } public Builder ClearRoomStatus() { return Clear(2); }
-            public Builder SetPvpStartData(CCPVPStartData value) { return Set(3, value); } public Builder ClearPvpStartData() { return Clear(3); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetState(int value) { return Set(1, value); }
+            public Builder SetRoomStatus(CCRoomStatus value) { return Set(2, value); }
+            public Builder SetPvpStartData(CCPVPStartData value) { return Set(3, value); }
         }
     }
 
@@ -163,7 +163,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCRecoverRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -174,19 +174,19 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRoomStatus>(4, "room_status"), Field.Message<CCPVPStartData>(5, "pvp_start_data"));
         public CCRecoverResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public int RoomType { get { return Get<int>(1); } } public bool HasRoomType { get { return Has(1); } }
-        public int ArenaId { get { return Get<int>(2); } } public bool HasArenaId { get { return Has(2); } }
-        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(3); } } public bool HasRoomStatus { get { return Has(3); } }
-        public CCPVPStartData PvpStartData { get { return Get<CCPVPStartData>(4); } } public bool HasPvpStartData { get { return Has(4); } }
+        public int Result { get { return Get<int>(0); } }
+        public int RoomType { get { return Get<int>(1); } }
+        public int ArenaId { get { return Get<int>(2); } }
+        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(3); } }
+        public CCPVPStartData PvpStartData { get { return Get<CCPVPStartData>(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCRecoverResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetRoomType(int value) { return Set(1, value); } public Builder ClearRoomType() { return Clear(1); }
-            public Builder SetArenaId(int value) { return Set(2, value); } public Builder ClearArenaId() { return Clear(2); }
-            public Builder SetRoomStatus(CCRoomStatus value) { return Set(3, value); } public Builder ClearRoomStatus() { return Clear(3); }
-            public Builder SetPvpStartData(CCPVPStartData value) { return Set(4, value); } public Builder ClearPvpStartData() { return Clear(4); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetRoomType(int value) { return Set(1, value); }
+            public Builder SetArenaId(int value) { return Set(2, value); }
+            public Builder SetRoomStatus(CCRoomStatus value) { return Set(3, value); }
+            public Builder SetPvpStartData(CCPVPStartData value) { return Set(4, value); }
         }
     }
 
@@ -203,25 +203,21 @@ namespace Sniper.ProtoBuf
         public float ExpandSightFovBuff { get { return Get<float>(1); } } public bool HasExpandSightFovBuff { get { return Has(1); } }
         public float FovScaleSpeedFactor { get { return Get<float>(2); } } public bool HasFovScaleSpeedFactor { get { return Has(2); } }
         public float SlideScreenSpeedFactor { get { return Get<float>(3); } } public bool HasSlideScreenSpeedFactor { get { return Has(3); } }
-        public int AiSendDataInternal { get { return Get<int>(4); } } public bool HasAiSendDataInternal { get { return Has(4); } }
-        public int InitPosOff { get { return Get<int>(5); } } public bool HasInitPosOff { get { return Has(5); } }
-        public int TargetId { get { return Get<int>(6); } } public bool HasTargetId { get { return Has(6); } }
-        public int CarrierId { get { return Get<int>(7); } } public bool HasCarrierId { get { return Has(7); } }
-        public float MoveSpeed { get { return Get<float>(8); } } public bool HasMoveSpeed { get { return Has(8); } }
-        public int MoveDir { get { return Get<int>(9); } } public bool HasMoveDir { get { return Has(9); } }
+        public int AiSendDataInternal { get { return Get<int>(4); } }
+        public int InitPosOff { get { return Get<int>(5); } }
+        public int TargetId { get { return Get<int>(6); } }
+        public int CarrierId { get { return Get<int>(7); } }
+        public float MoveSpeed { get { return Get<float>(8); } }
+        public int MoveDir { get { return Get<int>(9); } }
 
         public sealed class Builder : GeneratedBuilder<CCPVPStartData, Builder>
         {
-            public Builder SetWaitStartTimeStamp(long value) { return Set(0, value); } public Builder ClearWaitStartTimeStamp() { return Clear(0); }
-            public Builder SetExpandSightFovBuff(float value) { return Set(1, value); } public Builder ClearExpandSightFovBuff() { return Clear(1); }
-            public Builder SetFovScaleSpeedFactor(float value) { return Set(2, value); } public Builder ClearFovScaleSpeedFactor() { return Clear(2); }
-            public Builder SetSlideScreenSpeedFactor(float value) { return Set(3, value); } public Builder ClearSlideScreenSpeedFactor() { return Clear(3); }
-            public Builder SetAiSendDataInternal(int value) { return Set(4, value); } public Builder ClearAiSendDataInternal() { return Clear(4); }
-            public Builder SetInitPosOff(int value) { return Set(5, value); } public Builder ClearInitPosOff() { return Clear(5); }
-            public Builder SetTargetId(int value) { return Set(6, value); } public Builder ClearTargetId() { return Clear(6); }
-            public Builder SetCarrierId(int value) { return Set(7, value); } public Builder ClearCarrierId() { return Clear(7); }
-            public Builder SetMoveSpeed(float value) { return Set(8, value); } public Builder ClearMoveSpeed() { return Clear(8); }
-            public Builder SetMoveDir(int value) { return Set(9, value); } public Builder ClearMoveDir() { return Clear(9); }
+            public Builder SetAiSendDataInternal(int value) { return Set(4, value); }
+            public Builder SetInitPosOff(int value) { return Set(5, value); }
+            public Builder SetTargetId(int value) { return Set(6, value); }
+            public Builder SetCarrierId(int value) { return Set(7, value); }
+            public Builder SetMoveSpeed(float value) { return Set(8, value); }
+            public Builder SetMoveDir(int value) { return Set(9, value); }
         }
     }
 
@@ -234,27 +230,27 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRoomUserData>(8, "p1_data"), Field.Message<CCRoomUserData>(9, "p2_data"));
         public CCRoomStatus() : base(Fields) { }
 
-        public int RunningState { get { return Get<int>(0); } } public bool HasRunningState { get { return Has(0); } }
-        public int Turn { get { return Get<int>(1); } } public bool HasTurn { get { return Has(1); } }
-        public float Wind { get { return Get<float>(2); } } public bool HasWind { get { return Has(2); } }
-        public CCVector3 WindDir { get { return Get<CCVector3>(3); } } public bool HasWindDir { get { return Has(3); } }
-        public long RoundEndTimestamp { get { return Get<long>(4); } } public bool HasRoundEndTimestamp { get { return Has(4); } }
-        public int RoundTotalTime { get { return Get<int>(5); } } public bool HasRoundTotalTime { get { return Has(5); } }
-        public int ExtraGameCnt { get { return Get<int>(6); } } public bool HasExtraGameCnt { get { return Has(6); } }
-        public CCRoomUserData P1Data { get { return Get<CCRoomUserData>(7); } } public bool HasP1Data { get { return Has(7); } }
-        public CCRoomUserData P2Data { get { return Get<CCRoomUserData>(8); } } public bool HasP2Data { get { return Has(8); } }
+        public int RunningState { get { return Get<int>(0); } }
+        public int Turn { get { return Get<int>(1); } }
+        public float Wind { get { return Get<float>(2); } }
+        public CCVector3 WindDir { get { return Get<CCVector3>(3); } }
+        public long RoundEndTimestamp { get { return Get<long>(4); } }
+        public int RoundTotalTime { get { return Get<int>(5); } }
+        public int ExtraGameCnt { get { return Get<int>(6); } }
+        public CCRoomUserData P1Data { get { return Get<CCRoomUserData>(7); } }
+        public CCRoomUserData P2Data { get { return Get<CCRoomUserData>(8); } }
 
         public sealed class Builder : GeneratedBuilder<CCRoomStatus, Builder>
         {
-            public Builder SetRunningState(int value) { return Set(0, value); } public Builder ClearRunningState() { return Clear(0); }
-            public Builder SetTurn(int value) { return Set(1, value); } public Builder ClearTurn() { return Clear(1); }
-            public Builder SetWind(float value) { return Set(2, value); } public Builder ClearWind() { return Clear(2); }
-            public Builder SetWindDir(CCVector3 value) { return Set(3, value); } public Builder ClearWindDir() { return Clear(3); }
-            public Builder SetRoundEndTimestamp(long value) { return Set(4, value); } public Builder ClearRoundEndTimestamp() { return Clear(4); }
-            public Builder SetRoundTotalTime(int value) { return Set(5, value); } public Builder ClearRoundTotalTime() { return Clear(5); }
-            public Builder SetExtraGameCnt(int value) { return Set(6, value); } public Builder ClearExtraGameCnt() { return Clear(6); }
-            public Builder SetP1Data(CCRoomUserData value) { return Set(7, value); } public Builder ClearP1Data() { return Clear(7); }
-            public Builder SetP2Data(CCRoomUserData value) { return Set(8, value); } public Builder ClearP2Data() { return Clear(8); }
+            public Builder SetRunningState(int value) { return Set(0, value); }
+            public Builder SetTurn(int value) { return Set(1, value); }
+            public Builder SetWind(float value) { return Set(2, value); }
+            public Builder SetWindDir(CCVector3 value) { return Set(3, value); }
+            public Builder SetRoundEndTimestamp(long value) { return Set(4, value); }
+            public Builder SetRoundTotalTime(int value) { return Set(5, value); }
+            public Builder SetExtraGameCnt(int value) { return Set(6, value); }
+            public Builder SetP1Data(CCRoomUserData value) { return Set(7, value); }
+            public Builder SetP2Data(CCRoomUserData value) { return Set(8, value); }
         }
     }
 
@@ -265,23 +261,22 @@ namespace Sniper.ProtoBuf
             Field.Int32(4, "score_list").Repeated(), Field.Float(5, "extra_shoot_dis"), Field.Bool(6, "is_online"));
         public CCRoomUserData() : base(Fields) { }
 
-        public CCBaseData BaseData { get { return Get<CCBaseData>(0); } } public bool HasBaseData { get { return Has(0); } }
-        public int Position { get { return Get<int>(1); } } public bool HasPosition { get { return Has(1); } }
-        public int RoundCnt { get { return Get<int>(2); } } public bool HasRoundCnt { get { return Has(2); } }
+        public CCBaseData BaseData { get { return Get<CCBaseData>(0); } }
+        public int Position { get { return Get<int>(1); } }
+        public int RoundCnt { get { return Get<int>(2); } }
         public IList<int> ScoreListList { get { return GetList<int>(3); } } public int ScoreListCount { get { return GetCount(3); } }
         public int GetScoreList(int index) { return GetAt<int>(3, index); }
-        public float ExtraShootDis { get { return Get<float>(4); } } public bool HasExtraShootDis { get { return Has(4); } }
+        public float ExtraShootDis { get { return Get<float>(4); } }
         public bool IsOnline { get { return Get<bool>(5); } } public bool HasIsOnline { get { return Has(5); } }
 
         public sealed class Builder : GeneratedBuilder<CCRoomUserData, Builder>
         {
-            public Builder SetBaseData(CCBaseData value) { return Set(0, value); } public Builder ClearBaseData() { return Clear(0); }
-            public Builder SetPosition(int value) { return Set(1, value); } public Builder ClearPosition() { return Clear(1); }
-            public Builder SetRoundCnt(int value) { return Set(2, value); } public Builder ClearRoundCnt() { return Clear(2); }
-            public Builder AddScoreList(int value) { return Add(3, value); } public Builder AddRangeScoreList(IEnumerable<int> values) { return AddRange(3, values); }
-            public Builder SetScoreList(int index, int value) { return SetAt(3, index, value); } public Builder ClearScoreList() { return Clear(3); }
-            public Builder SetExtraShootDis(float value) { return Set(4, value); } public Builder ClearExtraShootDis() { return Clear(4); }
-            public Builder SetIsOnline(bool value) { return Set(5, value); } public Builder ClearIsOnline() { return Clear(5); }
+            public Builder SetBaseData(CCBaseData value) { return Set(0, value); }
+            public Builder SetPosition(int value) { return Set(1, value); }
+            public Builder SetRoundCnt(int value) { return Set(2, value); }
+            public Builder AddRangeScoreList(IEnumerable<int> values) { return AddRange(3, values); }
+            public Builder SetExtraShootDis(float value) { return Set(4, value); }
+            public Builder SetIsOnline(bool value) { return Set(5, value); }
         }
     }
 
@@ -295,7 +290,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCReadyToPlayRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -305,13 +300,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCRoomStatus>(2, "room_status"));
         public CCStartPlayResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(1); } } public bool HasRoomStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCStartPlayResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetRoomStatus(CCRoomStatus value) { return Set(1, value); } public Builder ClearRoomStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetRoomStatus(CCRoomStatus value) { return Set(1, value); }
         }
     }
 
@@ -325,7 +320,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCRoomStatusRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -335,13 +330,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCRoomStatus>(2, "room_status"));
         public CCRoomStatusResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(1); } } public bool HasRoomStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCRoomStatusResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetRoomStatus(CCRoomStatus value) { return Set(1, value); } public Builder ClearRoomStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetRoomStatus(CCRoomStatus value) { return Set(1, value); }
         }
     }
 
@@ -353,18 +348,17 @@ namespace Sniper.ProtoBuf
         public CCTargetSubObject() : base(Fields) { }
 
         public string Name { get { return Get<string>(0); } } public bool HasName { get { return Has(0); } }
-        public CCVector3 LocalPos { get { return Get<CCVector3>(1); } } public bool HasLocalPos { get { return Has(1); } }
-        public CCVector3 LocalEuler { get { return Get<CCVector3>(2); } } public bool HasLocalEuler { get { return Has(2); } }
+        public CCVector3 LocalPos { get { return Get<CCVector3>(1); } }
         public int MoveStyle { get { return Get<int>(3); } } public bool HasMoveStyle { get { return Has(3); } }
-        public string MoveParams { get { return Get<string>(4); } } public bool HasMoveParams { get { return Has(4); } }
+        public string MoveParams { get { return Get<string>(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCTargetSubObject, Builder>
         {
-            public Builder SetName(string value) { return Set(0, value); } public Builder ClearName() { return Clear(0); }
-            public Builder SetLocalPos(CCVector3 value) { return Set(1, value); } public Builder ClearLocalPos() { return Clear(1); }
-            public Builder SetLocalEuler(CCVector3 value) { return Set(2, value); } public Builder ClearLocalEuler() { return Clear(2); }
-            public Builder SetMoveStyle(int value) { return Set(3, value); } public Builder ClearMoveStyle() { return Clear(3); }
-            public Builder SetMoveParams(string value) { return Set(4, value); } public Builder ClearMoveParams() { return Clear(4); }
+            public Builder SetName(string value) { return Set(0, value); }
+            public Builder SetLocalPos(CCVector3 value) { return Set(1, value); }
+            public Builder SetLocalEuler(CCVector3 value) { return Set(2, value); }
+            public Builder SetMoveStyle(int value) { return Set(3, value); }
+            public Builder SetMoveParams(string value) { return Set(4, value); }
         }
     }
 
@@ -377,21 +371,20 @@ namespace Sniper.ProtoBuf
 
         public IList<float> RadiusList { get { return GetList<float>(0); } } public int RadiusCount { get { return GetCount(0); } }
         public float GetRadius(int index) { return GetAt<float>(0, index); }
-        public IList<int> RingIndexList { get { return GetList<int>(1); } } public int RingIndexCount { get { return GetCount(1); } }
+        public int RingIndexCount { get { return GetCount(1); } }
         public int GetRingIndex(int index) { return GetAt<int>(1, index); }
         public IList<int> RingNumberList { get { return GetList<int>(2); } } public int RingNumberCount { get { return GetCount(2); } }
         public int GetRingNumber(int index) { return GetAt<int>(2, index); }
-        public CCVector3 Center { get { return Get<CCVector3>(3); } } public bool HasCenter { get { return Has(3); } }
+        public CCVector3 Center { get { return Get<CCVector3>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCTargetProperties, Builder>
         {
-            public Builder AddRadius(float value) { return Add(0, value); } public Builder AddRangeRadius(IEnumerable<float> values) { return AddRange(0, values); }
-            public Builder SetRadius(int index, float value) { return SetAt(0, index, value); } public Builder ClearRadius() { return Clear(0); }
-            public Builder AddRingIndex(int value) { return Add(1, value); } public Builder AddRangeRingIndex(IEnumerable<int> values) { return AddRange(1, values); }
-            public Builder SetRingIndex(int index, int value) { return SetAt(1, index, value); } public Builder ClearRingIndex() { return Clear(1); }
-            public Builder AddRingNumber(int value) { return Add(2, value); } public Builder AddRangeRingNumber(IEnumerable<int> values) { return AddRange(2, values); }
-            public Builder SetRingNumber(int index, int value) { return SetAt(2, index, value); } public Builder ClearRingNumber() { return Clear(2); }
-            public Builder SetCenter(CCVector3 value) { return Set(3, value); } public Builder ClearCenter() { return Clear(3); }
+            public Builder AddRangeRadius(IEnumerable<float> values) { return AddRange(0, values); }
+            public Builder AddRangeRingIndex(IEnumerable<int> values) { return AddRange(1, values); }
+            public Builder SetRingIndex(int index, int value) { return SetAt(1, index, value); }
+            public Builder AddRangeRingNumber(IEnumerable<int> values) { return AddRange(2, values); }
+            public Builder SetRingNumber(int index, int value) { return SetAt(2, index, value); }
+            public Builder SetCenter(CCVector3 value) { return Set(3, value); }
         }
     }
 
@@ -404,23 +397,21 @@ namespace Sniper.ProtoBuf
             Field.Message<CCTargetProperties>(5, "target_properties").Repeated());
         public CCPVPSceneDataRequest() : base(Fields) { }
 
-        public CCVector3 TargetInitPos { get { return Get<CCVector3>(0); } } public bool HasTargetInitPos { get { return Has(0); } }
+        public CCVector3 TargetInitPos { get { return Get<CCVector3>(0); } }
         public CCVector3 PlayerInitEuler { get { return Get<CCVector3>(1); } } public bool HasPlayerInitEuler { get { return Has(1); } }
-        public int SceneMaxVerticalDis { get { return Get<int>(2); } } public bool HasSceneMaxVerticalDis { get { return Has(2); } }
-        public IList<CCTargetSubObject> TargetConstructObjectsList { get { return GetList<CCTargetSubObject>(3); } } public int TargetConstructObjectsCount { get { return GetCount(3); } }
+        public int SceneMaxVerticalDis { get { return Get<int>(2); } }
+        public int TargetConstructObjectsCount { get { return GetCount(3); } }
         public CCTargetSubObject GetTargetConstructObjects(int index) { return GetAt<CCTargetSubObject>(3, index); }
         public IList<CCTargetProperties> TargetPropertiesList { get { return GetList<CCTargetProperties>(4); } } public int TargetPropertiesCount { get { return GetCount(4); } }
         public CCTargetProperties GetTargetProperties(int index) { return GetAt<CCTargetProperties>(4, index); }
 
         public sealed class Builder : GeneratedBuilder<CCPVPSceneDataRequest, Builder>
         {
-            public Builder SetTargetInitPos(CCVector3 value) { return Set(0, value); } public Builder ClearTargetInitPos() { return Clear(0); }
-            public Builder SetPlayerInitEuler(CCVector3 value) { return Set(1, value); } public Builder ClearPlayerInitEuler() { return Clear(1); }
-            public Builder SetSceneMaxVerticalDis(int value) { return Set(2, value); } public Builder ClearSceneMaxVerticalDis() { return Clear(2); }
-            public Builder AddTargetConstructObjects(CCTargetSubObject value) { return Add(3, value); } public Builder AddRangeTargetConstructObjects(IEnumerable<CCTargetSubObject> values) { return AddRange(3, values); }
-            public Builder SetTargetConstructObjects(int index, CCTargetSubObject value) { return SetAt(3, index, value); } public Builder ClearTargetConstructObjects() { return Clear(3); }
-            public Builder AddTargetProperties(CCTargetProperties value) { return Add(4, value); } public Builder AddRangeTargetProperties(IEnumerable<CCTargetProperties> values) { return AddRange(4, values); }
-            public Builder SetTargetProperties(int index, CCTargetProperties value) { return SetAt(4, index, value); } public Builder ClearTargetProperties() { return Clear(4); }
+            public Builder SetTargetInitPos(CCVector3 value) { return Set(0, value); }
+            public Builder SetPlayerInitEuler(CCVector3 value) { return Set(1, value); }
+            public Builder SetSceneMaxVerticalDis(int value) { return Set(2, value); }
+            public Builder AddTargetConstructObjects(CCTargetSubObject value) { return Add(3, value); }
+            public Builder AddTargetProperties(CCTargetProperties value) { return Add(4, value); }
         }
     }
 
@@ -430,11 +421,11 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"));
         public CCPVPSceneDataResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCPVPSceneDataResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
+            public Builder SetResult(int value) { return Set(0, value); }
         }
     }
 
@@ -444,13 +435,13 @@ namespace Sniper.ProtoBuf
             Field.Message<CCVector3>(1, "dir"), Field.Int32(2, "shoot_num"));
         public CCPlayerDirRequest() : base(Fields) { }
 
-        public CCVector3 Dir { get { return Get<CCVector3>(0); } } public bool HasDir { get { return Has(0); } }
-        public int ShootNum { get { return Get<int>(1); } } public bool HasShootNum { get { return Has(1); } }
+        public CCVector3 Dir { get { return Get<CCVector3>(0); } }
+        public int ShootNum { get { return Get<int>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCPlayerDirRequest, Builder>
         {
-            public Builder SetDir(CCVector3 value) { return Set(0, value); } public Builder ClearDir() { return Clear(0); }
-            public Builder SetShootNum(int value) { return Set(1, value); } public Builder ClearShootNum() { return Clear(1); }
+            public Builder SetDir(CCVector3 value) { return Set(0, value); }
+            public Builder SetShootNum(int value) { return Set(1, value); }
         }
     }
 
@@ -462,18 +453,18 @@ namespace Sniper.ProtoBuf
         public CCShootResultRequest() : base(Fields) { }
 
         public CCVector3 CamPos { get { return Get<CCVector3>(0); } } public bool HasCamPos { get { return Has(0); } }
-        public int RoundNum { get { return Get<int>(1); } } public bool HasRoundNum { get { return Has(1); } }
-        public int ShootNum { get { return Get<int>(2); } } public bool HasShootNum { get { return Has(2); } }
-        public CCVector3 AimDir { get { return Get<CCVector3>(3); } } public bool HasAimDir { get { return Has(3); } }
-        public int DurationTime { get { return Get<int>(4); } } public bool HasDurationTime { get { return Has(4); } }
+        public int RoundNum { get { return Get<int>(1); } }
+        public int ShootNum { get { return Get<int>(2); } }
+        public CCVector3 AimDir { get { return Get<CCVector3>(3); } }
+        public int DurationTime { get { return Get<int>(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCShootResultRequest, Builder>
         {
-            public Builder SetCamPos(CCVector3 value) { return Set(0, value); } public Builder ClearCamPos() { return Clear(0); }
-            public Builder SetRoundNum(int value) { return Set(1, value); } public Builder ClearRoundNum() { return Clear(1); }
-            public Builder SetShootNum(int value) { return Set(2, value); } public Builder ClearShootNum() { return Clear(2); }
-            public Builder SetAimDir(CCVector3 value) { return Set(3, value); } public Builder ClearAimDir() { return Clear(3); }
-            public Builder SetDurationTime(int value) { return Set(4, value); } public Builder ClearDurationTime() { return Clear(4); }
+            public Builder SetCamPos(CCVector3 value) { return Set(0, value); }
+            public Builder SetRoundNum(int value) { return Set(1, value); }
+            public Builder SetShootNum(int value) { return Set(2, value); }
+            public Builder SetAimDir(CCVector3 value) { return Set(3, value); }
+            public Builder SetDurationTime(int value) { return Set(4, value); }
         }
     }
 
@@ -484,19 +475,19 @@ namespace Sniper.ProtoBuf
             Field.Int32(4, "ring_index"), Field.Float(5, "shoot_dis"));
         public CCShootInfo() : base(Fields) { }
 
-        public bool CanHit { get { return Get<bool>(0); } } public bool HasCanHit { get { return Has(0); } }
-        public CCVector3 HitPos { get { return Get<CCVector3>(1); } } public bool HasHitPos { get { return Has(1); } }
-        public int RingNumber { get { return Get<int>(2); } } public bool HasRingNumber { get { return Has(2); } }
-        public int RingIndex { get { return Get<int>(3); } } public bool HasRingIndex { get { return Has(3); } }
-        public float ShootDis { get { return Get<float>(4); } } public bool HasShootDis { get { return Has(4); } }
+        public bool CanHit { get { return Get<bool>(0); } }
+        public CCVector3 HitPos { get { return Get<CCVector3>(1); } }
+        public int RingNumber { get { return Get<int>(2); } }
+        public int RingIndex { get { return Get<int>(3); } }
+        public float ShootDis { get { return Get<float>(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCShootInfo, Builder>
         {
-            public Builder SetCanHit(bool value) { return Set(0, value); } public Builder ClearCanHit() { return Clear(0); }
-            public Builder SetHitPos(CCVector3 value) { return Set(1, value); } public Builder ClearHitPos() { return Clear(1); }
-            public Builder SetRingNumber(int value) { return Set(2, value); } public Builder ClearRingNumber() { return Clear(2); }
-            public Builder SetRingIndex(int value) { return Set(3, value); } public Builder ClearRingIndex() { return Clear(3); }
-            public Builder SetShootDis(float value) { return Set(4, value); } public Builder ClearShootDis() { return Clear(4); }
+            public Builder SetCanHit(bool value) { return Set(0, value); }
+            public Builder SetHitPos(CCVector3 value) { return Set(1, value); }
+            public Builder SetRingNumber(int value) { return Set(2, value); }
+            public Builder SetRingIndex(int value) { return Set(3, value); }
+            public Builder SetShootDis(float value) { return Set(4, value); }
         }
     }
 
@@ -507,21 +498,21 @@ namespace Sniper.ProtoBuf
             Field.Int32(5, "pre_shoot_score_sum"), Field.Message<CCShootInfo>(6, "shoot_info"));
         public CCShootResultResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public string Id { get { return Get<string>(1); } } public bool HasId { get { return Has(1); } }
-        public int RoundNum { get { return Get<int>(2); } } public bool HasRoundNum { get { return Has(2); } }
-        public int ShootNum { get { return Get<int>(3); } } public bool HasShootNum { get { return Has(3); } }
-        public int PreShootScoreSum { get { return Get<int>(4); } } public bool HasPreShootScoreSum { get { return Has(4); } }
-        public CCShootInfo ShootInfo { get { return Get<CCShootInfo>(5); } } public bool HasShootInfo { get { return Has(5); } }
+        public int RoundNum { get { return Get<int>(2); } }
+        public int ShootNum { get { return Get<int>(3); } }
+        public int PreShootScoreSum { get { return Get<int>(4); } }
+        public CCShootInfo ShootInfo { get { return Get<CCShootInfo>(5); } }
 
         public sealed class Builder : GeneratedBuilder<CCShootResultResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetId(string value) { return Set(1, value); } public Builder ClearId() { return Clear(1); }
-            public Builder SetRoundNum(int value) { return Set(2, value); } public Builder ClearRoundNum() { return Clear(2); }
-            public Builder SetShootNum(int value) { return Set(3, value); } public Builder ClearShootNum() { return Clear(3); }
-            public Builder SetPreShootScoreSum(int value) { return Set(4, value); } public Builder ClearPreShootScoreSum() { return Clear(4); }
-            public Builder SetShootInfo(CCShootInfo value) { return Set(5, value); } public Builder ClearShootInfo() { return Clear(5); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetId(string value) { return Set(1, value); }
+            public Builder SetRoundNum(int value) { return Set(2, value); }
+            public Builder SetShootNum(int value) { return Set(3, value); }
+            public Builder SetPreShootScoreSum(int value) { return Set(4, value); }
+            public Builder SetShootInfo(CCShootInfo value) { return Set(5, value); }
         }
     }
 
@@ -532,14 +523,14 @@ namespace Sniper.ProtoBuf
         public CCChangeTurnRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int Reason { get { return Get<int>(1); } } public bool HasReason { get { return Has(1); } }
-        public int RoundNum { get { return Get<int>(2); } } public bool HasRoundNum { get { return Has(2); } }
+        public int Reason { get { return Get<int>(1); } }
+        public int RoundNum { get { return Get<int>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCChangeTurnRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetReason(int value) { return Set(1, value); } public Builder ClearReason() { return Clear(1); }
-            public Builder SetRoundNum(int value) { return Set(2, value); } public Builder ClearRoundNum() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetReason(int value) { return Set(1, value); }
+            public Builder SetRoundNum(int value) { return Set(2, value); }
         }
     }
 
@@ -549,13 +540,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCRoomStatus>(2, "room_status"));
         public CCChangeTurnResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(1); } } public bool HasRoomStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCRoomStatus RoomStatus { get { return Get<CCRoomStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCChangeTurnResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetRoomStatus(CCRoomStatus value) { return Set(1, value); } public Builder ClearRoomStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetRoomStatus(CCRoomStatus value) { return Set(1, value); }
         }
     }
 
@@ -566,16 +557,16 @@ namespace Sniper.ProtoBuf
         public CCChatInfo() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public long Time { get { return Get<long>(1); } } public bool HasTime { get { return Has(1); } }
-        public int MsgType { get { return Get<int>(2); } } public bool HasMsgType { get { return Has(2); } }
-        public int MsgId { get { return Get<int>(3); } } public bool HasMsgId { get { return Has(3); } }
+        public long Time { get { return Get<long>(1); } }
+        public int MsgType { get { return Get<int>(2); } }
+        public int MsgId { get { return Get<int>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCChatInfo, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetTime(long value) { return Set(1, value); } public Builder ClearTime() { return Clear(1); }
-            public Builder SetMsgType(int value) { return Set(2, value); } public Builder ClearMsgType() { return Clear(2); }
-            public Builder SetMsgId(int value) { return Set(3, value); } public Builder ClearMsgId() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetTime(long value) { return Set(1, value); }
+            public Builder SetMsgType(int value) { return Set(2, value); }
+            public Builder SetMsgId(int value) { return Set(3, value); }
         }
     }
 
@@ -585,11 +576,11 @@ namespace Sniper.ProtoBuf
             Field.Message<CCChatInfo>(1, "chat_info"));
         public CCChatRequest() : base(Fields) { }
 
-        public CCChatInfo ChatInfo { get { return Get<CCChatInfo>(0); } } public bool HasChatInfo { get { return Has(0); } }
+        public CCChatInfo ChatInfo { get { return Get<CCChatInfo>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCChatRequest, Builder>
         {
-            public Builder SetChatInfo(CCChatInfo value) { return Set(0, value); } public Builder ClearChatInfo() { return Clear(0); }
+            public Builder SetChatInfo(CCChatInfo value) { return Set(0, value); }
         }
     }
 
@@ -599,11 +590,11 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"));
         public CCChatResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCChatResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
+            public Builder SetResult(int value) { return Set(0, value); }
         }
     }
 
@@ -617,7 +608,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGameResultRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -632,32 +623,30 @@ namespace Sniper.ProtoBuf
         public CCGameResultStatus() : base(Fields) { }
 
         public int State { get { return Get<int>(0); } } public bool HasState { get { return Has(0); } }
-        public int Reason { get { return Get<int>(1); } } public bool HasReason { get { return Has(1); } }
-        public string AuthorId { get { return Get<string>(2); } } public bool HasAuthorId { get { return Has(2); } }
-        public IList<CCItem> RewardItemsList { get { return GetList<CCItem>(3); } } public int RewardItemsCount { get { return GetCount(3); } }
+        public int Reason { get { return Get<int>(1); } }
+        public string AuthorId { get { return Get<string>(2); } }
+        public int RewardItemsCount { get { return GetCount(3); } }
         public CCItem GetRewardItems(int index) { return GetAt<CCItem>(3, index); }
-        public int PlayerArenaTotalCup { get { return Get<int>(4); } } public bool HasPlayerArenaTotalCup { get { return Has(4); } }
-        public int PlayerArenaCurGainCup { get { return Get<int>(5); } } public bool HasPlayerArenaCurGainCup { get { return Has(5); } }
-        public int OpponArenaTotalCup { get { return Get<int>(6); } } public bool HasOpponArenaTotalCup { get { return Has(6); } }
-        public int OpponArenaCurGainCup { get { return Get<int>(7); } } public bool HasOpponArenaCurGainCup { get { return Has(7); } }
-        public int NextBoxQuaGe1WinTimes { get { return Get<int>(8); } } public bool HasNextBoxQuaGe1WinTimes { get { return Has(8); } }
+        public int PlayerArenaTotalCup { get { return Get<int>(4); } }
+        public int PlayerArenaCurGainCup { get { return Get<int>(5); } }
+        public int OpponArenaTotalCup { get { return Get<int>(6); } }
+        public int OpponArenaCurGainCup { get { return Get<int>(7); } }
+        public int NextBoxQuaGe1WinTimes { get { return Get<int>(8); } }
         public CCUserData UserData { get { return Get<CCUserData>(9); } } public bool HasUserData { get { return Has(9); } }
-        public CCArenaStatus ArenaStatus { get { return Get<CCArenaStatus>(10); } } public bool HasArenaStatus { get { return Has(10); } }
+        public CCArenaStatus ArenaStatus { get { return Get<CCArenaStatus>(10); } }
 
         public sealed class Builder : GeneratedBuilder<CCGameResultStatus, Builder>
         {
-            public Builder SetState(int value) { return Set(0, value); } public Builder ClearState() { return Clear(0); }
-            public Builder SetReason(int value) { return Set(1, value); } public Builder ClearReason() { return Clear(1); }
-            public Builder SetAuthorId(string value) { return Set(2, value); } public Builder ClearAuthorId() { return Clear(2); }
-            public Builder AddRewardItems(CCItem value) { return Add(3, value); } public Builder AddRangeRewardItems(IEnumerable<CCItem> values) { return AddRange(3, values); }
-            public Builder SetRewardItems(int index, CCItem value) { return SetAt(3, index, value); } public Builder ClearRewardItems() { return Clear(3); }
-            public Builder SetPlayerArenaTotalCup(int value) { return Set(4, value); } public Builder ClearPlayerArenaTotalCup() { return Clear(4); }
-            public Builder SetPlayerArenaCurGainCup(int value) { return Set(5, value); } public Builder ClearPlayerArenaCurGainCup() { return Clear(5); }
-            public Builder SetOpponArenaTotalCup(int value) { return Set(6, value); } public Builder ClearOpponArenaTotalCup() { return Clear(6); }
-            public Builder SetOpponArenaCurGainCup(int value) { return Set(7, value); } public Builder ClearOpponArenaCurGainCup() { return Clear(7); }
-            public Builder SetNextBoxQuaGe1WinTimes(int value) { return Set(8, value); } public Builder ClearNextBoxQuaGe1WinTimes() { return Clear(8); }
-            public Builder SetUserData(CCUserData value) { return Set(9, value); } public Builder ClearUserData() { return Clear(9); }
-            public Builder SetArenaStatus(CCArenaStatus value) { return Set(10, value); } public Builder ClearArenaStatus() { return Clear(10); }
+            public Builder SetState(int value) { return Set(0, value); }
+            public Builder SetReason(int value) { return Set(1, value); }
+            public Builder SetAuthorId(string value) { return Set(2, value); }
+            public Builder AddRangeRewardItems(IEnumerable<CCItem> values) { return AddRange(3, values); }
+            public Builder SetPlayerArenaTotalCup(int value) { return Set(4, value); }
+            public Builder SetPlayerArenaCurGainCup(int value) { return Set(5, value); }
+            public Builder SetOpponArenaTotalCup(int value) { return Set(6, value); }
+            public Builder SetOpponArenaCurGainCup(int value) { return Set(7, value); }
+            public Builder SetUserData(CCUserData value) { return Set(9, value); }
+            public Builder SetArenaStatus(CCArenaStatus value) { return Set(10, value); }
         }
     }
 
@@ -667,13 +656,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCGameResultStatus>(2, "game_result_status"));
         public CCGameResultResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCGameResultStatus GameResultStatus { get { return Get<CCGameResultStatus>(1); } } public bool HasGameResultStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCGameResultStatus GameResultStatus { get { return Get<CCGameResultStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCGameResultResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetGameResultStatus(CCGameResultStatus value) { return Set(1, value); } public Builder ClearGameResultStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetGameResultStatus(CCGameResultStatus value) { return Set(1, value); }
         }
     }
 
@@ -687,7 +676,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGameResultShowRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -701,7 +690,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCLeaveRoomRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -711,11 +700,11 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"));
         public CCLeaveRoomResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCLeaveRoomResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
+            public Builder SetResult(int value) { return Set(0, value); }
         }
     }
 }

@@ -16,17 +16,17 @@ namespace Sniper.ProtoBuf
 
         public int Id { get { return Get<int>(0); } } public bool HasId { get { return Has(0); } }
         public int Cup { get { return Get<int>(1); } } public bool HasCup { get { return Has(1); } }
-        public int AllCnt { get { return Get<int>(2); } } public bool HasAllCnt { get { return Has(2); } }
-        public int WinCnt { get { return Get<int>(3); } } public bool HasWinCnt { get { return Has(3); } }
-        public bool Ulck { get { return Get<bool>(4); } } public bool HasUlck { get { return Has(4); } }
+        public int AllCnt { get { return Get<int>(2); } }
+        public int WinCnt { get { return Get<int>(3); } }
+        public bool Ulck { get { return Get<bool>(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCArenaState, Builder>
         {
-            public Builder SetId(int value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetCup(int value) { return Set(1, value); } public Builder ClearCup() { return Clear(1); }
-            public Builder SetAllCnt(int value) { return Set(2, value); } public Builder ClearAllCnt() { return Clear(2); }
-            public Builder SetWinCnt(int value) { return Set(3, value); } public Builder ClearWinCnt() { return Clear(3); }
-            public Builder SetUlck(bool value) { return Set(4, value); } public Builder ClearUlck() { return Clear(4); }
+            public Builder SetId(int value) { return Set(0, value); }
+            public Builder SetCup(int value) { return Set(1, value); }
+            public Builder SetAllCnt(int value) { return Set(2, value); }
+            public Builder SetWinCnt(int value) { return Set(3, value); }
+            public Builder SetUlck(bool value) { return Set(4, value); }
         }
     }
 
@@ -37,12 +37,10 @@ namespace Sniper.ProtoBuf
         public CCArenaStatus() : base(Fields) { }
 
         public IList<CCArenaState> ArenaStatesList { get { return GetList<CCArenaState>(0); } } public int ArenaStatesCount { get { return GetCount(0); } }
-        public CCArenaState GetArenaStates(int index) { return GetAt<CCArenaState>(0, index); }
 
         public sealed class Builder : GeneratedBuilder<CCArenaStatus, Builder>
         {
-            public Builder AddArenaStates(CCArenaState value) { return Add(0, value); } public Builder AddRangeArenaStates(IEnumerable<CCArenaState> values) { return AddRange(0, values); }
-            public Builder SetArenaStates(int index, CCArenaState value) { return SetAt(0, index, value); } public Builder ClearArenaStates() { return Clear(0); }
+            public Builder AddRangeArenaStates(IEnumerable<CCArenaState> values) { return AddRange(0, values); }
         }
     }
 
@@ -63,13 +61,13 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCWorldLeaderboardItem, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetName(string value) { return Set(1, value); } public Builder ClearName() { return Clear(1); }
-            public Builder SetRegionId(int value) { return Set(2, value); } public Builder ClearRegionId() { return Clear(2); }
-            public Builder SetLv(int value) { return Set(3, value); } public Builder ClearLv() { return Clear(3); }
-            public Builder SetAvatarId(int value) { return Set(4, value); } public Builder ClearAvatarId() { return Clear(4); }
-            public Builder SetScore(long value) { return Set(5, value); } public Builder ClearScore() { return Clear(5); }
-            public Builder SetSocialId(string value) { return Set(6, value); } public Builder ClearSocialId() { return Clear(6); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetName(string value) { return Set(1, value); }
+            public Builder SetRegionId(int value) { return Set(2, value); }
+            public Builder SetLv(int value) { return Set(3, value); }
+            public Builder SetAvatarId(int value) { return Set(4, value); }
+            public Builder SetScore(long value) { return Set(5, value); }
+            public Builder SetSocialId(string value) { return Set(6, value); }
         }
     }
 
@@ -81,25 +79,25 @@ namespace Sniper.ProtoBuf
             Field.Bool(8, "is_result_shown"));
         public CCWorldLeaderboardState() : base(Fields) { }
 
-        public int WeekId { get { return Get<int>(0); } } public bool HasWeekId { get { return Has(0); } }
-        public int Rank { get { return Get<int>(1); } } public bool HasRank { get { return Has(1); } }
-        public bool IsValid { get { return Get<bool>(2); } } public bool HasIsValid { get { return Has(2); } }
+        public int WeekId { get { return Get<int>(0); } }
+        public int Rank { get { return Get<int>(1); } }
+        public bool IsValid { get { return Get<bool>(2); } }
         public long Score { get { return Get<long>(3); } } public bool HasScore { get { return Has(3); } }
-        public long UserCnt { get { return Get<long>(4); } } public bool HasUserCnt { get { return Has(4); } }
-        public bool ScoreSaved { get { return Get<bool>(5); } } public bool HasScoreSaved { get { return Has(5); } }
-        public bool IsRewarded { get { return Get<bool>(6); } } public bool HasIsRewarded { get { return Has(6); } }
-        public bool IsResultShown { get { return Get<bool>(7); } } public bool HasIsResultShown { get { return Has(7); } }
+        public long UserCnt { get { return Get<long>(4); } }
+        public bool ScoreSaved { get { return Get<bool>(5); } }
+        public bool IsRewarded { get { return Get<bool>(6); } }
+        public bool IsResultShown { get { return Get<bool>(7); } }
 
         public sealed class Builder : GeneratedBuilder<CCWorldLeaderboardState, Builder>
         {
-            public Builder SetWeekId(int value) { return Set(0, value); } public Builder ClearWeekId() { return Clear(0); }
-            public Builder SetRank(int value) { return Set(1, value); } public Builder ClearRank() { return Clear(1); }
-            public Builder SetIsValid(bool value) { return Set(2, value); } public Builder ClearIsValid() { return Clear(2); }
-            public Builder SetScore(long value) { return Set(3, value); } public Builder ClearScore() { return Clear(3); }
-            public Builder SetUserCnt(long value) { return Set(4, value); } public Builder ClearUserCnt() { return Clear(4); }
-            public Builder SetScoreSaved(bool value) { return Set(5, value); } public Builder ClearScoreSaved() { return Clear(5); }
-            public Builder SetIsRewarded(bool value) { return Set(6, value); } public Builder ClearIsRewarded() { return Clear(6); }
-            public Builder SetIsResultShown(bool value) { return Set(7, value); } public Builder ClearIsResultShown() { return Clear(7); }
+            public Builder SetWeekId(int value) { return Set(0, value); }
+            public Builder SetRank(int value) { return Set(1, value); }
+            public Builder SetIsValid(bool value) { return Set(2, value); }
+            public Builder SetScore(long value) { return Set(3, value); }
+            public Builder SetUserCnt(long value) { return Set(4, value); }
+            public Builder SetScoreSaved(bool value) { return Set(5, value); }
+            public Builder SetIsRewarded(bool value) { return Set(6, value); }
+            public Builder SetIsResultShown(bool value) { return Set(7, value); }
         }
     }
 
@@ -109,13 +107,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "week_id"), Field.Int32(2, "rank"));
         public CCLeaderboardBestState() : base(Fields) { }
 
-        public int WeekId { get { return Get<int>(0); } } public bool HasWeekId { get { return Has(0); } }
-        public int Rank { get { return Get<int>(1); } } public bool HasRank { get { return Has(1); } }
+        public int WeekId { get { return Get<int>(0); } }
+        public int Rank { get { return Get<int>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCLeaderboardBestState, Builder>
         {
-            public Builder SetWeekId(int value) { return Set(0, value); } public Builder ClearWeekId() { return Clear(0); }
-            public Builder SetRank(int value) { return Set(1, value); } public Builder ClearRank() { return Clear(1); }
+            public Builder SetWeekId(int value) { return Set(0, value); }
+            public Builder SetRank(int value) { return Set(1, value); }
         }
     }
 
@@ -127,21 +125,20 @@ namespace Sniper.ProtoBuf
             Field.Message<CCLeaderboardBestState>(6, "best_state"));
         public CCLeaderboardStatus() : base(Fields) { }
 
-        public long SeasonEndTime { get { return Get<long>(0); } } public bool HasSeasonEndTime { get { return Has(0); } }
-        public long SelfWorldRank { get { return Get<long>(1); } } public bool HasSelfWorldRank { get { return Has(1); } }
-        public long CurSeasonTimes { get { return Get<long>(2); } } public bool HasCurSeasonTimes { get { return Has(2); } }
-        public long ReleaseWeekId { get { return Get<long>(3); } } public bool HasReleaseWeekId { get { return Has(3); } }
+        public long SeasonEndTime { get { return Get<long>(0); } }
+        public long SelfWorldRank { get { return Get<long>(1); } }
+        public long CurSeasonTimes { get { return Get<long>(2); } }
+        public long ReleaseWeekId { get { return Get<long>(3); } }
         public CCWorldLeaderboardState LwWorldState { get { return Get<CCWorldLeaderboardState>(4); } } public bool HasLwWorldState { get { return Has(4); } }
-        public CCLeaderboardBestState BestState { get { return Get<CCLeaderboardBestState>(5); } } public bool HasBestState { get { return Has(5); } }
 
         public sealed class Builder : GeneratedBuilder<CCLeaderboardStatus, Builder>
         {
-            public Builder SetSeasonEndTime(long value) { return Set(0, value); } public Builder ClearSeasonEndTime() { return Clear(0); }
-            public Builder SetSelfWorldRank(long value) { return Set(1, value); } public Builder ClearSelfWorldRank() { return Clear(1); }
-            public Builder SetCurSeasonTimes(long value) { return Set(2, value); } public Builder ClearCurSeasonTimes() { return Clear(2); }
-            public Builder SetReleaseWeekId(long value) { return Set(3, value); } public Builder ClearReleaseWeekId() { return Clear(3); }
-            public Builder SetLwWorldState(CCWorldLeaderboardState value) { return Set(4, value); } public Builder ClearLwWorldState() { return Clear(4); }
-            public Builder SetBestState(CCLeaderboardBestState value) { return Set(5, value); } public Builder ClearBestState() { return Clear(5); }
+            public Builder SetSeasonEndTime(long value) { return Set(0, value); }
+            public Builder SetSelfWorldRank(long value) { return Set(1, value); }
+            public Builder SetCurSeasonTimes(long value) { return Set(2, value); }
+            public Builder SetReleaseWeekId(long value) { return Set(3, value); }
+            public Builder SetLwWorldState(CCWorldLeaderboardState value) { return Set(4, value); }
+            public Builder SetBestState(CCLeaderboardBestState value) { return Set(5, value); }
         }
     }
 
@@ -155,7 +152,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetLeaderboardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -166,17 +163,15 @@ namespace Sniper.ProtoBuf
             Field.Message<CCWorldLeaderboardItem>(3, "items").Repeated());
         public CCGetLeaderboardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCLeaderboardStatus Status { get { return Get<CCLeaderboardStatus>(1); } } public bool HasStatus { get { return Has(1); } }
         public IList<CCWorldLeaderboardItem> ItemsList { get { return GetList<CCWorldLeaderboardItem>(2); } } public int ItemsCount { get { return GetCount(2); } }
-        public CCWorldLeaderboardItem GetItems(int index) { return GetAt<CCWorldLeaderboardItem>(2, index); }
 
         public sealed class Builder : GeneratedBuilder<CCGetLeaderboardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetStatus(CCLeaderboardStatus value) { return Set(1, value); } public Builder ClearStatus() { return Clear(1); }
-            public Builder AddItems(CCWorldLeaderboardItem value) { return Add(2, value); } public Builder AddRangeItems(IEnumerable<CCWorldLeaderboardItem> values) { return AddRange(2, values); }
-            public Builder SetItems(int index, CCWorldLeaderboardItem value) { return SetAt(2, index, value); } public Builder ClearItems() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetStatus(CCLeaderboardStatus value) { return Set(1, value); }
+            public Builder AddRangeItems(IEnumerable<CCWorldLeaderboardItem> values) { return AddRange(2, values); }
         }
     }
 
@@ -190,7 +185,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetWorldLeaderboardRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -201,15 +196,15 @@ namespace Sniper.ProtoBuf
             Field.Message<CCUserData>(3, "user_data"));
         public CCGetWorldLeaderboardRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCLeaderboardStatus Status { get { return Get<CCLeaderboardStatus>(1); } } public bool HasStatus { get { return Has(1); } }
         public CCUserData UserData { get { return Get<CCUserData>(2); } } public bool HasUserData { get { return Has(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetWorldLeaderboardRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetStatus(CCLeaderboardStatus value) { return Set(1, value); } public Builder ClearStatus() { return Clear(1); }
-            public Builder SetUserData(CCUserData value) { return Set(2, value); } public Builder ClearUserData() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetStatus(CCLeaderboardStatus value) { return Set(1, value); }
+            public Builder SetUserData(CCUserData value) { return Set(2, value); }
         }
     }
 
@@ -223,7 +218,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCShowWorldLeaderboardResultRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -237,7 +232,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCMulMatchInfoRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -253,37 +248,32 @@ namespace Sniper.ProtoBuf
             Field.Int32(13, "cw_timing_mode_enter_total_times"), Field.Int32(14, "cw_timing_mode_win_total_times"));
         public CCMulMatchInfoResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public int RoundModeEnterTotalTimes { get { return Get<int>(1); } } public bool HasRoundModeEnterTotalTimes { get { return Has(1); } }
-        public int RoundModeWinTotalTimes { get { return Get<int>(2); } } public bool HasRoundModeWinTotalTimes { get { return Has(2); } }
-        public int TimingModeEnterTotalTimes { get { return Get<int>(3); } } public bool HasTimingModeEnterTotalTimes { get { return Has(3); } }
-        public int TimingModeWinTotalTimes { get { return Get<int>(4); } } public bool HasTimingModeWinTotalTimes { get { return Has(4); } }
-        public float RoundModeHitCenterRate { get { return Get<float>(5); } } public bool HasRoundModeHitCenterRate { get { return Has(5); } }
-        public float RoundModeAvgRingNumber { get { return Get<float>(6); } } public bool HasRoundModeAvgRingNumber { get { return Has(6); } }
-        public int PreMatchBestRank { get { return Get<int>(7); } } public bool HasPreMatchBestRank { get { return Has(7); } }
-        public int CurMatchRank { get { return Get<int>(8); } } public bool HasCurMatchRank { get { return Has(8); } }
-        public int LastMatchRank { get { return Get<int>(9); } } public bool HasLastMatchRank { get { return Has(9); } }
-        public int CwRoundModeEnterTotalTimes { get { return Get<int>(10); } } public bool HasCwRoundModeEnterTotalTimes { get { return Has(10); } }
-        public int CwRoundModeWinTotalTimes { get { return Get<int>(11); } } public bool HasCwRoundModeWinTotalTimes { get { return Has(11); } }
-        public int CwTimingModeEnterTotalTimes { get { return Get<int>(12); } } public bool HasCwTimingModeEnterTotalTimes { get { return Has(12); } }
-        public int CwTimingModeWinTotalTimes { get { return Get<int>(13); } } public bool HasCwTimingModeWinTotalTimes { get { return Has(13); } }
+        public int Result { get { return Get<int>(0); } }
+        public int RoundModeEnterTotalTimes { get { return Get<int>(1); } }
+        public int RoundModeWinTotalTimes { get { return Get<int>(2); } }
+        public int TimingModeEnterTotalTimes { get { return Get<int>(3); } }
+        public int TimingModeWinTotalTimes { get { return Get<int>(4); } }
+        public float RoundModeHitCenterRate { get { return Get<float>(5); } }
+        public float RoundModeAvgRingNumber { get { return Get<float>(6); } }
+        public int PreMatchBestRank { get { return Get<int>(7); } }
+        public int CurMatchRank { get { return Get<int>(8); } }
+        public int LastMatchRank { get { return Get<int>(9); } }
+        public int CwRoundModeEnterTotalTimes { get { return Get<int>(10); } }
+        public int CwRoundModeWinTotalTimes { get { return Get<int>(11); } }
+        public int CwTimingModeEnterTotalTimes { get { return Get<int>(12); } }
+        public int CwTimingModeWinTotalTimes { get { return Get<int>(13); } }
 
         public sealed class Builder : GeneratedBuilder<CCMulMatchInfoResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetRoundModeEnterTotalTimes(int value) { return Set(1, value); } public Builder ClearRoundModeEnterTotalTimes() { return Clear(1); }
-            public Builder SetRoundModeWinTotalTimes(int value) { return Set(2, value); } public Builder ClearRoundModeWinTotalTimes() { return Clear(2); }
-            public Builder SetTimingModeEnterTotalTimes(int value) { return Set(3, value); } public Builder ClearTimingModeEnterTotalTimes() { return Clear(3); }
-            public Builder SetTimingModeWinTotalTimes(int value) { return Set(4, value); } public Builder ClearTimingModeWinTotalTimes() { return Clear(4); }
-            public Builder SetRoundModeHitCenterRate(float value) { return Set(5, value); } public Builder ClearRoundModeHitCenterRate() { return Clear(5); }
-            public Builder SetRoundModeAvgRingNumber(float value) { return Set(6, value); } public Builder ClearRoundModeAvgRingNumber() { return Clear(6); }
-            public Builder SetPreMatchBestRank(int value) { return Set(7, value); } public Builder ClearPreMatchBestRank() { return Clear(7); }
-            public Builder SetCurMatchRank(int value) { return Set(8, value); } public Builder ClearCurMatchRank() { return Clear(8); }
-            public Builder SetLastMatchRank(int value) { return Set(9, value); } public Builder ClearLastMatchRank() { return Clear(9); }
-            public Builder SetCwRoundModeEnterTotalTimes(int value) { return Set(10, value); } public Builder ClearCwRoundModeEnterTotalTimes() { return Clear(10); }
-            public Builder SetCwRoundModeWinTotalTimes(int value) { return Set(11, value); } public Builder ClearCwRoundModeWinTotalTimes() { return Clear(11); }
-            public Builder SetCwTimingModeEnterTotalTimes(int value) { return Set(12, value); } public Builder ClearCwTimingModeEnterTotalTimes() { return Clear(12); }
-            public Builder SetCwTimingModeWinTotalTimes(int value) { return Set(13, value); } public Builder ClearCwTimingModeWinTotalTimes() { return Clear(13); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetRoundModeEnterTotalTimes(int value) { return Set(1, value); }
+            public Builder SetRoundModeWinTotalTimes(int value) { return Set(2, value); }
+            public Builder SetRoundModeHitCenterRate(float value) { return Set(5, value); }
+            public Builder SetPreMatchBestRank(int value) { return Set(7, value); }
+            public Builder SetCurMatchRank(int value) { return Set(8, value); }
+            public Builder SetLastMatchRank(int value) { return Set(9, value); }
+            public Builder SetCwRoundModeEnterTotalTimes(int value) { return Set(10, value); }
+            public Builder SetCwRoundModeWinTotalTimes(int value) { return Set(11, value); }
         }
     }
 }

@@ -13,15 +13,15 @@ namespace Sniper.ProtoBuf
             Field.Bool(1, "active"), Field.Int32(2, "progress"), Field.Int64(3, "refresh_time"));
         public CCAccWinStatus() : base(Fields) { }
 
-        public bool Active { get { return Get<bool>(0); } } public bool HasActive { get { return Has(0); } }
-        public int Progress { get { return Get<int>(1); } } public bool HasProgress { get { return Has(1); } }
+        public bool Active { get { return Get<bool>(0); } }
+        public int Progress { get { return Get<int>(1); } }
         public long RefreshTime { get { return Get<long>(2); } } public bool HasRefreshTime { get { return Has(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCAccWinStatus, Builder>
         {
-            public Builder SetActive(bool value) { return Set(0, value); } public Builder ClearActive() { return Clear(0); }
-            public Builder SetProgress(int value) { return Set(1, value); } public Builder ClearProgress() { return Clear(1); }
-            public Builder SetRefreshTime(long value) { return Set(2, value); } public Builder ClearRefreshTime() { return Clear(2); }
+            public Builder SetActive(bool value) { return Set(0, value); }
+            public Builder SetProgress(int value) { return Set(1, value); }
+            public Builder SetRefreshTime(long value) { return Set(2, value); }
         }
     }
 
@@ -35,7 +35,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetAccWinRewardStatusRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -45,13 +45,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCAccWinStatus>(2, "acc_win_status"));
         public CCGetAccWinRewardStatusResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCAccWinStatus AccWinStatus { get { return Get<CCAccWinStatus>(1); } } public bool HasAccWinStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCAccWinStatus AccWinStatus { get { return Get<CCAccWinStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetAccWinRewardStatusResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetAccWinStatus(CCAccWinStatus value) { return Set(1, value); } public Builder ClearAccWinStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetAccWinStatus(CCAccWinStatus value) { return Set(1, value); }
         }
     }
 
@@ -65,7 +65,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetAccWinRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -76,19 +76,17 @@ namespace Sniper.ProtoBuf
             Field.Message<CCUserData>(3, "user_data"), Field.Message<CCRewardItem>(4, "ritems").Repeated());
         public CCGetAccWinRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCAccWinStatus AccWinStatus { get { return Get<CCAccWinStatus>(1); } } public bool HasAccWinStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCAccWinStatus AccWinStatus { get { return Get<CCAccWinStatus>(1); } }
         public CCUserData UserData { get { return Get<CCUserData>(2); } } public bool HasUserData { get { return Has(2); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(3); } } public int RitemsCount { get { return GetCount(3); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(3, index); }
 
         public sealed class Builder : GeneratedBuilder<CCGetAccWinRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetAccWinStatus(CCAccWinStatus value) { return Set(1, value); } public Builder ClearAccWinStatus() { return Clear(1); }
-            public Builder SetUserData(CCUserData value) { return Set(2, value); } public Builder ClearUserData() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetAccWinStatus(CCAccWinStatus value) { return Set(1, value); }
+            public Builder SetUserData(CCUserData value) { return Set(2, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(3, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(3, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(3, index, value); } public Builder ClearRitems() { return Clear(3); }
         }
     }
 
@@ -98,13 +96,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "own_cnt"), Field.Int64(2, "refresh_time"));
         public CCCycleTimeRewardStatus() : base(Fields) { }
 
-        public int OwnCnt { get { return Get<int>(0); } } public bool HasOwnCnt { get { return Has(0); } }
+        public int OwnCnt { get { return Get<int>(0); } }
         public long RefreshTime { get { return Get<long>(1); } } public bool HasRefreshTime { get { return Has(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCCycleTimeRewardStatus, Builder>
         {
-            public Builder SetOwnCnt(int value) { return Set(0, value); } public Builder ClearOwnCnt() { return Clear(0); }
-            public Builder SetRefreshTime(long value) { return Set(1, value); } public Builder ClearRefreshTime() { return Clear(1); }
+            public Builder SetOwnCnt(int value) { return Set(0, value); }
+            public Builder SetRefreshTime(long value) { return Set(1, value); }
         }
     }
 
@@ -118,7 +116,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetCycleTimeRewardStatusRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -128,13 +126,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCCycleTimeRewardStatus>(2, "cycle_time_reward_status"));
         public CCGetCycleTimeRewardStatusResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCCycleTimeRewardStatus CycleTimeRewardStatus { get { return Get<CCCycleTimeRewardStatus>(1); } } public bool HasCycleTimeRewardStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCCycleTimeRewardStatus CycleTimeRewardStatus { get { return Get<CCCycleTimeRewardStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetCycleTimeRewardStatusResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetCycleTimeRewardStatus(CCCycleTimeRewardStatus value) { return Set(1, value); } public Builder ClearCycleTimeRewardStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetCycleTimeRewardStatus(CCCycleTimeRewardStatus value) { return Set(1, value); }
         }
     }
 
@@ -148,7 +146,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetCycleTimeRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -159,19 +157,17 @@ namespace Sniper.ProtoBuf
             Field.Message<CCUserData>(3, "user_data"), Field.Message<CCRewardItem>(4, "ritems").Repeated());
         public CCGetCycleTimeRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCCycleTimeRewardStatus CycleTimeRewardStatus { get { return Get<CCCycleTimeRewardStatus>(1); } } public bool HasCycleTimeRewardStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCCycleTimeRewardStatus CycleTimeRewardStatus { get { return Get<CCCycleTimeRewardStatus>(1); } }
         public CCUserData UserData { get { return Get<CCUserData>(2); } } public bool HasUserData { get { return Has(2); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(3); } } public int RitemsCount { get { return GetCount(3); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(3, index); }
 
         public sealed class Builder : GeneratedBuilder<CCGetCycleTimeRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetCycleTimeRewardStatus(CCCycleTimeRewardStatus value) { return Set(1, value); } public Builder ClearCycleTimeRewardStatus() { return Clear(1); }
-            public Builder SetUserData(CCUserData value) { return Set(2, value); } public Builder ClearUserData() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetCycleTimeRewardStatus(CCCycleTimeRewardStatus value) { return Set(1, value); }
+            public Builder SetUserData(CCUserData value) { return Set(2, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(3, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(3, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(3, index, value); } public Builder ClearRitems() { return Clear(3); }
         }
     }
 
@@ -182,19 +178,17 @@ namespace Sniper.ProtoBuf
             Field.Int32(4, "tiers").Repeated());
         public CCDailyLoginRewardStatus() : base(Fields) { }
 
-        public int WeekCnt { get { return Get<int>(0); } } public bool HasWeekCnt { get { return Has(0); } }
-        public int NthDay { get { return Get<int>(1); } } public bool HasNthDay { get { return Has(1); } }
-        public bool Rewarded { get { return Get<bool>(2); } } public bool HasRewarded { get { return Has(2); } }
-        public IList<int> TiersList { get { return GetList<int>(3); } } public int TiersCount { get { return GetCount(3); } }
-        public int GetTiers(int index) { return GetAt<int>(3, index); }
+        public int WeekCnt { get { return Get<int>(0); } }
+        public int NthDay { get { return Get<int>(1); } }
+        public bool Rewarded { get { return Get<bool>(2); } }
+        public IList<int> TiersList { get { return GetList<int>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCDailyLoginRewardStatus, Builder>
         {
-            public Builder SetWeekCnt(int value) { return Set(0, value); } public Builder ClearWeekCnt() { return Clear(0); }
-            public Builder SetNthDay(int value) { return Set(1, value); } public Builder ClearNthDay() { return Clear(1); }
-            public Builder SetRewarded(bool value) { return Set(2, value); } public Builder ClearRewarded() { return Clear(2); }
-            public Builder AddTiers(int value) { return Add(3, value); } public Builder AddRangeTiers(IEnumerable<int> values) { return AddRange(3, values); }
-            public Builder SetTiers(int index, int value) { return SetAt(3, index, value); } public Builder ClearTiers() { return Clear(3); }
+            public Builder SetWeekCnt(int value) { return Set(0, value); }
+            public Builder SetNthDay(int value) { return Set(1, value); }
+            public Builder SetRewarded(bool value) { return Set(2, value); }
+            public Builder AddRangeTiers(IEnumerable<int> values) { return AddRange(3, values); }
         }
     }
 
@@ -208,7 +202,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetDailyLoginRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -219,19 +213,17 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRewardItem>(3, "ritems").Repeated(), Field.Message<CCUserData>(4, "user_data"));
         public CCGetDailyLoginRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCDailyLoginRewardStatus DailyLoginRewardStatus { get { return Get<CCDailyLoginRewardStatus>(1); } } public bool HasDailyLoginRewardStatus { get { return Has(1); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(2); } } public int RitemsCount { get { return GetCount(2); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(2, index); }
         public CCUserData UserData { get { return Get<CCUserData>(3); } } public bool HasUserData { get { return Has(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetDailyLoginRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetDailyLoginRewardStatus(CCDailyLoginRewardStatus value) { return Set(1, value); } public Builder ClearDailyLoginRewardStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetDailyLoginRewardStatus(CCDailyLoginRewardStatus value) { return Set(1, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(2, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(2, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(2, index, value); } public Builder ClearRitems() { return Clear(2); }
-            public Builder SetUserData(CCUserData value) { return Set(3, value); } public Builder ClearUserData() { return Clear(3); }
+            public Builder SetUserData(CCUserData value) { return Set(3, value); }
         }
     }
 
@@ -243,18 +235,18 @@ namespace Sniper.ProtoBuf
         public CCAchState() : base(Fields) { }
 
         public int Id { get { return Get<int>(0); } } public bool HasId { get { return Has(0); } }
-        public long Progress { get { return Get<long>(1); } } public bool HasProgress { get { return Has(1); } }
-        public bool Completed { get { return Get<bool>(2); } } public bool HasCompleted { get { return Has(2); } }
-        public bool Rewarded { get { return Get<bool>(3); } } public bool HasRewarded { get { return Has(3); } }
+        public long Progress { get { return Get<long>(1); } }
+        public bool Completed { get { return Get<bool>(2); } }
+        public bool Rewarded { get { return Get<bool>(3); } }
         public int State { get { return Get<int>(4); } } public bool HasState { get { return Has(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCAchState, Builder>
         {
-            public Builder SetId(int value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetProgress(long value) { return Set(1, value); } public Builder ClearProgress() { return Clear(1); }
-            public Builder SetCompleted(bool value) { return Set(2, value); } public Builder ClearCompleted() { return Clear(2); }
-            public Builder SetRewarded(bool value) { return Set(3, value); } public Builder ClearRewarded() { return Clear(3); }
-            public Builder SetState(int value) { return Set(4, value); } public Builder ClearState() { return Clear(4); }
+            public Builder SetId(int value) { return Set(0, value); }
+            public Builder SetProgress(long value) { return Set(1, value); }
+            public Builder SetCompleted(bool value) { return Set(2, value); }
+            public Builder SetRewarded(bool value) { return Set(3, value); }
+            public Builder SetState(int value) { return Set(4, value); }
         }
     }
 
@@ -268,7 +260,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetAchStatusRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -279,17 +271,15 @@ namespace Sniper.ProtoBuf
             Field.Message<CCAchState>(3, "ach_states").Repeated());
         public CCGetAchStatusResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public bool ServerPush { get { return Get<bool>(1); } } public bool HasServerPush { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public bool ServerPush { get { return Get<bool>(1); } }
         public IList<CCAchState> AchStatesList { get { return GetList<CCAchState>(2); } } public int AchStatesCount { get { return GetCount(2); } }
-        public CCAchState GetAchStates(int index) { return GetAt<CCAchState>(2, index); }
 
         public sealed class Builder : GeneratedBuilder<CCGetAchStatusResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetServerPush(bool value) { return Set(1, value); } public Builder ClearServerPush() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetServerPush(bool value) { return Set(1, value); }
             public Builder AddAchStates(CCAchState value) { return Add(2, value); } public Builder AddRangeAchStates(IEnumerable<CCAchState> values) { return AddRange(2, values); }
-            public Builder SetAchStates(int index, CCAchState value) { return SetAt(2, index, value); } public Builder ClearAchStates() { return Clear(2); }
         }
     }
 
@@ -300,12 +290,12 @@ namespace Sniper.ProtoBuf
         public CCGetAchRewardRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int AchId { get { return Get<int>(1); } } public bool HasAchId { get { return Has(1); } }
+        public int AchId { get { return Get<int>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetAchRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetAchId(int value) { return Set(1, value); } public Builder ClearAchId() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetAchId(int value) { return Set(1, value); }
         }
     }
 
@@ -316,19 +306,17 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRewardItem>(3, "ritems").Repeated(), Field.Message<CCUserData>(4, "user_data"));
         public CCGetAchRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCAchState AchState { get { return Get<CCAchState>(1); } } public bool HasAchState { get { return Has(1); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(2); } } public int RitemsCount { get { return GetCount(2); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(2, index); }
         public CCUserData UserData { get { return Get<CCUserData>(3); } } public bool HasUserData { get { return Has(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetAchRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetAchState(CCAchState value) { return Set(1, value); } public Builder ClearAchState() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetAchState(CCAchState value) { return Set(1, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(2, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(2, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(2, index, value); } public Builder ClearRitems() { return Clear(2); }
-            public Builder SetUserData(CCUserData value) { return Set(3, value); } public Builder ClearUserData() { return Clear(3); }
+            public Builder SetUserData(CCUserData value) { return Set(3, value); }
         }
     }
 
@@ -339,12 +327,12 @@ namespace Sniper.ProtoBuf
         public CCVideoRewardItem() : base(Fields) { }
 
         public int Type { get { return Get<int>(0); } } public bool HasType { get { return Has(0); } }
-        public int WatchedCnt { get { return Get<int>(1); } } public bool HasWatchedCnt { get { return Has(1); } }
+        public int WatchedCnt { get { return Get<int>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCVideoRewardItem, Builder>
         {
-            public Builder SetType(int value) { return Set(0, value); } public Builder ClearType() { return Clear(0); }
-            public Builder SetWatchedCnt(int value) { return Set(1, value); } public Builder ClearWatchedCnt() { return Clear(1); }
+            public Builder SetType(int value) { return Set(0, value); }
+            public Builder SetWatchedCnt(int value) { return Set(1, value); }
         }
     }
 
@@ -355,12 +343,10 @@ namespace Sniper.ProtoBuf
         public CCVideoRewardStatus() : base(Fields) { }
 
         public IList<CCVideoRewardItem> ItemsList { get { return GetList<CCVideoRewardItem>(0); } } public int ItemsCount { get { return GetCount(0); } }
-        public CCVideoRewardItem GetItems(int index) { return GetAt<CCVideoRewardItem>(0, index); }
 
         public sealed class Builder : GeneratedBuilder<CCVideoRewardStatus, Builder>
         {
-            public Builder AddItems(CCVideoRewardItem value) { return Add(0, value); } public Builder AddRangeItems(IEnumerable<CCVideoRewardItem> values) { return AddRange(0, values); }
-            public Builder SetItems(int index, CCVideoRewardItem value) { return SetAt(0, index, value); } public Builder ClearItems() { return Clear(0); }
+            public Builder AddRangeItems(IEnumerable<CCVideoRewardItem> values) { return AddRange(0, values); }
         }
     }
 
@@ -371,14 +357,14 @@ namespace Sniper.ProtoBuf
         public CCGetVideoRewardRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int RewardId { get { return Get<int>(1); } } public bool HasRewardId { get { return Has(1); } }
-        public string VideoCode { get { return Get<string>(2); } } public bool HasVideoCode { get { return Has(2); } }
+        public int RewardId { get { return Get<int>(1); } }
+        public string VideoCode { get { return Get<string>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetVideoRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetRewardId(int value) { return Set(1, value); } public Builder ClearRewardId() { return Clear(1); }
-            public Builder SetVideoCode(string value) { return Set(2, value); } public Builder ClearVideoCode() { return Clear(2); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetRewardId(int value) { return Set(1, value); }
+            public Builder SetVideoCode(string value) { return Set(2, value); }
         }
     }
 
@@ -389,17 +375,17 @@ namespace Sniper.ProtoBuf
             Field.Message<CCVideoRewardStatus>(3, "video_reward_status"), Field.Message<CCUserData>(4, "user_data"));
         public CCGetVideoRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public string VideoCode { get { return Get<string>(1); } } public bool HasVideoCode { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public string VideoCode { get { return Get<string>(1); } }
         public CCVideoRewardStatus VideoRewardStatus { get { return Get<CCVideoRewardStatus>(2); } } public bool HasVideoRewardStatus { get { return Has(2); } }
         public CCUserData UserData { get { return Get<CCUserData>(3); } } public bool HasUserData { get { return Has(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetVideoRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetVideoCode(string value) { return Set(1, value); } public Builder ClearVideoCode() { return Clear(1); }
-            public Builder SetVideoRewardStatus(CCVideoRewardStatus value) { return Set(2, value); } public Builder ClearVideoRewardStatus() { return Clear(2); }
-            public Builder SetUserData(CCUserData value) { return Set(3, value); } public Builder ClearUserData() { return Clear(3); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetVideoCode(string value) { return Set(1, value); }
+            public Builder SetVideoRewardStatus(CCVideoRewardStatus value) { return Set(2, value); }
+            public Builder SetUserData(CCUserData value) { return Set(3, value); }
         }
     }
 
@@ -410,14 +396,14 @@ namespace Sniper.ProtoBuf
         public CCIncentiveRewardItem() : base(Fields) { }
 
         public int Type { get { return Get<int>(0); } } public bool HasType { get { return Has(0); } }
-        public int WatchedCnt { get { return Get<int>(1); } } public bool HasWatchedCnt { get { return Has(1); } }
-        public long TimeResetCd { get { return Get<long>(2); } } public bool HasTimeResetCd { get { return Has(2); } }
+        public int WatchedCnt { get { return Get<int>(1); } }
+        public long TimeResetCd { get { return Get<long>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCIncentiveRewardItem, Builder>
         {
-            public Builder SetType(int value) { return Set(0, value); } public Builder ClearType() { return Clear(0); }
-            public Builder SetWatchedCnt(int value) { return Set(1, value); } public Builder ClearWatchedCnt() { return Clear(1); }
-            public Builder SetTimeResetCd(long value) { return Set(2, value); } public Builder ClearTimeResetCd() { return Clear(2); }
+            public Builder SetType(int value) { return Set(0, value); }
+            public Builder SetWatchedCnt(int value) { return Set(1, value); }
+            public Builder SetTimeResetCd(long value) { return Set(2, value); }
         }
     }
 
@@ -429,16 +415,16 @@ namespace Sniper.ProtoBuf
         public CCGetVideoIncentiveRewardRequest() : base(Fields) { }
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-        public int IncentiveId { get { return Get<int>(1); } } public bool HasIncentiveId { get { return Has(1); } }
+        public int IncentiveId { get { return Get<int>(1); } }
         public CCItem Item { get { return Get<CCItem>(2); } } public bool HasItem { get { return Has(2); } }
-        public string VideoCode { get { return Get<string>(3); } } public bool HasVideoCode { get { return Has(3); } }
+        public string VideoCode { get { return Get<string>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetVideoIncentiveRewardRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetIncentiveId(int value) { return Set(1, value); } public Builder ClearIncentiveId() { return Clear(1); }
-            public Builder SetItem(CCItem value) { return Set(2, value); } public Builder ClearItem() { return Clear(2); }
-            public Builder SetVideoCode(string value) { return Set(3, value); } public Builder ClearVideoCode() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetIncentiveId(int value) { return Set(1, value); }
+            public Builder SetItem(CCItem value) { return Set(2, value); }
+            public Builder SetVideoCode(string value) { return Set(3, value); }
         }
     }
 
@@ -451,25 +437,21 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRewardItem>(5, "ritems").Repeated(), Field.Message<CCUserData>(6, "user_data"));
         public CCGetVideoIncentiveRewardResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public string VideoCode { get { return Get<string>(1); } } public bool HasVideoCode { get { return Has(1); } }
-        public IList<CCIncentiveRewardItem> IncentiveRewardStatusList { get { return GetList<CCIncentiveRewardItem>(2); } } public int IncentiveRewardStatusCount { get { return GetCount(2); } }
-        public CCIncentiveRewardItem GetIncentiveRewardStatus(int index) { return GetAt<CCIncentiveRewardItem>(2, index); }
+        public int Result { get { return Get<int>(0); } }
+        public string VideoCode { get { return Get<string>(1); } }
+        public IList<CCIncentiveRewardItem> IncentiveRewardStatusList { get { return GetList<CCIncentiveRewardItem>(2); } }
         public CCDailyLoginRewardStatus DailyLoginRewardStatus { get { return Get<CCDailyLoginRewardStatus>(3); } } public bool HasDailyLoginRewardStatus { get { return Has(3); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(4); } } public int RitemsCount { get { return GetCount(4); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(4, index); }
         public CCUserData UserData { get { return Get<CCUserData>(5); } } public bool HasUserData { get { return Has(5); } }
 
         public sealed class Builder : GeneratedBuilder<CCGetVideoIncentiveRewardResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetVideoCode(string value) { return Set(1, value); } public Builder ClearVideoCode() { return Clear(1); }
-            public Builder AddIncentiveRewardStatus(CCIncentiveRewardItem value) { return Add(2, value); } public Builder AddRangeIncentiveRewardStatus(IEnumerable<CCIncentiveRewardItem> values) { return AddRange(2, values); }
-            public Builder SetIncentiveRewardStatus(int index, CCIncentiveRewardItem value) { return SetAt(2, index, value); } public Builder ClearIncentiveRewardStatus() { return Clear(2); }
-            public Builder SetDailyLoginRewardStatus(CCDailyLoginRewardStatus value) { return Set(3, value); } public Builder ClearDailyLoginRewardStatus() { return Clear(3); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetVideoCode(string value) { return Set(1, value); }
+            public Builder AddRangeIncentiveRewardStatus(IEnumerable<CCIncentiveRewardItem> values) { return AddRange(2, values); }
+            public Builder SetDailyLoginRewardStatus(CCDailyLoginRewardStatus value) { return Set(3, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(4, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(4, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(4, index, value); } public Builder ClearRitems() { return Clear(4); }
-            public Builder SetUserData(CCUserData value) { return Set(5, value); } public Builder ClearUserData() { return Clear(5); }
+            public Builder SetUserData(CCUserData value) { return Set(5, value); }
         }
     }
 }

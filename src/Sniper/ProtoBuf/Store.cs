@@ -14,17 +14,16 @@ namespace Sniper.ProtoBuf
             Field.String(4, "payload"));
         public CCBillData() : base(Fields) { }
 
-        public string PackageName { get { return Get<string>(0); } } public bool HasPackageName { get { return Has(0); } }
-        public string ProductId { get { return Get<string>(1); } } public bool HasProductId { get { return Has(1); } }
-        public string Token { get { return Get<string>(2); } } public bool HasToken { get { return Has(2); } }
-        public string Payload { get { return Get<string>(3); } } public bool HasPayload { get { return Has(3); } }
+        public string PackageName { get { return Get<string>(0); } }
+        public string ProductId { get { return Get<string>(1); } }
+        public string Token { get { return Get<string>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCBillData, Builder>
         {
-            public Builder SetPackageName(string value) { return Set(0, value); } public Builder ClearPackageName() { return Clear(0); }
-            public Builder SetProductId(string value) { return Set(1, value); } public Builder ClearProductId() { return Clear(1); }
-            public Builder SetToken(string value) { return Set(2, value); } public Builder ClearToken() { return Clear(2); }
-            public Builder SetPayload(string value) { return Set(3, value); } public Builder ClearPayload() { return Clear(3); }
+            public Builder SetPackageName(string value) { return Set(0, value); }
+            public Builder SetProductId(string value) { return Set(1, value); }
+            public Builder SetToken(string value) { return Set(2, value); }
+            public Builder SetPayload(string value) { return Set(3, value); }
         }
     }
 
@@ -37,15 +36,15 @@ namespace Sniper.ProtoBuf
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
         public CCItem Item { get { return Get<CCItem>(1); } } public bool HasItem { get { return Has(1); } }
-        public CCBillData BillData { get { return Get<CCBillData>(2); } } public bool HasBillData { get { return Has(2); } }
-        public int Reason { get { return Get<int>(3); } } public bool HasReason { get { return Has(3); } }
+        public CCBillData BillData { get { return Get<CCBillData>(2); } }
+        public int Reason { get { return Get<int>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCBuyItemRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
-            public Builder SetBillData(CCBillData value) { return Set(2, value); } public Builder ClearBillData() { return Clear(2); }
-            public Builder SetReason(int value) { return Set(3, value); } public Builder ClearReason() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
+            public Builder SetBillData(CCBillData value) { return Set(2, value); }
+            public Builder SetReason(int value) { return Set(3, value); }
         }
     }
 
@@ -56,19 +55,17 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRewardItem>(3, "ritems").Repeated(), Field.Message<CCBillData>(4, "bill_data"));
         public CCBuyItemResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCUserData UserData { get { return Get<CCUserData>(1); } } public bool HasUserData { get { return Has(1); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(2); } } public int RitemsCount { get { return GetCount(2); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(2, index); }
-        public CCBillData BillData { get { return Get<CCBillData>(3); } } public bool HasBillData { get { return Has(3); } }
+        public CCBillData BillData { get { return Get<CCBillData>(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCBuyItemResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetUserData(CCUserData value) { return Set(1, value); } public Builder ClearUserData() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetUserData(CCUserData value) { return Set(1, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(2, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(2, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(2, index, value); } public Builder ClearRitems() { return Clear(2); }
-            public Builder SetBillData(CCBillData value) { return Set(3, value); } public Builder ClearBillData() { return Clear(3); }
+            public Builder SetBillData(CCBillData value) { return Set(3, value); }
         }
     }
 
@@ -82,7 +79,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCRefreshStoreSpeicalOfferRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -92,13 +89,13 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCStoreSpecialStatus>(2, "store_special_status"));
         public CCRefreshStoreSpeicalOfferResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public CCStoreSpecialStatus StoreSpecialStatus { get { return Get<CCStoreSpecialStatus>(1); } } public bool HasStoreSpecialStatus { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public CCStoreSpecialStatus StoreSpecialStatus { get { return Get<CCStoreSpecialStatus>(1); } }
 
         public sealed class Builder : GeneratedBuilder<CCRefreshStoreSpeicalOfferResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetStoreSpecialStatus(CCStoreSpecialStatus value) { return Set(1, value); } public Builder ClearStoreSpecialStatus() { return Clear(1); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetStoreSpecialStatus(CCStoreSpecialStatus value) { return Set(1, value); }
         }
     }
 
@@ -113,8 +110,8 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCOpenBoxRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
         }
     }
 
@@ -125,17 +122,15 @@ namespace Sniper.ProtoBuf
             Field.Message<CCUserData>(3, "user_data"));
         public CCOpenBoxResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(1); } } public int RitemsCount { get { return GetCount(1); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(1, index); }
         public CCUserData UserData { get { return Get<CCUserData>(2); } } public bool HasUserData { get { return Has(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCOpenBoxResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
+            public Builder SetResult(int value) { return Set(0, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(1, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(1, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(1, index, value); } public Builder ClearRitems() { return Clear(1); }
-            public Builder SetUserData(CCUserData value) { return Set(2, value); } public Builder ClearUserData() { return Clear(2); }
+            public Builder SetUserData(CCUserData value) { return Set(2, value); }
         }
     }
 
@@ -147,15 +142,15 @@ namespace Sniper.ProtoBuf
 
         public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
         public CCItem Item { get { return Get<CCItem>(1); } } public bool HasItem { get { return Has(1); } }
-        public int OpType { get { return Get<int>(2); } } public bool HasOpType { get { return Has(2); } }
+        public int OpType { get { return Get<int>(2); } }
         public int LocId { get { return Get<int>(3); } } public bool HasLocId { get { return Has(3); } }
 
         public sealed class Builder : GeneratedBuilder<CCHandleTimeBoxRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
-            public Builder SetOpType(int value) { return Set(2, value); } public Builder ClearOpType() { return Clear(2); }
-            public Builder SetLocId(int value) { return Set(3, value); } public Builder ClearLocId() { return Clear(3); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
+            public Builder SetOpType(int value) { return Set(2, value); }
+            public Builder SetLocId(int value) { return Set(3, value); }
         }
     }
 
@@ -166,21 +161,19 @@ namespace Sniper.ProtoBuf
             Field.Message<CCRewardItem>(4, "ritems").Repeated(), Field.Message<CCUserData>(5, "user_data"));
         public CCHandleTimeBoxResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public int OpType { get { return Get<int>(1); } } public bool HasOpType { get { return Has(1); } }
-        public CCTimeBoxItem TimeBoxItem { get { return Get<CCTimeBoxItem>(2); } } public bool HasTimeBoxItem { get { return Has(2); } }
+        public int Result { get { return Get<int>(0); } }
+        public int OpType { get { return Get<int>(1); } }
+        public CCTimeBoxItem TimeBoxItem { get { return Get<CCTimeBoxItem>(2); } }
         public IList<CCRewardItem> RitemsList { get { return GetList<CCRewardItem>(3); } } public int RitemsCount { get { return GetCount(3); } }
-        public CCRewardItem GetRitems(int index) { return GetAt<CCRewardItem>(3, index); }
         public CCUserData UserData { get { return Get<CCUserData>(4); } } public bool HasUserData { get { return Has(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCHandleTimeBoxResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetOpType(int value) { return Set(1, value); } public Builder ClearOpType() { return Clear(1); }
-            public Builder SetTimeBoxItem(CCTimeBoxItem value) { return Set(2, value); } public Builder ClearTimeBoxItem() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetOpType(int value) { return Set(1, value); }
+            public Builder SetTimeBoxItem(CCTimeBoxItem value) { return Set(2, value); }
             public Builder AddRitems(CCRewardItem value) { return Add(3, value); } public Builder AddRangeRitems(IEnumerable<CCRewardItem> values) { return AddRange(3, values); }
-            public Builder SetRitems(int index, CCRewardItem value) { return SetAt(3, index, value); } public Builder ClearRitems() { return Clear(3); }
-            public Builder SetUserData(CCUserData value) { return Set(4, value); } public Builder ClearUserData() { return Clear(4); }
+            public Builder SetUserData(CCUserData value) { return Set(4, value); }
         }
     }
 
@@ -195,8 +188,8 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCEquipWeaponRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
         }
     }
 
@@ -206,15 +199,15 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCItem>(2, "item"), Field.Message<CCBaseData>(3, "base_data"));
         public CCEquipWeaponResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCItem Item { get { return Get<CCItem>(1); } } public bool HasItem { get { return Has(1); } }
-        public CCBaseData BaseData { get { return Get<CCBaseData>(2); } } public bool HasBaseData { get { return Has(2); } }
+        public CCBaseData BaseData { get { return Get<CCBaseData>(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCEquipWeaponResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
-            public Builder SetBaseData(CCBaseData value) { return Set(2, value); } public Builder ClearBaseData() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
+            public Builder SetBaseData(CCBaseData value) { return Set(2, value); }
         }
     }
 
@@ -229,8 +222,8 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCUpgradeWeaponRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
         }
     }
 
@@ -240,15 +233,15 @@ namespace Sniper.ProtoBuf
             Field.Int32(1, "result"), Field.Message<CCItem>(2, "item"), Field.Message<CCUserData>(3, "user_data"));
         public CCUpgradeWeaponResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
+        public int Result { get { return Get<int>(0); } }
         public CCItem Item { get { return Get<CCItem>(1); } } public bool HasItem { get { return Has(1); } }
         public CCUserData UserData { get { return Get<CCUserData>(2); } } public bool HasUserData { get { return Has(2); } }
 
         public sealed class Builder : GeneratedBuilder<CCUpgradeWeaponResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetItem(CCItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
-            public Builder SetUserData(CCUserData value) { return Set(2, value); } public Builder ClearUserData() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetItem(CCItem value) { return Set(1, value); }
+            public Builder SetUserData(CCUserData value) { return Set(2, value); }
         }
     }
 
@@ -261,17 +254,17 @@ namespace Sniper.ProtoBuf
 
         public int Type { get { return Get<int>(0); } } public bool HasType { get { return Has(0); } }
         public int Id { get { return Get<int>(1); } } public bool HasId { get { return Has(1); } }
-        public long StartTime { get { return Get<long>(2); } } public bool HasStartTime { get { return Has(2); } }
-        public long EndTime { get { return Get<long>(3); } } public bool HasEndTime { get { return Has(3); } }
-        public int ClientShowCnt { get { return Get<int>(4); } } public bool HasClientShowCnt { get { return Has(4); } }
+        public long StartTime { get { return Get<long>(2); } }
+        public long EndTime { get { return Get<long>(3); } }
+        public int ClientShowCnt { get { return Get<int>(4); } }
 
         public sealed class Builder : GeneratedBuilder<CCPromotionItem, Builder>
         {
-            public Builder SetType(int value) { return Set(0, value); } public Builder ClearType() { return Clear(0); }
-            public Builder SetId(int value) { return Set(1, value); } public Builder ClearId() { return Clear(1); }
-            public Builder SetStartTime(long value) { return Set(2, value); } public Builder ClearStartTime() { return Clear(2); }
-            public Builder SetEndTime(long value) { return Set(3, value); } public Builder ClearEndTime() { return Clear(3); }
-            public Builder SetClientShowCnt(int value) { return Set(4, value); } public Builder ClearClientShowCnt() { return Clear(4); }
+            public Builder SetType(int value) { return Set(0, value); }
+            public Builder SetId(int value) { return Set(1, value); }
+            public Builder SetStartTime(long value) { return Set(2, value); }
+            public Builder SetEndTime(long value) { return Set(3, value); }
+            public Builder SetClientShowCnt(int value) { return Set(4, value); }
         }
     }
 
@@ -285,7 +278,7 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCGetPromotionRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
+            public Builder SetId(string value) { return Set(0, value); }
         }
     }
 
@@ -296,17 +289,15 @@ namespace Sniper.ProtoBuf
             Field.Message<CCPromotionItem>(3, "items").Repeated());
         public CCGetPromotionResponse() : base(Fields) { }
 
-        public int Result { get { return Get<int>(0); } } public bool HasResult { get { return Has(0); } }
-        public bool ServerPush { get { return Get<bool>(1); } } public bool HasServerPush { get { return Has(1); } }
+        public int Result { get { return Get<int>(0); } }
+        public bool ServerPush { get { return Get<bool>(1); } }
         public IList<CCPromotionItem> ItemsList { get { return GetList<CCPromotionItem>(2); } } public int ItemsCount { get { return GetCount(2); } }
-        public CCPromotionItem GetItems(int index) { return GetAt<CCPromotionItem>(2, index); }
 
         public sealed class Builder : GeneratedBuilder<CCGetPromotionResponse, Builder>
         {
-            public Builder SetResult(int value) { return Set(0, value); } public Builder ClearResult() { return Clear(0); }
-            public Builder SetServerPush(bool value) { return Set(1, value); } public Builder ClearServerPush() { return Clear(1); }
-            public Builder AddItems(CCPromotionItem value) { return Add(2, value); } public Builder AddRangeItems(IEnumerable<CCPromotionItem> values) { return AddRange(2, values); }
-            public Builder SetItems(int index, CCPromotionItem value) { return SetAt(2, index, value); } public Builder ClearItems() { return Clear(2); }
+            public Builder SetResult(int value) { return Set(0, value); }
+            public Builder SetServerPush(bool value) { return Set(1, value); }
+            public Builder AddRangeItems(IEnumerable<CCPromotionItem> values) { return AddRange(2, values); }
         }
     }
 
@@ -321,8 +312,8 @@ namespace Sniper.ProtoBuf
 
         public sealed class Builder : GeneratedBuilder<CCUpdatePromotionItemRequest, Builder>
         {
-            public Builder SetId(string value) { return Set(0, value); } public Builder ClearId() { return Clear(0); }
-            public Builder SetItem(CCPromotionItem value) { return Set(1, value); } public Builder ClearItem() { return Clear(1); }
+            public Builder SetId(string value) { return Set(0, value); }
+            public Builder SetItem(CCPromotionItem value) { return Set(1, value); }
         }
     }
 }
