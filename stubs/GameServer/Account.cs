@@ -65,7 +65,8 @@ namespace GameServer
         {
             var request = CCCheckRsAndVersionRequest.ParseFrom(body);
             Server server = s.Server;
-            bool newer = !string.IsNullOrEmpty(server.NewClientVersion) && server.NewClientVersion != request.ClientVersion;
+            bool newer = Version.TryParse(server.NewClientVersion, out Version latest) && Version.TryParse(request.ClientVersion, out Version own)
+                && latest > own;
             var state = !newer ? State.ClientUpgradeState.cv_state_noraml
                 : server.ForceUpdate ? State.ClientUpgradeState.cv_state_update_force : State.ClientUpgradeState.cv_state_update_no_force;
             // No resource list: the config tables and resources the client ships are the current ones.

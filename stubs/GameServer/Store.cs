@@ -12,7 +12,7 @@ namespace GameServer
     {
         private static readonly Random Rng = new Random();
 
-        /// <summary>Daily special offers shown at once (StoreMgr.Daily_StoreSpecialOffer_Count), and store crates.</summary>
+        /// <summary>Daily special offers shown at once (StoreMgr.Daily_StoreSpecialOffer_Count), and store crates (UIBattleFieldChest's cards).</summary>
         private const int OfferCount = 3, StoreBoxCount = 3;
 
         internal static void Register(Server server)
@@ -250,13 +250,14 @@ namespace GameServer
         /// <summary>Draws new special offers and store crates when their time is up (or when forced).</summary>
         internal static void RefreshOffers(Server server, Record r, bool force)
         {
-            if (!force && r.OffersRefreshTime > Proto.Now && r.Offers.Count > 0) return;
+            // due once the client's count of whole seconds left (UIStoreDaily) reaches zero
+            if (!force && r.OffersRefreshTime - Proto.Now >= 1000 && r.Offers.Count > 0) return;
             int tier = Match.Tier(server, r);
             r.Offers.Clear();
             foreach (CfgRow row in Draw(server.Tables["StoreSpecialOfferCfg"].Rows.Where(x => x.Int("m_Tier") <= tier), OfferCount))
                 r.Offers.Add(new Offer { Id = row.Id });
-            // Store crates are kept beside the offers under negative ids.
-            foreach (CfgRow row in Draw(server.Tables["StoreBoxCfg"].Rows.Where(x => x.Int("m_Tier") <= tier), StoreBoxCount))
+            // Store crates, of any tier (their cards show it), are kept beside the offers under negative ids.
+            foreach (CfgRow row in Draw(server.Tables["StoreBoxCfg"].Rows, StoreBoxCount))
                 r.Offers.Add(new Offer { Id = -row.Id });
             r.OffersRefreshTime = Proto.Now + (long)server.SpecialOfferPeriod.TotalMilliseconds;
         }
