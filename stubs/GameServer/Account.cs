@@ -16,8 +16,6 @@ namespace GameServer
                 s.Send(Msg.MSG_HEART_BEAT_RESPONSE, CCHeartbeatResponse.CreateBuilder()
                     .SetRequestTime(CCHeartbeatRequest.ParseFrom(b).RequestTime).Build()));
             server.On(Msg.MSG_CHECK_RS_REQUEST, CheckRs);
-            server.On(Msg.MSG_SERVER_TIME_REQUEST, (s, b) =>
-                s.Send(Msg.MSG_SERVER_TIME_RESPONSE, CCServerTimeResponse.CreateBuilder().SetResult(Ok).SetServerTime(Proto.Now).Build()));
             server.On(Msg.MSG_QUIT_GAME_REQUEST, (s, b) => Ack(s, Msg.MSG_QUIT_GAME_REQUEST));
             server.On(Msg.MSG_APP_FOCUS_REQUEST, (s, b) =>
                 s.Send(Msg.MSG_APP_FOCUS_RESPONSE, CCApplicationFocusResponse.CreateBuilder().SetResult(Ok).Build()));
@@ -25,12 +23,7 @@ namespace GameServer
             server.On(Msg.MSG_LOGIN_REQUEST, Login);
             server.On(Msg.MSG_PLAYER_STATE_REQUEST, PlayerState);
             server.On(Msg.MSG_REQUIRE_DATA_REQUEST, RequireData);
-            server.On(Msg.MSG_USER_DATA_REQUEST, (s, b) => UserData(s, CCUserDataRequest.ParseFrom(b).Id, Msg.MSG_USER_DATA_RESPONSE));
-            // The client has no asset-data answer of its own (no case for 1015): the user data under that code ends its wait.
-            server.On(Msg.MSG_ASSET_DATA_REQUEST, (s, b) => UserData(s, CCAssetDataRequest.ParseFrom(b).Id, Msg.MSG_ASSET_DATA_RESPONSE));
             server.On(Msg.MSG_UPDATE_SETTING_REQUEST, UpdateSetting);
-            server.On(Msg.MSG_SET_ATTEND_SCORE, (s, b) =>
-                s.Send(Msg.MSG_MANUAL_CHANGE_PLAY_STATE, CCManualChangePlayDataResponse.CreateBuilder().SetResult(Ok).SetContent("").Build()));
             server.On(Msg.MSG_UPDATE_BASE_INFO_REQUEST, UpdateBaseInfo);
             server.On(Msg.MSG_GET_THIRD_TOKEN_REQUEST, ThirdToken);
             server.On(Msg.MSG_LINK_THIRD_ACCOUNT_REQUEST, Link);
@@ -161,13 +154,6 @@ namespace GameServer
                 .AddRangeIncentiveRewardStatus(Social.IncentiveStatus(s.Server, r))
                 .SetVideoRewardStatus(Social.VideoStatus(s.Server, r))
                 .SetLinkThirdRewardStatus(Proto.LinkThirdRewardStatus(r)).Build());
-        }
-
-        private static void UserData(Session s, string id, Msg response)
-        {
-            Record r = Auth(s, id, response);
-            if (r == null) return;
-            s.Send(response, CCUserDataResponse.CreateBuilder().SetResult(Ok).SetUserData(Proto.UserData(s.Server, r)).Build());
         }
 
         private static void UpdateSetting(Session s, byte[] body)

@@ -1,6 +1,6 @@
 // Replaces NGUI's UIInput (written for this project from its callers): a text field. Its label shows the value
-// (or defaultText while the value is empty); a new value calls onChange, and Submit (the keyboard's done key)
-// calls onSubmit.
+// (or defaultText while the value is empty); a new value calls onChange. Submit (the keyboard's done key) calls
+// nothing: no script of the game listens for it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,7 +8,6 @@ public class UIInput : MonoBehaviour
 {
     public UILabel label;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
     string mValue = "";
     string mDefaultText = "";
@@ -32,7 +31,7 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public void Submit() { EventDelegate.Execute(onSubmit); }
+    public void Submit() { }
 
     void UpdateLabel()
     {

@@ -1,8 +1,7 @@
 // Replaces NGUI's UITweener (written for this project from its callers): moves a value from `from` (factor 0) to
 // `to` (factor 1) over `duration` seconds of real time in the player loop, shaped by animationCurve (a curve that
-// does not end above zero, as the empty curves of the missing Inspector data, leaves it linear), then calls
-// onFinished and disables itself. A tweener whose subclass does not say what it moves only keeps the time.
-using System.Collections.Generic;
+// does not end above zero, as the empty curves of the missing Inspector data, leaves it linear), then disables
+// itself. A tweener whose subclass does not say what it moves only keeps the time.
 using UnityEngine;
 
 public class UITweener : MonoBehaviour
@@ -12,7 +11,6 @@ public class UITweener : MonoBehaviour
     public Style style = Style.Once;
     public AnimationCurve animationCurve;
     public float duration = 1f;
-    public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     float mFactor;
     float mDirection = 1f;
@@ -22,10 +20,7 @@ public class UITweener : MonoBehaviour
         mFactor = Mathf.Clamp01(mFactor + (duration > 0f ? RealTime.deltaTime / duration : 1f) * mDirection);
         Sample(mFactor);
         if (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f)
-        {
             enabled = false;
-            EventDelegate.Execute(onFinished);
-        }
     }
 
     void Sample(float factor)

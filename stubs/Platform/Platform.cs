@@ -1,8 +1,8 @@
 // Stand-in for the phone's native services (the Android/iOS plugin the game calls as Platform):
 // device info, client version, billing, Unity Ads, Facebook link, local notifications, Flurry analytics,
 // rating and store upgrade. Nothing here reaches a store, an ad network or Facebook:
-// billing answers unpaid, ads are never ready and a Facebook link never signs in, unless a test's own call
-// sets PurchasePaid, UnityAdsReady or FacebookAccountId; the other calls are logged.
+// billing answers unpaid unless a test's own run sets SNIPER_PURCHASE_PAID=1 (PurchasePaid), ads are never ready
+// and a Facebook link never signs in; the other calls are logged.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,23 +30,14 @@ public class Platform
     /// <summary> The client version: the SNIPER_CLIENT_VERSION environment variable, else 1.1.1 </summary>
     public static string ClientVersion = Environment.GetEnvironmentVariable("SNIPER_CLIENT_VERSION") ?? "1.1.1";
 
-    /// <summary> Whether a purchase is paid: false unless a test sets it </summary>
-    public static bool PurchasePaid = false;
-
-    /// <summary> Whether a video ad is ready: false unless a test sets it </summary>
-    public static bool UnityAdsReady = false;
-
-    /// <summary> The Facebook account a link signs in with: none unless a test sets it </summary>
-    public static string FacebookAccountId = null;
-    public static string FacebookToken = null;
+    /// <summary> Whether a purchase is paid: false unless a test runs the player with SNIPER_PURCHASE_PAID=1 </summary>
+    private static readonly bool PurchasePaid = Environment.GetEnvironmentVariable("SNIPER_PURCHASE_PAID") == "1";
     #endregion
 
     /// <summary> Paid purchases the game has not yet certified (PurchaseCertifySucess consumes them) </summary>
     public static readonly List<string> PendingPurchases = new List<string>();
 
     private const string PackageName = "com.sniper.standin";
-
-    private Action onUnityAdsCallBack;
 
     #region device
     public static string GetClientVersion()
@@ -91,7 +82,7 @@ public class Platform
     }
 
     /// <summary>
-    /// Buys a sku. Unpaid unless a test set PurchasePaid; a paid purchase is handed to the game as the store's
+    /// Buys a sku. Unpaid unless PurchasePaid; a paid purchase is handed to the game as the store's
     /// answer (Sniper.Mgr.DealMgr.CertifyPurchase) and stays pending until the game certifies it.
     /// </summary>
     public static void Billing(string sku)
@@ -151,48 +142,35 @@ public class Platform
     #endregion
 
     #region Unity Ads
+    /// <summary> No video ad is ever ready </summary>
     public static bool IsUnityAdsReady()
     {
-        return UnityAdsReady;
+        return false;
     }
 
-    /// <summary> Shows a video ad; when one is ready it is watched to the end and the listener is called </summary>
     public static void ShowUnityAds()
     {
-        if (!UnityAdsReady)
-        {
-            Debug.Log("[Platform] ShowUnityAds: not ready");
-            return;
-        }
-        Debug.Log("[Platform] ShowUnityAds: watched");
-        if (Instance.onUnityAdsCallBack != null)
-        {
-            Instance.onUnityAdsCallBack();
-        }
+        Debug.Log("[Platform] ShowUnityAds: not ready");
     }
 
+    /// <summary> The listener of a watched ad: never called, no ad is ever shown </summary>
     public void RegisterOnUnityAdsCallBackListener(Action listener)
     {
-        onUnityAdsCallBack += listener;
     }
 
     public void ClearOnUnityAdsCallBackListener()
     {
-        onUnityAdsCallBack = null;
     }
     #endregion
 
     #region Facebook
-    /// <summary>
-    /// Links a Facebook account: callback(signedIn, facebookId, token). Not signed in unless a test set FacebookAccountId.
-    /// </summary>
+    /// <summary> Links a Facebook account: callback(signedIn, facebookId, token); never signed in </summary>
     public static void FacebookLink(Action<bool, string, string> callback)
     {
-        bool signedIn = !string.IsNullOrEmpty(FacebookAccountId);
-        Debug.Log("[Platform] FacebookLink: " + (signedIn ? "signed in " + FacebookAccountId : "not signed in"));
+        Debug.Log("[Platform] FacebookLink: not signed in");
         if (callback != null)
         {
-            callback(signedIn, signedIn ? FacebookAccountId : string.Empty, signedIn ? (FacebookToken ?? string.Empty) : string.Empty);
+            callback(false, string.Empty, string.Empty);
         }
     }
     #endregion

@@ -52,10 +52,9 @@ namespace UnityEngine
         public static void SetQualityLevel(int index) { }
     }
 
-    /// <summary>The phone's vibrator: Vibrate counts the calls (Handheld.vibrations).</summary>
+    /// <summary>The phone's vibrator (inert).</summary>
     public static class Handheld
     {
-        public static int vibrations { get; private set; }
-        public static void Vibrate() => vibrations++;
+        public static void Vibrate() { }
     }
 }

@@ -35,11 +35,6 @@ namespace UnityEngine
         public Camera camera => m_gameObject.camera;
         public Animation animation => m_gameObject.animation;
         public Renderer renderer => m_gameObject.renderer;
-
-        public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => m_gameObject.SendMessage(methodName, value);
-        public void SendMessage(string methodName, SendMessageOptions options) => m_gameObject.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_gameObject.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component

@@ -37,9 +37,6 @@ namespace UnityEngine
             if (inScene) PlayerLoop.AddRoot(this);
         }
 
-        /// <summary>A new placeholder object in the scene (what the player builds for the scene files' content).</summary>
-        public static GameObject CreatePlaceholder(string name) => new GameObject(name) { isPlaceholder = true };
-
         public GameObject gameObject => this;
         public Transform transform => m_transform;
         public string tag { get => m_tag; set => m_tag = value ?? "Untagged"; }
@@ -179,28 +176,11 @@ namespace UnityEngine
         public Renderer renderer => GetComponent<Renderer>();
 
         // ---- messages ----
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool any = false;
-            Broadcast(this, methodName, parameter, ref any);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        static void Broadcast(GameObject go, string methodName, object parameter, ref bool any)
-        {
-            if (go.m_destroyed || !go.activeInHierarchy) return;
-            any |= Messages.Send(go, methodName, parameter);
-            foreach (var ch in go.m_transform.m_children.ToArray()) Broadcast(ch.m_gameObject, methodName, parameter, ref any);
         }
 
         // ---- lookup ----

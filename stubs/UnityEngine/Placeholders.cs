@@ -10,8 +10,7 @@
 //    Transform for Transform fields; a field whose type is that of a script whose fields are being filled further up
 //    the chain refers to that script, and one of the script's own type stays null, so wiring does not recurse);
 //    array fields get empty arrays and List fields empty lists.
-// Objects made by Resources.Load, their children and their clones are placeholders; so are the objects the player makes
-// with GameObject.CreatePlaceholder (or by setting GameObject.isPlaceholder) for the scenes' content.
+// Objects made by Resources.Load, their children and their clones are placeholders.
 using System;
 using System.Collections.Generic;
 using System.Linq;

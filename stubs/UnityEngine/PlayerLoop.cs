@@ -17,7 +17,6 @@
 //                                 one finds none, as in the prefab)
 //   PlayerLoop.LoadScene(name)    loads a scene now (as Application.LoadLevel does at the end of a frame)
 //   PlayerLoop.Frame()            runs one frame (order below)
-//   PlayerLoop.RunSeconds(s)      runs the frames of s seconds (30 a second)
 //   PlayerLoop.QuitRequested      Application.Quit was called
 //   PlayerLoop.RootObjects        the root objects of the loaded scenes (DontDestroyOnLoad ones included)
 //   PlayerLoop.Quit()             the application is ending: OnApplicationQuit to every script (before Reset)
@@ -128,12 +127,6 @@ namespace UnityEngine
             s_loadedLevelName = name;
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
-        }
-
-        public static void RunSeconds(float seconds)
-        {
-            int n = Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 1e-3));
-            for (int i = 0; i < n; i++) Frame();
         }
 
         public static void Frame()

@@ -13,7 +13,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -36,18 +35,15 @@ namespace UnityEngine
             }
         }
 
-        static void Remove(Store d, string key) { d.Ints.Remove(key); d.Floats.Remove(key); d.Strings.Remove(key); }
+        static void Remove(Store d, string key) { d.Ints.Remove(key); d.Strings.Remove(key); }
 
         public static void SetInt(string key, int value) { lock (s_lock) { var d = Data; Remove(d, key); d.Ints[key] = value; s_dirty = true; } }
-        public static void SetFloat(string key, float value) { lock (s_lock) { var d = Data; Remove(d, key); d.Floats[key] = value; s_dirty = true; } }
         public static void SetString(string key, string value) { lock (s_lock) { var d = Data; Remove(d, key); d.Strings[key] = value ?? ""; s_dirty = true; } }
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) { lock (s_lock) return Data.Ints.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) { lock (s_lock) return Data.Floats.TryGetValue(key, out var v) ? v : defaultValue; }
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) { lock (s_lock) return Data.Strings.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static bool HasKey(string key) { lock (s_lock) { var d = Data; return d.Ints.ContainsKey(key) || d.Floats.ContainsKey(key) || d.Strings.ContainsKey(key); } }
+        public static bool HasKey(string key) { lock (s_lock) { var d = Data; return d.Ints.ContainsKey(key) || d.Strings.ContainsKey(key); } }
         public static void Save() { lock (s_lock) { s_dirty = true; Flush(); } }
 
         internal static void Flush()

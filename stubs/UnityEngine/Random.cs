@@ -1,16 +1,11 @@
-// Part of the stand-in for the Unity engine: Random, the engine's seedable random numbers.
+// Part of the stand-in for the Unity engine: Random, the engine's random numbers.
 using System;
 
 namespace UnityEngine
 {
     public static class Random
     {
-        static int s_seed = Environment.TickCount;
-        static System.Random s_rng = new System.Random(s_seed);
-
-        /// <summary>The seed; setting it restarts the sequence.</summary>
-        public static int seed { get => s_seed; set => InitState(value); }
-        public static void InitState(int value) { s_seed = value; s_rng = new System.Random(value); }
+        static readonly System.Random s_rng = new System.Random();
 
         /// <summary>A float in [min, max] (both inclusive).</summary>
         public static float Range(float min, float max) => min + (max - min) * (float)(s_rng.Next(0, int.MaxValue) / (double)(int.MaxValue - 1));

@@ -94,10 +94,6 @@ namespace UnityEngine
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
 
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-        public void Translate(Vector3 translation, Space relativeTo) =>
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
-
         // ---- hierarchy ----
         /// <summary>Setting the parent keeps the world pose (as SetParent(p, true)).</summary>
         public Transform parent { get => m_parent; set => SetParent(value, true); }

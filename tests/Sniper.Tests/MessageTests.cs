@@ -48,13 +48,5 @@ namespace Sniper.Tests
             Assert.Equal(new[] { 10, 9 }, properties.RingNumberList);
             Assert.Equal(2f, properties.Center.Y);
         }
-
-        [Fact]
-        public void MessageWithEveryFieldUnsetIsAnEmptyBody()
-        {
-            byte[] body = CCShootResultRequest.CreateBuilder().Build().ToByteArray();
-            Assert.Empty(body);
-            Assert.False(CCShootResultRequest.ParseFrom(body).HasCamPos);
-        }
     }
 }

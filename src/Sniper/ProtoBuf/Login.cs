@@ -123,11 +123,7 @@ namespace Sniper.ProtoBuf
         public int Result { get { return Get<int>(0); } }
         public long ServerTime { get { return Get<long>(1); } }
 
-        public sealed class Builder : GeneratedBuilder<CCServerTimeResponse, Builder>
-        {
-            public Builder SetResult(int value) { return Set(0, value); }
-            public Builder SetServerTime(long value) { return Set(1, value); }
-        }
+        public sealed class Builder : GeneratedBuilder<CCServerTimeResponse, Builder> { }
     }
 
     public sealed class CCQuitGameRequest : GeneratedMessage<CCQuitGameRequest, CCQuitGameRequest.Builder>
@@ -321,8 +317,6 @@ namespace Sniper.ProtoBuf
             Field.String(1, "id"));
         public CCUserDataRequest() : base(Fields) { }
 
-        public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
-
         public sealed class Builder : GeneratedBuilder<CCUserDataRequest, Builder>
         {
             public Builder SetId(string value) { return Set(0, value); }
@@ -350,8 +344,6 @@ namespace Sniper.ProtoBuf
         static readonly FieldTable Fields = new FieldTable(
             Field.String(1, "id"));
         public CCAssetDataRequest() : base(Fields) { }
-
-        public string Id { get { return Get<string>(0); } } public bool HasId { get { return Has(0); } }
 
         public sealed class Builder : GeneratedBuilder<CCAssetDataRequest, Builder>
         {
@@ -400,11 +392,7 @@ namespace Sniper.ProtoBuf
         public int Result { get { return Get<int>(0); } }
         public string Content { get { return Get<string>(1); } }
 
-        public sealed class Builder : GeneratedBuilder<CCManualChangePlayDataResponse, Builder>
-        {
-            public Builder SetResult(int value) { return Set(0, value); }
-            public Builder SetContent(string value) { return Set(1, value); }
-        }
+        public sealed class Builder : GeneratedBuilder<CCManualChangePlayDataResponse, Builder> { }
     }
 
     public sealed class CCNoticeResponse : GeneratedMessage<CCNoticeResponse, CCNoticeResponse.Builder>

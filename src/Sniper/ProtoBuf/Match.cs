@@ -452,7 +452,7 @@ namespace Sniper.ProtoBuf
             Field.Message<CCVector3>(4, "aim_dir"), Field.Int32(5, "duration_time"));
         public CCShootResultRequest() : base(Fields) { }
 
-        public CCVector3 CamPos { get { return Get<CCVector3>(0); } } public bool HasCamPos { get { return Has(0); } }
+        public CCVector3 CamPos { get { return Get<CCVector3>(0); } }
         public int RoundNum { get { return Get<int>(1); } }
         public int ShootNum { get { return Get<int>(2); } }
         public CCVector3 AimDir { get { return Get<CCVector3>(3); } }
