@@ -67,22 +67,12 @@ namespace GameServer
         public long StartCoins { get; set; } = 1000;
         public long StartGems { get; set; } = 50;
 
-        /// <summary>
-        /// Decides whether a real-money purchase is paid: called with the purchase's product id (sku) and the
-        /// billing token the client sends. By default it asks the billing stand-in in this process (Platform),
-        /// which issues a token only for a purchase a test set paid; null: no real-money purchase is credited.
-        /// </summary>
-        public Func<string, string, bool> BillingVerifier { get; set; } = Store.PaidByPlatform;
-
         /// <summary>Log each request code handled (on by default).</summary>
         public bool LogRequests { get; set; } = true;
 
         /// <summary>Where the log lines go (default the console).</summary>
         public Action<string> LogWriter { get; set; } = Console.WriteLine;
         #endregion
-
-        /// <summary>Real-money purchases credited (sku, token) while the billing stand-in still holds them uncertified.</summary>
-        internal readonly HashSet<(string Sku, string Token)> Credited = new HashSet<(string, string)>();
 
         /// <summary>The account records, by account id.</summary>
         public Records Records { get; private set; }

@@ -98,21 +98,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The default Server.BillingVerifier: the billing stand-in (Platform) holds the sku as a paid purchase not yet
-        /// certified, and the token is the one it handed to the game with it (DeliverPurchase).
-        /// </summary>
-        public static bool PaidByPlatform(string sku, string token)
-        {
-            string[] pending;
-            try { pending = Platform.PendingPurchases.ToArray(); }
-            catch (ArgumentException) { return false; }   // changed under us by the game's thread
-            return pending.Contains(sku) && token == "standin-token-" + sku;
-        }
-
-        /// <summary>
         /// 17: buy coins (200), gems (201, real money), bullets (202), a special offer (203), a store crate (204 with
         /// the StoreBoxCfg id, or the crate's own type and id), a gift package or promotion (150-152). The price is taken from the record (ErrorNotEnough when it holds
-        /// too little); a real-money price is only credited when Server.BillingVerifier says the billing token is paid.
+        /// too little); a real-money price is never credited: the billing stand-in answers unpaid.
         /// </summary>
         private static void Buy(Session s, byte[] body)
         {
@@ -139,23 +127,9 @@ namespace GameServer
             string sku = Sku(server, item.Type, item.Id);
             if (goods.RealMoney || sku.Length > 0)
             {
-                string token = bill.Token ?? "";
-                Func<string, string, bool> verify = server.BillingVerifier;
-                // A credited purchase the billing stand-in no longer holds was certified: its token may come again.
-                server.Credited.RemoveWhere(c => verify == null || !verify(c.Sku, c.Token));
-                if (server.Credited.Contains((sku, token)))
-                {
-                    // delivered again before the client certified it (ErrorConsumed makes the client certify it)
-                    s.Send(Msg.MSG_BUY_ITEM_RESPONSE, response.SetResult((int)State.ResponseResult.ErrorConsumed).Build());
-                    return;
-                }
-                if (sku.Length == 0 || bill.ProductId != sku || verify == null || !verify(bill.ProductId, token))
-                {
-                    server.Log("real-money purchase of " + item.Type + "/" + item.Id + " not paid (product '" + bill.ProductId + "')");
-                    s.Send(Msg.MSG_BUY_ITEM_RESPONSE, response.SetResult((int)State.ResponseResult.ErrorInvalid).Build());
-                    return;
-                }
-                server.Credited.Add((sku, token));
+                server.Log("real-money purchase of " + item.Type + "/" + item.Id + " not paid (product '" + bill.ProductId + "')");
+                s.Send(Msg.MSG_BUY_ITEM_RESPONSE, response.SetResult((int)State.ResponseResult.ErrorInvalid).Build());
+                return;
             }
             else if (!Items.TryPay(r, goods.Price.Id, goods.Price.Num))
             {

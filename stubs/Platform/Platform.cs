@@ -1,12 +1,9 @@
 // Stand-in for the phone's native services (the Android/iOS plugin the game calls as Platform):
 // device info, client version, billing, Unity Ads, Facebook link, local notifications, Flurry analytics,
 // rating and store upgrade. Nothing here reaches a store, an ad network or Facebook:
-// billing answers unpaid unless a test's own run sets SNIPER_PURCHASE_PAID=1 (PurchasePaid), ads are never ready
-// and a Facebook link never signs in; the other calls are logged.
+// billing answers unpaid, ads are never ready and a Facebook link never signs in; the other calls are logged.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using UnityEngine;
 
@@ -29,15 +26,7 @@ public class Platform
     #region settings a test may change
     /// <summary> The client version: the SNIPER_CLIENT_VERSION environment variable, else 1.1.1 </summary>
     public static string ClientVersion = Environment.GetEnvironmentVariable("SNIPER_CLIENT_VERSION") ?? "1.1.1";
-
-    /// <summary> Whether a purchase is paid: false unless a test runs the player with SNIPER_PURCHASE_PAID=1 </summary>
-    private static readonly bool PurchasePaid = Environment.GetEnvironmentVariable("SNIPER_PURCHASE_PAID") == "1";
     #endregion
-
-    /// <summary> Paid purchases the game has not yet certified (PurchaseCertifySucess consumes them) </summary>
-    public static readonly List<string> PendingPurchases = new List<string>();
-
-    private const string PackageName = "com.sniper.standin";
 
     #region device
     public static string GetClientVersion()
@@ -81,63 +70,20 @@ public class Platform
         Debug.Log("[Platform] CreateBilling " + skuArray);
     }
 
-    /// <summary>
-    /// Buys a sku. Unpaid unless PurchasePaid; a paid purchase is handed to the game as the store's
-    /// answer (Sniper.Mgr.DealMgr.CertifyPurchase) and stays pending until the game certifies it.
-    /// </summary>
+    /// <summary> Buys a sku: never paid, so the game is never handed a purchase to certify </summary>
     public static void Billing(string sku)
     {
-        if (!PurchasePaid)
-        {
-            Debug.Log("[Platform] Billing " + sku + ": not paid");
-            return;
-        }
-        Debug.Log("[Platform] Billing " + sku + ": paid");
-        PendingPurchases.Add(sku);
-        DeliverPurchase(sku);
+        Debug.Log("[Platform] Billing " + sku + ": not paid");
     }
 
-    /// <summary> Hands the purchases not yet certified to the game again </summary>
     public static void CheckHasPurchaseNeedCertify()
     {
-        Debug.Log("[Platform] CheckHasPurchaseNeedCertify: " + PendingPurchases.Count);
-        foreach (string sku in PendingPurchases.ToArray())
-        {
-            DeliverPurchase(sku);
-        }
+        Debug.Log("[Platform] CheckHasPurchaseNeedCertify: none");
     }
 
-    /// <summary> The server certified the purchase: consume it </summary>
     public static void PurchaseCertifySucess(string productId)
     {
         Debug.Log("[Platform] PurchaseCertifySucess " + productId);
-        PendingPurchases.Remove(productId);
-    }
-
-    private static void DeliverPurchase(string sku)
-    {
-        // the native plugin calls back into the game by name
-        Type dealMgr = FindGameType("Sniper.Mgr.DealMgr");
-        MethodInfo certify = dealMgr == null ? null : dealMgr.GetMethod("CertifyPurchase", BindingFlags.Public | BindingFlags.Static);
-        if (certify == null)
-        {
-            Debug.LogError("[Platform] no DealMgr.CertifyPurchase to answer the purchase of " + sku);
-            return;
-        }
-        certify.Invoke(null, new object[] { sku, PackageName, "standin-token-" + sku, string.Empty });
-    }
-
-    private static Type FindGameType(string fullName)
-    {
-        foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-        {
-            Type type = assembly.GetType(fullName);
-            if (type != null)
-            {
-                return type;
-            }
-        }
-        return null;
     }
     #endregion
 

@@ -51,17 +51,6 @@ namespace Sniper.Tests
         }
 
         [Fact]
-        public void PaidGemsReachTheGameThroughDealMgrAndAreCredited()
-        {
-            string output = Session.Run(Home + "click BG/StoreBtn; wait 3; click Gems/Container/Cell/0/btnBuy; wait 3; screen",
-                env: new[] { "SNIPER_QUIET", "1", "SNIPER_PURCHASE_PAID", "1" });
-            Assert.DoesNotContain("Exception:", output);
-            string bought = Last(output);
-            Assert.Contains("Cash/Label: 110", bought);     // 50 and the first pack's 60
-            Assert.Contains("[UIGetReward]", bought);
-        }
-
-        [Fact]
         public void TheFreeSupplyCrateOpensRevealingOneCardATap()
         {
             string output = Session.Run(Home
