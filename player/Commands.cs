@@ -28,7 +28,7 @@ public class Commands
             case "click": {
                 string path = string.Join(" ", words.Skip(1));   // the rest of the line: a path may hold spaces
                 GameObject go = Find(path);
-                if (go != null && !UICamera.Click(go)) output.WriteLine("not active: " + path);
+                if (go != null && !UICamera.Click(go)) output.WriteLine("takes no touch: " + path);
                 break;
             }
             case "press": {
@@ -59,6 +59,10 @@ public class Commands
             case "key":
                 PlayerLoop.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                 break;
+            case "pause":     // the app goes to the background and comes back
+                PlayerLoop.Pause(true);
+                PlayerLoop.Pause(false);
+                break;
             case "wait":
                 return float.Parse(words[1]);
             case "screen":
@@ -68,7 +72,7 @@ public class Commands
                 Quit = true;
                 break;
             default:
-                output.WriteLine("commands: click PATH | press PATH X Y | move X Y | release | type PATH TEXT | key NAME | wait SECONDS | screen | quit");
+                output.WriteLine("commands: click PATH | press PATH X Y | move X Y | release | type PATH TEXT | key NAME | pause | wait SECONDS | screen | quit");
                 break;
             }
         } catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
@@ -139,6 +143,7 @@ public class Commands
 
     static bool Clickable(GameObject go)
     {
+        if (!UICamera.Touchable(go)) return false;
         UIEventListener listener = Has<UIEventListener>(go);
         if (listener != null && (listener.onClick != null || listener.onPress != null)) return true;
         foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {

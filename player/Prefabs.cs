@@ -32,8 +32,13 @@ public static class Prefabs
             exitGame.Find("Label").GetComponent<UILabel>().text = "Press back again to exit";
             exitGame.gameObject.SetActive(false);
         });
-        foreach (string page in new[] { "UIHomePage", "UICratesPage", "UIStore", "UIRank", "UILevelSelect" })
+        foreach (string page in new[] { "UIHomePage", "UICratesPage", "UIStore", "UIRank", "UILevelSelect", "UIArsenal" })
             NoEscapeKey(page);
+        // The main menu's tabs: a tab button's first child is its Tweener, holding the tab's labels and selected mark.
+        PlayerLoop.RegisterPrefab("UIMainMenu", go => {
+            foreach (string tab in new[] { "Arsenal", "Social", "Offline", "Store", "Home" })
+                go.transform.Find("Adapte_S/Anchor_Bottom/BG/" + tab + "Btn/Tweener/Select");
+        });
 
         // The arsenal: the weapon shown and its properties, the equipped cards, then a shelf of cards for each item type.
         PlayerLoop.RegisterPrefab("UIArsenal", go => {
@@ -90,13 +95,14 @@ public static class Prefabs
         PlayerLoop.RegisterPrefab("UIBulletPurchaseCom", go => Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Card/CardWeaponPopover"));
 
         // the level page of the stage list (20 levels, as many as StageCfg ships): its table has one level button that
-        // UILevelSelect copies
+        // UILevelSelect copies, whose Btn is a widget (BtnInfo locks a stage by the collider of its sprite's parent widget)
         PlayerLoop.RegisterPrefab("UILevelSelect", prefab => {
             Transform pages = prefab.transform.Find("Adapte_S/ScrollView").GetChild(0);
             var tables = new LevelTable[1];
             for (int i = 0; i < tables.Length; i++) {
                 tables[i] = pages.Find(i.ToString() + "/LevelTable").GetComponent<LevelTable>();
                 tables[i].transform.Find("0").gameObject.AddComponent<BtnInfo>();    // the copies are named 1..19
+                tables[i].transform.Find("0/Btn").gameObject.AddComponent<UIWidget>();
             }
             prefab.GetComponent<UILevelSelect>().levelTableList = tables;
         });
@@ -114,11 +120,12 @@ public static class Prefabs
             container.Find("PlayerRight/Winner").gameObject.AddComponent<UILabel>().text = "WINNER";
             container.Find("Award").gameObject.SetActive(false);
         });
-        // the sight model: the eye's place, then the centre of the lens in front of it (the aim direction)
+        // the sight model: the eye's place, then the centre of the lens in front of it (the aim direction) a metre out: the
+        // aim is taken between points rounded to 1 mm (CameraCtl), so a nearer one turns it in steps wider than a ring
         PlayerLoop.RegisterPrefab("Sight", prefab => {
             Transform model = prefab.transform.GetChild(0);
             model.Find("MainCameraPosition").localPosition = Vector3.zero;
-            model.Find("SightCenter").localPosition = new Vector3(0f, 0f, 0.1f);
+            model.Find("SightCenter").localPosition = new Vector3(0f, 0f, 1f);
         });
         // the shooters: their heads (RoleCfg m_HeadId picks one) and the gun bone at eye height
         foreach (string role in new[] { "Role_Sniper01", "Role_Sniper02", "Role_Sniper03" })
@@ -165,6 +172,18 @@ public static class Prefabs
             GameObject list = go.transform.Find("Adapte_S/Scroll View").gameObject;
             list.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
             list.GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 720f, 400f);
+        });
+        // The leaderboard: its first row (copied for the others) in a column under the scroll view, which scrolls up and
+        // down in a region of six rows; a row's button passes a drag on to the scroll view.
+        PlayerLoop.RegisterPrefab("UIRank", go => {
+            GameObject list = go.transform.Find("Adapte_S/Scroll View").gameObject;
+            list.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            list.GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 720f, 1200f);
+            list.transform.Find("Grid").gameObject.AddComponent<UIGrid>().arrangement = UIGrid.Arrangement.Vertical;
+            UIRank rank = go.GetComponent<UIRank>();
+            Object.DestroyImmediate(rank.ladderCell);
+            rank.ladderCell = list.transform.Find("Grid/0").gameObject;
+            Add<LadderInfo>(rank.ladderCell.transform, "Bubble/LadderInfo").gClickLadder.AddComponent<UIDragScrollView>();
         });
     }
 

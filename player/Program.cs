@@ -2,7 +2,7 @@
 // process (unless SNIPER_SERVER=host:port points elsewhere), points the game's server setting at it, registers the
 // scenes that Application.LoadLevel names (Scenes.cs: what their scene files would hold), loads the first one and
 // runs the frame loop. Typed commands on standard input stand for the touch screen, the keys and the display:
-//   click PATH | press PATH X Y | move X Y | release | type PATH TEXT | key NAME | wait SECONDS | screen | quit
+//   click PATH | press PATH X Y | move X Y | release | type PATH TEXT | key NAME | pause | wait SECONDS | screen | quit
 using System;
 using System.Collections.Concurrent;
 using System.IO;

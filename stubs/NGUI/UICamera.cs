@@ -39,10 +39,16 @@ public class UICamera : MonoBehaviour
         if (mMain == this) mMain = null;
     }
 
-    /// <summary>Puts a touch down on target at screenPos. False (and nothing sent) if target is not active.</summary>
+    /// <summary>Whether a touch reaches go: it is active and takes touches (a disabled collider takes none).</summary>
+    public static bool Touchable(GameObject go)
+    {
+        return go != null && go.activeInHierarchy && System.Array.TrueForAll(go.GetComponents<Collider>(), c => c.enabled);
+    }
+
+    /// <summary>Puts a touch down on target at screenPos. False (and nothing sent) if target takes no touch.</summary>
     public static bool Press(GameObject target, Vector2 screenPos)
     {
-        if (target == null || !target.activeInHierarchy) return false;
+        if (!Touchable(target)) return false;
         if (currentTouch.pressed != null) Release(currentTouch.pos);
         currentCamera = mMain != null ? mMain.GetComponent<Camera>() : Camera.main;
         currentTouch = new MouseOrTouch { pos = screenPos, lastPos = screenPos, pressed = target };
@@ -76,11 +82,11 @@ public class UICamera : MonoBehaviour
         if (screenPos != t.pos) Drag(screenPos);
         t.pressed = null;
         Notify(go, UIEventListener.Event.OnPress, false);
-        if (t.totalDelta.magnitude <= ClickThreshold && go != null && go.activeInHierarchy)
+        if (t.totalDelta.magnitude <= ClickThreshold && Touchable(go))
             Notify(go, UIEventListener.Event.OnClick, null);
     }
 
-    /// <summary>A tap on target: Press and Release at the same point. False if target is not active.</summary>
+    /// <summary>A tap on target: Press and Release at the same point. False if target takes no touch.</summary>
     public static bool Click(GameObject target)
     {
         Vector2 pos = currentTouch.pos;

@@ -21,6 +21,8 @@
 //   PlayerLoop.QuitRequested      Application.Quit was called
 //   PlayerLoop.RootObjects        the root objects of the loaded scenes (DontDestroyOnLoad ones included)
 //   PlayerLoop.Quit()             the application is ending: OnApplicationQuit to every script (before Reset)
+//   PlayerLoop.Pause(paused)      the application goes to the background (true) or comes back (false):
+//                                 OnApplicationPause(paused) to every script
 //   PlayerLoop.Reset()            destroys every object and clears time, input, coroutines, invokes, the PlayerPrefs
 //                                 cache (written out first), the Resources cache and the quit flag; keeps the
 //                                 registered scenes and the settings above
@@ -224,6 +226,15 @@ namespace UnityEngine
         {
             foreach (var mb in s_behaviours.ToArray())
                 if (!mb.m_destroyed) Messages.Call(mb, "OnApplicationQuit");
+        }
+
+        public static void Pause(bool paused)
+        {
+            foreach (var mb in s_behaviours.ToArray())
+            {
+                var m = mb.m_destroyed ? null : Messages.FindMethod(mb.GetType(), "OnApplicationPause", paused);
+                if (m != null) Messages.Invoke(mb, m, paused);
+            }
         }
 
         public static void Reset()

@@ -16,5 +16,14 @@ namespace Sniper.Tests
             Assert.Contains("[UISet]", output.Substring(home));
             Assert.Contains("MusicVal: 100%", output.Substring(home));
         }
+
+        [Fact]
+        public void TheBackKeyOnTheArsenalTabGoesHome()
+        {
+            string[] s = Touches.Screens(Session.Run("wait 0.3; click BtnTutorial; wait 6; key Escape; key Escape; wait 1; click ArsenalBtn; wait 2; screen; key Escape; wait 2; screen"));
+            Assert.Contains("[UIArsenal]", s[1]);
+            Assert.DoesNotContain("[UIArsenal]", s[2]);
+            Assert.Contains("[UIHomePage]", s[2]);
+        }
     }
 }

@@ -44,7 +44,7 @@ namespace Sniper.Tests
             string output = Session.Run(ToHomePage + "click BG/SocialBtn; wait 2; screen; click BtnRankLeagueInfo; wait 2; screen; "
                 + "click AwardBtn; wait 2; screen");
             string[] screens = output.Split("== ");
-            Assert.Contains("0/Child0/Child0/Ladder/ID: Hawkeye", screens[1]);
+            Assert.Contains("Grid/0/Bubble/LadderInfo/Ladder/ID: Hawkeye", screens[1]);
             Assert.Matches(@"RankContainer/You/Ladder/ID: Guest\d+", screens[1]);
             Assert.Contains("RankContainer/You/Ladder/Rank: 11", screens[1]);
             Assert.Contains("CardLeagueInfo/Container/RankRange: No.1\n", screens[2]);

@@ -25,9 +25,10 @@ namespace Sniper.Tests
         const string Hit = Touches.Hit, Miss = Touches.Miss, Stage1 = Touches.Stage1;
 
         [Fact]
-        public void CentreHitsScoreTenMissesNothingAndTwentyPointsWinOneStarAndTheNextStage()
+        public void CentreHitsScoreTenMissesNothingAndTwentyPointsWinOneStarAndTheNextStageOnly()
         {
-            string output = Session.Run(Stage1 + Hit + "screen; " + Miss + "screen; " + Hit + Miss + Miss + "wait 1; screen; click LeaveBtn; wait 4; screen");
+            string output = Session.Run(Stage1 + Hit + "screen; " + Miss + "screen; " + Hit + Miss + Miss + "wait 1; screen; click LeaveBtn; wait 4; screen; "
+                + "click LevelTable/2/Btn; wait 3; screen");
             string[] s = Touches.Screens(output);
             Assert.Contains("ScoreSlider/ScoreLabel: 10", s[1]);
             Assert.Contains("RoundLabel: 2/5", s[1]);
@@ -40,6 +41,8 @@ namespace Sniper.Tests
             Assert.Contains("request 512 MSG_UPDATE_SINGLE_LEVEL_ITEM_REQUEST", output);
             Assert.Contains("LevelTable/0/Star/1: UI_stageStar\n", s[4]);
             Assert.Contains("LevelTable/1/Btn/Child0: UI_stage_2", s[4]);     // stage 2 unlocked
+            Assert.Contains("LevelTable/2/Btn/Child0: UI_stage_1", s[5]);     // stage 3 locked: a click does nothing
+            Assert.StartsWith("MainUIScene", s[5]);
         }
 
     }
