@@ -13,6 +13,15 @@ namespace Sniper.Tests
         static string Last(string output) => output.Substring(output.LastIndexOf("== "));
 
         [Fact]
+        public void TheBackKeyOnTheArsenalTabGoesHome()
+        {
+            string[] s = Touches.Screens(Session.Run(Home + "click ArsenalBtn; wait 2; screen; key Escape; wait 2; screen"));
+            Assert.Contains("[UIArsenal]", s[1]);
+            Assert.DoesNotContain("[UIArsenal]", s[2]);
+            Assert.Contains("[UIHomePage]", s[2]);
+        }
+
+        [Fact]
         public void EquipAndUpgradeAWeaponPayingItsCostAndGoingToTheStoreWhenCoinsAreShort()
         {
             string output = Session.Run(Home
