@@ -70,11 +70,15 @@ namespace Sniper.Tests
         const string Hit = Touches.Hit, Miss = Touches.Miss;
 
         [Fact]
-        public void TutorialStageHitsThenRetriesTheWindStepBelowGoldAndGoesToTheTutorialMatch()
+        public void TutorialStageHitsThenRetriesTheWindStepBelowGoldAndGoesThroughTheMatchAndTheCrateToTheSpecialOffer()
         {
             string tapHint = "click UIDisable(Clone)/Adapte_F/Bg; wait 1; ";
-            string output = Session.Run("wait 10; " + tapHint + Hit + "screen; " + tapHint + Miss + Miss + "screen; " + Hit + Hit
-                + "screen; click ShootComplete; wait 5; screen");
+            string shots = string.Concat(System.Linq.Enumerable.Repeat("press CamCtlWidget/CamCtlWidget 400 300; wait 2; release; wait 1.5; ", 11));
+            string output = Session.Run("wait 10; " + tapHint + Hit + "screen; expect tutorial_shoot shoot; " + tapHint + Miss + Miss + "screen; " + Hit + Hit
+                + "screen; click ShootComplete; wait 5; screen; expect rule_Intr; click UITutorial_ClassicModeRules(Clone)/Adapte_F/Bg; wait 12; "
+                + shots + "expect p1roundCnt 4; " + shots + "expect over: win; wait 9; "
+                + "click BtnLeave; wait 10; click CrateVs0; wait 2; click BtnUnlock; wait 3; click BtnOpenUseMoney; wait 3; click BtnOpenCash; wait 5; "
+                + "click Floor; wait 2; click Floor; wait 2; click Floor; wait 2; click Floor; wait 2; screen; click StoreBtn; wait 4; screen");
             string[] s = Touches.Screens(output);
             Assert.Contains("[UITutorial_Wind]", s[1]);
             Assert.Contains("WindVal: 2.0", s[2]);                 // two misses: back to the first wind
@@ -82,6 +86,10 @@ namespace Sniper.Tests
             Assert.Contains("Anchor_Center/ShootComplete", s[3]);  // 9 + 9 in the wind reach the golden mark
             Assert.StartsWith("TutorialMatch", s[4]);
             Assert.Contains("[UITutorial_ClassicModeRules]", s[4]);
+            Assert.Contains("tutorial_open_box unlock", output);       // the crate tutorial stays over the crate's info
+            Assert.Contains("tutorial_open_box open", output);
+            Assert.Contains("[UITutorial_SpecialOffer]", s[5]);
+            Assert.Contains("Info: Check the daily special offers", s[6]);   // and the next one over the store page
         }
     }
 
