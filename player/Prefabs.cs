@@ -32,6 +32,9 @@ public static class Prefabs
             exitGame.Find("Label").GetComponent<UILabel>().text = "Press back again to exit";
             exitGame.gameObject.SetActive(false);
         });
+        // The menu tutorials stay over the screens that their steps open (their own code clears isStatic before closing).
+        foreach (string tutorial in new[] { "UITutorial_OpenCrate", "UITutorial_SpecialOffer", "UITutorial_EquipUpgrade" })
+            PlayerLoop.RegisterPrefab(tutorial, go => go.GetComponent<PanelBase>().isStatic = true);
         foreach (string page in new[] { "UIHomePage", "UICratesPage", "UIStore", "UIRank", "UILevelSelect", "UIArsenal" })
             NoEscapeKey(page);
         // The main menu's tabs: a tab button's first child is its Tweener, holding the tab's labels and selected mark.
@@ -65,7 +68,7 @@ public static class Prefabs
             Transform table = go.transform.Find("Adapte_S/StoreScrollView/Table");
             table.gameObject.AddComponent<TableStore>();
             var daily = Part<UIStoreDaily>(table, "Info1/Daily");
-            Add<CardStoreSpecialOffer>(daily.transform, "Container/Daily/CardStoreSpecialOffer");
+            Add<CardStoreSpecialOffer>(daily.transform, "Container/Daily/CardStoreSpecialOffer").m_tBtnBuy.name = "BtnBuy";
             var superSale = Part<UIStoreSuperSale>(table, "Info2/SuperSale");
             Add<CardSuperSale>(superSale.transform, "Container/SuperSaleScrollView/Grid/0/Cell/CardSuperSale");
             var crates = Part<UIBattleFieldChest>(table, "Info3/Crates");
@@ -86,7 +89,13 @@ public static class Prefabs
         });
 
         // Weapon cards with buttons beside the card (CardWeaponPopover's tUpgrade and tSelect): the card itself comes first.
-        PlayerLoop.RegisterPrefab("UIWeaponPopover1", go => Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Card/CardWeaponPopover"));
+        // UIWeaponPopover1's special offer buys with the popover's purchase button (the one it raises over a tutorial's mask).
+        PlayerLoop.RegisterPrefab("UIWeaponPopover1", go => {
+            Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Card/CardWeaponPopover");
+            var offer = Add<CardStoreSpecialOffer>(go.transform, "Adapte_S/Container/Card/CardStoreSpecialOffer");
+            Object.DestroyImmediate(offer.m_tBtnPurchase.gameObject);
+            offer.m_tBtnPurchase = go.transform.Find("Adapte_S/Container/BtnCtrl/BtnPurchase");
+        });
         PlayerLoop.RegisterPrefab("UIWeaponPopover2", go => {
             Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Cell 1/CardWeaponPopover");
             Card<CardWeaponPopover>(go.transform, "Adapte_S/Container/Cell 2/CardWeaponPopover");

@@ -227,8 +227,11 @@ namespace GameServer
             // due once the client's count of whole seconds left (UIStoreDaily) reaches zero
             if (!force && r.OffersRefreshTime - Proto.Now >= 1000 && r.Offers.Count > 0) return;
             int tier = Match.Tier(server, r);
+            // a new account's first offers are the table's first ones: the tutorial's special offer (the 4x scope) among them
+            var rows = server.Tables["StoreSpecialOfferCfg"].Rows;
+            bool first = r.Offers.Count == 0;
             r.Offers.Clear();
-            foreach (CfgRow row in Draw(server.Tables["StoreSpecialOfferCfg"].Rows.Where(x => x.Int("m_Tier") <= tier), OfferCount))
+            foreach (CfgRow row in first ? rows.Take(OfferCount).ToList() : Draw(rows.Where(x => x.Int("m_Tier") <= tier), OfferCount))
                 r.Offers.Add(new Offer { Id = row.Id });
             // Store crates, of any tier (their cards show it), are kept beside the offers under negative ids.
             foreach (CfgRow row in Draw(server.Tables["StoreBoxCfg"].Rows, StoreBoxCount))

@@ -50,7 +50,7 @@ namespace Sniper.Tests
             Assert.Contains("12", times.Keys);
             Assert.All(times.Values, t => Assert.True(t > now));
             // with the day's free coins collected, the free crate (10) in their place
-            string third = Session.Run(Home + "click BG/StoreBtn; wait 3; click CardStoreSpecialOffer 1/m_tBtnBuy; wait 2", data, serverData);
+            string third = Session.Run(Home + "click BG/StoreBtn; wait 3; click CardStoreSpecialOffer 1/BtnBuy; wait 2", data, serverData);
             alarms = Regex.Match(third, @"SetNotificationAlarm (\S+)").Groups[1].Value;
             Assert.Contains("#10,", alarms);
             Assert.DoesNotContain("#5,", alarms);

@@ -25,8 +25,8 @@ namespace Sniper.Tests
         public void EquipAndUpgradeAWeaponPayingItsCostAndGoingToTheStoreWhenCoinsAreShort()
         {
             string output = Session.Run(Home
-                + "click BG/StoreBtn; wait 3; click CardStoreSpecialOffer 2/m_tBtnBuy; wait 2; "      // the daily AWM cards, 500 coins
-                + "click Card/CardStoreSpecialOffer/m_tBtnPurchase; wait 2; click BtnConfirm; wait 2; "
+                + "click BG/StoreBtn; wait 3; click CardStoreSpecialOffer 2/BtnBuy; wait 2; "      // the daily AWM cards, 500 coins
+                + "click BtnCtrl/BtnPurchase; wait 2; click BtnConfirm; wait 2; "
                 + "click ArsenalBtn; wait 3; " + AwmCard + "click Cell 2/CardWeaponPopover/tSelect/SelectBtn; wait 2; "
                 + "click Cell 2/CardWeaponPopover/tUpgrade/UpgradeBtn; wait 2; screen; "                // no coins left
                 + "click Container/StoreBtn; wait 3; click Coins/Container/Cell/0/btnBuy; wait 2; click BtnConfirm; wait 2; "

@@ -56,43 +56,32 @@ namespace Sniper.Tutorial
                     UILoadingLogic.LoadToTutorialMatch();
                     break;
                 case TutorialStep.tutorial_open_box:
-                    StartCoroutine(EnableStaticPanel(UIMgr.UIPanelType.UITutorial_OpenCrate));
+                    UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UITutorial_OpenCrate);
                     break;
                 case TutorialStep.tutorial_buy_specialoffer:
                     IsOpenCrate = true;
-                    StartCoroutine(EnableStaticPanel(UIMgr.UIPanelType.UITutorial_SpecialOffer));
+                    UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UITutorial_SpecialOffer);
                     break;
                 case TutorialStep.tutorial_equip_upgrade:
                     IsOpenCrate = true;
                     IsSpecialOffer = true;
-                    StartCoroutine(EnableStaticPanel(UIMgr.UIPanelType.UITutorial_EquipUpgrade));
+                    UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UITutorial_EquipUpgrade);
                     break;
                 default:
                     break;
             }
         }
 
-        /// <summary> 菜单教程作常驻主界面打开: 留在各步打开的界面之上, 切页不关, 完成时自己取消常驻再关闭 </summary>
-        IEnumerator EnableStaticPanel(UIMgr.UIPanelType type)
-        {
-            UIMgr.Instance.EnablePanel(type);
-            while (null == UIMgr.Instance.GetPanelObj(type))
-            {
-                yield return null;
-            }
-            UIMgr.Instance.GetPanelObj(type).GetComponent<PanelBase>().isStatic = true;
-        }
-
         /// <summary> 开箱教程完成, 进入特惠教程 </summary>
         public void OpenCrate_To_SpecialOffer()
         {
-            StartCoroutine(EnableStaticPanel(UIMgr.UIPanelType.UITutorial_SpecialOffer));
+            UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UITutorial_SpecialOffer);
         }
 
         /// <summary> 特惠教程完成, 进入装备升级教程 </summary>
         public void SpecialOffer_To_EquipUpgrade()
         {
-            StartCoroutine(EnableStaticPanel(UIMgr.UIPanelType.UITutorial_EquipUpgrade));
+            UIMgr.Instance.EnablePanel(UIMgr.UIPanelType.UITutorial_EquipUpgrade);
         }
 
         /// <summary> 经典模式规则看完, 开始教程对局的匹配 </summary>
