@@ -43,7 +43,15 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.transform.position = info.playerPos[0] + new Vector3(0f, Prefabs.EyeHeight, 0f);   // at the first shooter's eye
         camera.AddComponent<Camera>();
-        camera.AddComponent<Animation>();
+        Animation cameraAnimation = camera.AddComponent<Animation>();
+        foreach (string gun in new[] { "MosinFinal", "AWM", "DSG1", "M82A1" }) {   // the standing view of each gun: at the eye
+            var stand = new AnimationClip { legacy = true };
+            foreach (string axis in new[] { "x", "y", "z" }) {
+                stand.SetCurve("", typeof(Transform), "localPosition." + axis, new AnimationCurve(new Keyframe(0f, axis == "y" ? Prefabs.EyeHeight : 0f, 0f, 0f)));
+                stand.SetCurve("", typeof(Transform), "localEulerAngles." + axis, new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f)));
+            }
+            cameraAnimation.AddClip(stand, gun + "_StandCameraState");
+        }
         GameObject bulletCam = Child(camera, "BulletEffectCam");
         bulletCam.AddComponent<Camera>();
         bulletCam.AddComponent<BulletCamCtl>();

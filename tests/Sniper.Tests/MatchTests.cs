@@ -14,8 +14,8 @@ namespace Sniper.Tests
         [Fact]
         public void RoundMatchAgainstTheBotFromMatchRequestToResultAndCoinsAtHome()
         {
-            // the first arena's fee, then shots (a press held while aiming) until the result; an emoji on the way
-            string shots = string.Concat(Enumerable.Repeat("; press CamCtlWidget/CamCtlWidget 400 300; wait 2; release; wait 1.5", 21));
+            // the first arena's fee, then shots (a press held while aiming) until the result (a shoot-off too); an emoji on the way
+            string shots = string.Concat(Enumerable.Repeat("; press CamCtlWidget/CamCtlWidget 400 300; wait 2; release; wait 1.5", 25));
             string output = Session.Run("wait 0.3; click BtnTutorial; wait 6; click BattleBtn; wait 2; "
                 + "click Child0/Child0/Container/MatchField/Entrance/BtnEntranceFee; wait 2; screen; wait 10; "
                 + "click BtnSocial; click ScrollView Emoji/Grid/Child0; wait 2; screen" + shots + "; expect over: (win|loss|draw); wait 9; screen; "
@@ -26,6 +26,8 @@ namespace Sniper.Tests
                     "504 MSG_CHANGE_TURN", "503 MSG_PLAYER_CHAT", "508 MSG_GAME_RESULT", "510 MSG_LEAVE_ROOM" })
                 Assert.Contains("request " + request, output);
             Assert.Matches(@"PlayerRight/SocialContactReceive/ExpressionCell/Expression/IconExpression: emoji_\d\d", output);   // the bot's answer
+            if (output.Contains(", still, "))   // a still target: every shot scores, those after the bot's turns too
+                Assert.DoesNotContain("do player -1 ", output);
             string result = output.Substring(output.LastIndexOf("[UIGameResult]"));
             string outcome = Regex.Match(result, @"Player(Left|Right)/Winner: WINNER").Groups[1].Value;   // the player is on the left
             int coins = outcome == "Left" ? 1050 : outcome == "Right" ? 950 : 1000;                      // fee 50: both fees, none, back
