@@ -127,15 +127,9 @@ public class NetMgr : BaseNetMgr
         {
             return;
         }
-        if (UIMgr.Instance.IsPanelExist(UIMgr.UIPanelType.UIConnecting))
-        {
-            UIMgr.Instance.DisablePanel(UIMgr.UIPanelType.UIConnecting, false);
-        }
+        // 每次重连都先关掉提示, 所以还在的提示是正在关闭的那个
         UIMgr.UIPanelType panelType = null != UILoadingLogic.Instance ? UIMgr.UIPanelType.UINetWorkError : UIMgr.UIPanelType.UIReconnect;
-        if (!UIMgr.Instance.IsPanelExist(panelType))
-        {
-            UIMgr.Instance.EnablePanel(panelType, UIMgr.UIPanelMode.SubPanel_NoCache);
-        }
+        UIMgr.Instance.EnablePanel(panelType, UIMgr.UIPanelMode.SubPanel_NoCache);
     }
 
     public bool IsInTestServer()
@@ -151,6 +145,11 @@ public class NetMgr : BaseNetMgr
         CheckTimeOut();
         m_NetSM.Update();
         UpdateHeartbeat();
+        // 断线已处理时关掉 UIConnecting (重连在它显示之前就失败时, 等它显示后)
+        if (m_IsLostConnectHandled && null != UIMgr.Instance && UIMgr.Instance.IsPanelExist(UIMgr.UIPanelType.UIConnecting))
+        {
+            UIMgr.Instance.DisablePanel(UIMgr.UIPanelType.UIConnecting, false);
+        }
     }
 
     private void UpdateHeartbeat()
