@@ -464,7 +464,7 @@ namespace GameServer
             double dis = inner + (outer - inner) * (0.25 + 0.5 * rng.NextDouble()), angle = rng.NextDouble() * 2 * Math.PI;
             room.BotRing = ring;
             room.BotIndex = index;
-            room.BotDis = Round3(dis);
+            room.BotDis = room.Record?.Matches == 0 ? MissDis : Round3(dis);   // a first match's miss is never nearer than the player's
             room.BotX = Round3(cx + dis * Math.Cos(angle));
             room.BotY = Round3(cy + dis * Math.Sin(angle));
             room.BotFromX = room.BotX + (float)(rng.NextDouble() - 0.5) * 0.6f;
@@ -625,6 +625,10 @@ namespace GameServer
             room.BotRematch = State.RematchState.RematchNone;
             server.Log("room " + arena.Id + " for " + r.Id + " over: " + (state == 0 ? "win" : state == 1 ? "loss" : "draw")
                 + " " + Sum(room, room.P) + ":" + Sum(room, room.B));
+            if (room.Session == null) return;
+            Social.PushAchStatus(room.Session, r);     // what the match changed: the achievements' counts, the winner crate's wins
+            Send(room, Msg.MSG_GET_ACC_WIN_REWARD_STATUS_RESPONSE, CCGetAccWinRewardStatusResponse.CreateBuilder().SetResult(Account.Ok)
+                .SetAccWinStatus(Crates.AccWinStatus(server, r)).Build());
         }
 
         private static bool BotWantsRematch(Room room) => room.Result != null && room.Result.State != 1;
