@@ -53,7 +53,6 @@ public class Commands
                 UIInput input = go == null ? null : Has<UIInput>(go);
                 if (input == null) { output.WriteLine("no input at " + words[1]); break; }
                 input.value = string.Join(" ", words.Skip(2));
-                input.Submit();
                 break;
             }
             case "key":

@@ -1,6 +1,6 @@
 // Replaces NGUI's UIInput (written for this project from its callers): a text field. Its label shows the value
-// (or defaultText while the value is empty); a new value calls onChange. Submit (the keyboard's done key) calls
-// nothing: no script of the game listens for it.
+// (or defaultText while the value is empty); a new value calls onChange (no script of the game listens for the
+// keyboard's done key).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -30,8 +30,6 @@ public class UIInput : MonoBehaviour
             EventDelegate.Execute(onChange);
         }
     }
-
-    public void Submit() { }
 
     void UpdateLabel()
     {

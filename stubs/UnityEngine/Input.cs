@@ -8,10 +8,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -48,14 +45,13 @@ namespace UnityEngine
                 if (s_touchQueue.Count > 0)
                 {
                     var (phase, pos) = s_touchQueue.Dequeue();
-                    var delta = s_fingerDown && phase != TouchPhase.Began ? pos - s_lastPos : Vector2.zero;
-                    s_touches = new[] { new Touch { fingerId = 0, position = pos, deltaPosition = delta, deltaTime = Time.unscaledDeltaTime, phase = phase } };
+                    s_touches = new[] { new Touch { position = pos, phase = phase } };
                     bool down = phase == TouchPhase.Began || phase == TouchPhase.Moved || phase == TouchPhase.Stationary;
                     s_fingerDown = down;
                     s_lastPos = pos;
                 }
                 else if (s_fingerDown)
-                    s_touches = new[] { new Touch { fingerId = 0, position = s_lastPos, deltaTime = Time.unscaledDeltaTime, phase = TouchPhase.Stationary } };
+                    s_touches = new[] { new Touch { position = s_lastPos, phase = TouchPhase.Stationary } };
                 else s_touches = new Touch[0];
             }
         }
