@@ -77,8 +77,14 @@ public class AWM : GunBase
     public override void SetDestory()
     {
         //将骨骼和弹匣、枪膛脱离，防止粒子挂在骨骼下时被删除;
-        m_gBolt01.transform.SetParent(transform);
-        m_gBolt02.transform.SetParent(transform);
+        if (null != m_gBolt01)
+        {
+            m_gBolt01.transform.SetParent(transform);
+        }
+        if (null != m_gBolt02)
+        {
+            m_gBolt02.transform.SetParent(transform);
+        }
         magzine.transform.SetParent(transform);
 
         //销毁;
