@@ -36,6 +36,10 @@ public class AssetsFileDataMgr
                         return go;
                     }
                 }
+                else
+                {
+                    ab.Unload(false);
+                }
             }
         }
         UnityEngine.Object o = Resources.Load("UIPanel/" + assetName);
@@ -68,6 +72,10 @@ public class AssetsFileDataMgr
                         return go;
                     }
                 }
+                else
+                {
+                    ab.Unload(false);
+                }
             }
         }
         UnityEngine.Object o = Resources.Load("Anim/" + animName);
@@ -91,6 +99,10 @@ public class AssetsFileDataMgr
             map_Material.Add(matName, map);
             ab.Unload(false);
             return map;
+        }
+        else if (ab != null)
+        {
+            ab.Unload(false);
         }
         Object o = Resources.Load("Mat/" + matName);
         if (o != null)
@@ -116,6 +128,10 @@ public class AssetsFileDataMgr
                 ab.Unload(false);
                 return results;
             }
+            else
+            {
+                ab.Unload(false);
+            }
         }
         UnityEngine.Object o = Resources.Load("Pfb/" + pfbName);
         if (o != null)
@@ -138,6 +154,10 @@ public class AssetsFileDataMgr
             ab.Unload(false);
             return go;
         }
+        else if (null != ab)
+        {
+            ab.Unload(false);
+        }
         UnityEngine.Object o = Resources.Load("Atlas/" + atlasName);
         if (o != null)
         {
@@ -158,6 +178,10 @@ public class AssetsFileDataMgr
             Texture tex = obj as Texture;
             ab.Unload(false);
             return tex;
+        }
+        else if (null != ab)
+        {
+            ab.Unload(false);
         }
         Object obj2 = Resources.Load("Tex/" + texName, typeof(Object));
         if (null != obj2)
@@ -194,6 +218,10 @@ public class AssetsFileDataMgr
             {
                 return go;
             }
+        }
+        else if (null != ab)
+        {
+            ab.Unload(false);
         }
         Object obj2 = Resources.Load("Modle/" + modleName);
         if (null != obj2)
