@@ -26,6 +26,7 @@ public class BattleNetMsgHandler
     public bool m_bWaittingChangeTurnRes = false;
     public bool m_bCheckRoomStateAfterReconnect = false;
     bool m_bWaittingServerCheckRes = false;
+    private Coroutine m_oChangeTurnCoroutine = null;
 
     public bool IsWaitingServerCheckRes{
         get {
@@ -317,8 +318,10 @@ public class BattleNetMsgHandler
         else{
             roomStatus = response.RoomStatus;
         }
-        m_oGameMgr.StopCoroutine("DealyDealChangeTurn");
-        m_oGameMgr.StartCoroutine(DealyDealChangeTurn(roomStatus));
+        if (m_oChangeTurnCoroutine != null) {
+            m_oGameMgr.StopCoroutine(m_oChangeTurnCoroutine);
+        }
+        m_oChangeTurnCoroutine = m_oGameMgr.StartCoroutine(DealyDealChangeTurn(roomStatus));
     }
 
 	void OnGetGameResult(CCGameResultStatus status)
