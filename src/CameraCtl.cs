@@ -1013,8 +1013,8 @@ public class CameraCtl : MonoBehaviour
         Vector3 slidevec = (curTouchPos - _vtLastTouchPos);
         
         // 减少单位卷积时间误差
-        slidevec.x = Mathf.Min(240, slidevec.x) / 240f;
-        slidevec.y = Mathf.Min(400, slidevec.y) / 400f;
+        slidevec.x = Mathf.Clamp(slidevec.x, -240, 240) / 240f;
+        slidevec.y = Mathf.Clamp(slidevec.y, -400, 400) / 400f;
 
         _vtLastTouchPos = curTouchPos;
 
