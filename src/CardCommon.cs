@@ -55,7 +55,10 @@ public class CardCommon : CardItem
                 break;
         }
 
-        labGoodsNum.text = "x" + comItem.m_Num;
+        if (null != labGoodsNum)
+        {
+            labGoodsNum.text = "x" + comItem.m_Num;
+        }
     }
 
     public void SetComItem(Sniper.FileType.UserItem.ComItem comItem)
