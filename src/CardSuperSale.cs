@@ -118,6 +118,7 @@ public class CardSuperSale : CardItem
                 }
                 else if (!isOnFinish)
                 {
+                    isOnFinish = true;
                     labRemainingTime.text = "--:--:--";
                     if (onFinish != null)
                     {
@@ -337,6 +338,7 @@ public class CardSuperSale : CardItem
         }
 
         m_PromotionItem = promotionItem;
+        isOnFinish = false;
         m_GiftPkgCfgItem = Game_ConfigFileMgr.GiftPkgCfg[m_PromotionItem.m_Id];
         
         if (AppearArea.Store == APPEAR_AREA)
@@ -406,7 +408,7 @@ public class CardSuperSale : CardItem
             case Item.ItemType.Bullet:
             {
                 NGUITools.SetActive(weaponInfo_Bullet.gameObject, true);
-                weaponInfo_Gun.SetBulletInfo(m_GiftPkgCfgItem.m_RewardsList[0].m_Id, false);
+                weaponInfo_Bullet.SetBulletInfo(m_GiftPkgCfgItem.m_RewardsList[0].m_Id, false);
 
                 Sniper.FileType.ConfigItem.BulletCfgItem _bulletCfgItem = Game_ConfigFileMgr.BulletCfg[m_GiftPkgCfgItem.m_RewardsList[0].m_Id];
                 labGoodsName_Single.text = _bulletCfgItem.m_Name;
@@ -419,7 +421,7 @@ public class CardSuperSale : CardItem
             case Item.ItemType.Muzzle:
             {
                 NGUITools.SetActive(weaponInfo_Part.gameObject, true);
-                weaponInfo_Gun.SetPartInfo(m_GiftPkgCfgItem.m_RewardsList[0].m_Id, false);
+                weaponInfo_Part.SetPartInfo(m_GiftPkgCfgItem.m_RewardsList[0].m_Id, false);
 
                 Sniper.FileType.ConfigItem.PartCfgItem _partCfgItem = Game_ConfigFileMgr.PartCfg[m_GiftPkgCfgItem.m_RewardsList[0].m_Id];
                 labGoodsName_Single.text = _partCfgItem.m_Name;
