@@ -428,6 +428,7 @@ public class CardWeaponPopover : CardWeapon
             else if (m_weaponItem.m_Unlock == 0 && m_GunInfo.m_Tier <= CardItem.Game_PlayerComData.ArenaTier && SceneNameUtil.IsMianUI())
             {
                 NGUITools.SetActive(tSelect.gameObject, true);
+                NGUITools.SetActive(tSelectBtn.gameObject, true);
                 NGUITools.SetActive(labSelected.gameObject, false);
                 LanguageUtil.SetText(tSelectBtn.Find("BtnIcon/BtnInfo"), "BT_Get_From_Chest");
                 select_or_getFromChest = go_getFromChest;
@@ -451,6 +452,8 @@ public class CardWeaponPopover : CardWeapon
             if (_bulletInfo.m_Access == 0 || gunInfo.m_Num > 0)
             {
                 NGUITools.SetActive(tSelect.gameObject, true);
+                LanguageUtil.SetText(tSelectBtn.Find("BtnIcon/BtnInfo"), "BT_Select");
+                select_or_getFromChest = go_select;
                 if (m_BulletInfo.m_Id == CardItem.Game_PlayerData.m_EquippedWeaponItem.m_Bullet.m_Id)
                 {
                     NGUITools.SetActive(tSelectBtn.gameObject, false);
@@ -545,6 +548,7 @@ public class CardWeaponPopover : CardWeapon
             else if (m_weaponItem.m_Unlock == 0 && m_PartsInfo.m_Tier <= CardItem.Game_PlayerComData.ArenaTier && SceneNameUtil.IsMianUI())
             {
                 NGUITools.SetActive(tSelect.gameObject, true);
+                NGUITools.SetActive(tSelectBtn.gameObject, true);
                 NGUITools.SetActive(labSelected.gameObject, false);
                 LanguageUtil.SetText(tSelectBtn.Find("BtnIcon/BtnInfo"), "BT_Get_From_Chest");
                 select_or_getFromChest = go_getFromChest;
