@@ -388,8 +388,14 @@ public class GunBase : MonoBehaviour
 
 	public virtual void SetDestory()
 	{
-		bolt.transform.SetParent(base.transform);
-		magzine.transform.SetParent(base.transform);
+		if (bolt != null)
+		{
+			bolt.transform.SetParent(base.transform);
+		}
+		if (magzine != null)
+		{
+			magzine.transform.SetParent(base.transform);
+		}
 		Object.Destroy(base.gameObject);
 	}
 
