@@ -62,8 +62,8 @@ public class MatchScore : MonoBehaviour
             contestStatisStatus.m_timing_mode_enter_total_times, contestStatisStatus.m_timing_mode_win_total_times,
             contestStatisStatus.m_CWStatStatus.m_cw_round_mode_enter_total_times, contestStatisStatus.m_CWStatStatus.m_cw_round_mode_win_total_times,
             contestStatisStatus.m_CWStatStatus.m_cw_timing_mode_enter_total_times, contestStatisStatus.m_CWStatStatus.m_cw_timing_mode_win_total_times,
-            (float)contestStatisStatus.m_round_mode_hit_center_times / (float)contestStatisStatus.m_round_mode_total_shoot_times, 
-            (float)contestStatisStatus.m_round_mode_total_ring_number / (float)contestStatisStatus.m_round_mode_total_shoot_times);
+            contestStatisStatus.m_round_mode_total_shoot_times == 0 ? 0f : (float)contestStatisStatus.m_round_mode_hit_center_times / (float)contestStatisStatus.m_round_mode_total_shoot_times, 
+            contestStatisStatus.m_round_mode_total_shoot_times == 0 ? 0f : (float)contestStatisStatus.m_round_mode_total_ring_number / (float)contestStatisStatus.m_round_mode_total_shoot_times);
     }
 
     private void SetMatchScoreInfo(int round_mode_enter_total_times, int round_mode_win_total_times, int timing_mode_enter_total_times, int timing_mode_win_total_times, 

@@ -42,7 +42,7 @@ namespace Sniper.Tests
         public void LeaderboardListsThePlayersWithTheOwnRowAndTheLeagueAndAwardLists()
         {
             string output = Session.Run(ToHomePage + "click BG/SocialBtn; wait 2; screen; click BtnRankLeagueInfo; wait 2; screen; "
-                + "click AwardBtn; wait 2; screen");
+                + "click AwardBtn; wait 2; screen; key Escape; wait 2; click Grid/0/Bubble/LadderInfo/gClickLadder; wait 3; screen");
             string[] screens = output.Split("== ");
             Assert.Contains("Grid/0/Bubble/LadderInfo/Ladder/ID: Hawkeye", screens[1]);
             Assert.Matches(@"RankContainer/You/Ladder/ID: Guest\d+", screens[1]);
@@ -51,6 +51,8 @@ namespace Sniper.Tests
             Assert.Contains("RankRange: No.11~100", screens[2]);
             Assert.Contains("[UICrateInfo]", screens[3]);
             Assert.Contains("Time/TimeTitle: Season ends in", screens[3]);
+            Assert.Contains("Info 5/Score: 0.00%", screens[4]);      // a bot's profile: no shots, no bull's-eye rate
+            Assert.Contains("Info 6/Score: 0.00\n", screens[4]);
             Assert.DoesNotContain("Exception", output);
         }
 
