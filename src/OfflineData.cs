@@ -55,7 +55,7 @@ public class OfflineData : RWData
         int maxLevelId = 1;
         for (int i = 0, max = User_SingleLevelItem.Length; i < max; i++)
         {
-            if (User_SingleLevelItem[i].m_StarCnt == 0)
+            if (User_SingleLevelItem[i].m_StarCnt >= 0)
             {
                 maxLevelId = User_SingleLevelItem[i].m_LevelId;
             }
