@@ -35,7 +35,7 @@ public class PrmtInfoUtil{
 	public static GameObject GetPrmBgParticle(string zipRsName)
 	{
 		string texturePath = Sniper.FileType.PrefabFileInfo.GetDecompressPath(zipRsName);
-		string assetSrcFilePath = zipRsName.Replace("__pfb.zip", "__tex");
+		string assetSrcFilePath = zipRsName.Replace("__pfb.zip", "__pfb");
 		GameObject bgParticle = AssetsFileDataMgr.LoadPfb(assetSrcFilePath);
 		return bgParticle;
 	}
