@@ -784,6 +784,7 @@ public class RecMsgHandler_Global : INetMessageCallback {
                 break;
             default:
                 Debug.LogError("HandleLogin not deal " + result);
+                NetSM.loginState.state = MStateMachine._State.FAILED;
                 break;
         }
     }
@@ -829,6 +830,10 @@ public class RecMsgHandler_Global : INetMessageCallback {
                 Game_NetData.UpdateVideoRewardStatus(response.VideoRewardStatus);
                 Game_NetData.UpdateLinkThirdRewardStatus(response.LinkThirdRewardStatus);
                 NetSM.checkRequireState.state = MStateMachine._State.SUCCESS;
+                break;
+            default:
+                NetSM.checkRequireState.state = MStateMachine._State.FAILED;
+                DealNetworkError(result);
                 break;
         }
     }

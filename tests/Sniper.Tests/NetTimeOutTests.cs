@@ -22,6 +22,7 @@ namespace Sniper.Tests
             listener.Start();
             GameSetting.ServerHost = "127.0.0.1";
             GameSetting.ServerPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            new GameObject("SniperNetWork").AddComponent<SniperNetWork>();   // the game's error handling of an answer goes through it
             var net = new NetMgr();
             net.ConnectServer();
             NetworkStream server = listener.AcceptTcpClient().GetStream();

@@ -36,6 +36,11 @@ namespace Sniper.Tests
             Assert.Contains("ExitGame/Label: Press back again to exit", second);
             Assert.Equal(2, Regex.Matches(second, "== MainUIScene").Count);
             Assert.Contains("request 12 MSG_QUIT_GAME_REQUEST", second);
+
+            // an account the server does not hold: its refused login brings the network error prompt at once, once
+            string refused = Session.Run("wait 4; screen", data, Session.NewFolder());
+            Assert.Contains("[UINetWorkError]", refused);
+            Assert.Single(Regex.Matches(refused, "request 100 MSG_LOGIN_REQUEST"));
         }
 
         [Fact]
