@@ -119,11 +119,13 @@ namespace RenvoRa
             try
             {
                 m_HostEntry = Dns.EndGetHostEntry(ar);
-                AsyncConnectByHostEntry();
+                if (!AsyncConnectByHostEntry())
+                    m_BaseNetMgr.ConnectFailed();
             }
             catch (Exception e)
             {
                 m_HostEntry = null;
+                m_BaseNetMgr.ConnectFailed();
                 DebuggerUtil.Log("[ *** NetSocketMgr *** ]:**** connect error **** e:" + e.ToString());
             }
         }
@@ -166,7 +168,7 @@ namespace RenvoRa
             try
             {
                 IPEndPoint endPoint = new IPEndPoint(ip, m_Port);
-                m_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, m_ProtocolType);
+                m_Socket = new Socket(ip.AddressFamily, SocketType.Stream, m_ProtocolType);
                 m_ConnectState = ConnectState.CONNNECTING;
                 //开始连接
                 m_Socket.BeginConnect(endPoint, ConnectCallback, this);
