@@ -120,8 +120,9 @@ namespace RenvoRa
                             }
                         }
 
-                        if (!m_Processing)
+                        if (!m_Processing || offset < length)
                         {
+                            m_Processing = false;
                             break;
                         }
                         NetMessage netMsg = new NetMessage(transcationId, msgCode, contentBytes);
