@@ -111,6 +111,7 @@ public class ScoreSlider : MonoBehaviour
         if (null != scoreLabel)
             TweenNumber.StartScroll(scoreLabel, totalScore, -1, 0.5f);
 
+        if (null != targetScoreLabel)
         targetScoreLabel.text = '/' + (totalScore >= silverScore ? goldScore.ToString() : 
 			(totalScore >= bronzeScore ? silverScore.ToString() : bronzeScore.ToString()));
     }
@@ -126,12 +127,16 @@ public class ScoreSlider : MonoBehaviour
         totalScore = 0;
         ctl = 1;
         isScoreChange = false;
+        hasFlashBronzeStar = false;
+        hasFlashSilverStar = false;
+        hasFlashGoldStar = false;
 
         goldStar.GetComponent<UISprite>().spriteName = starGraySpriteName;
         silverStar.GetComponent<UISprite>().spriteName = starGraySpriteName;
         bronzeStar.GetComponent<UISprite>().spriteName = starGraySpriteName;
 
         scoreLabel.text = totalScore.ToString();
+        if (null != targetScoreLabel)
 		targetScoreLabel.text = '/' + (totalScore >= silverScore ? goldScore.ToString() : 
 			(totalScore >= bronzeScore ? silverScore.ToString() : bronzeScore.ToString()));
     }
