@@ -48,6 +48,10 @@ public class ScrollViewPagePoint : MonoBehaviour
 
             m_uiGridPoint.Reposition();
         }
+        else
+        {
+            yield break;
+        }
 
         m_uiScrollView.panel.onClipMove += OnMove;
 
