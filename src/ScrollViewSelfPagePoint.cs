@@ -58,6 +58,15 @@ public class ScrollViewSelfPagePoint : MonoBehaviour
     /// </summary>
     void Reset()
     {
+        if (null != m_uiScrollViewSelf)
+        {
+            m_uiScrollViewSelf.OnFinish -= OnMove;
+        }
+        for (int i = 1; i < list_point.Count; ++i)
+        {
+            Destroy(list_point[i]);
+        }
+        list_point.Clear();
         Start();
     }
 
