@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Sniper.Pool;
 
 namespace Sniper.FileType.ConfigItem
@@ -118,9 +119,9 @@ namespace Sniper.FileType.ConfigItem
                     {
                         string[] attr = attribute[i].Split(ConfigItem.valSPs);
                         MagazineList.Add(int.Parse(attr[0]));
-                        PowerList.Add(float.Parse(attr[1]));
-                        OffsetStartList.Add(float.Parse(attr[2]));
-                        OffsetDegreeList.Add(float.Parse(attr[3]));
+                        PowerList.Add(float.Parse(attr[1], CultureInfo.InvariantCulture));
+                        OffsetStartList.Add(float.Parse(attr[2], CultureInfo.InvariantCulture));
+                        OffsetDegreeList.Add(float.Parse(attr[3], CultureInfo.InvariantCulture));
                     }
                 }
                 catch (Exception e)
@@ -971,7 +972,7 @@ namespace Sniper.FileType.ConfigItem
                     string[] attribute = StrSplit(attributeArray, ConfigItem.valDoubleSP);
                     for (int i = 0; i < attribute.Length; i++)
                     {
-                        MoveStabilityList.Add(float.Parse(attribute[i]));
+                        MoveStabilityList.Add(float.Parse(attribute[i], CultureInfo.InvariantCulture));
                     }
 
                 }
