@@ -119,6 +119,11 @@ namespace Sniper.FileType.UserItem
                     m_EquippedWeaponItem = new UserWeaponItem(ccBaseData.EquippedWeapon);
                     m_EquippedWeaponItem.SetRoleId(m_AvatarId);
                 }
+                else
+                {
+                    m_EquippedWeaponItem = new UserWeaponItem();
+                    m_EquippedWeaponItem.SetRoleId(m_AvatarId);
+                }
 
                 if (ccBaseData.HasSyncAccountFlag)
                 {
