@@ -52,7 +52,7 @@ namespace Sniper.FileType.UserItem
                 m_Handle = new WeaponItem(userWeaponItem.m_Handle);
                 m_Muzzle = new WeaponItem(userWeaponItem.m_Muzzle);
                 m_Part = new WeaponItem(m_Sight);
-                m_Role = new WeaponItem(m_InitialRoleId,0,0,0);
+                m_Role = new WeaponItem(userWeaponItem.m_Role);
                 m_Armor = new WeaponItem(userWeaponItem.m_Armor);
             }
             catch (Exception ex)
