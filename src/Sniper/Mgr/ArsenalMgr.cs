@@ -333,7 +333,7 @@ namespace Sniper.Mgr
                 weaponItem = Game_PlayerAssetData.GetGunInfoItem(temp.m_Id);
                 if (weaponItem.m_Unlock != 0)
                 {
-                    this.onWeaponState.Invoke(ItemType.Gun, temp.m_Id);
+                    this.onWeaponState?.Invoke(ItemType.Gun, temp.m_Id);
                 }
             }
             yield return new UnityEngine.WaitForSeconds(0);
@@ -342,7 +342,7 @@ namespace Sniper.Mgr
                 weaponItem = Game_PlayerAssetData.GetBulletInfoItem(temp.m_Id);
                 if (weaponItem.m_Num > 0)
                 {
-                    this.onWeaponState.Invoke(ItemType.Bullet, temp.m_Id);
+                    this.onWeaponState?.Invoke(ItemType.Bullet, temp.m_Id);
                 }
             }
             yield return new UnityEngine.WaitForSeconds(0);
@@ -351,7 +351,7 @@ namespace Sniper.Mgr
                 weaponItem = Game_PlayerAssetData.GetPartInfoItem(temp.m_Id);
                 if (weaponItem.m_Unlock != 0)
                 {
-                    this.onWeaponState.Invoke(ItemType.Sight, temp.m_Id);
+                    this.onWeaponState?.Invoke(ItemType.Sight, temp.m_Id);
                 }
             }
             yield return new UnityEngine.WaitForSeconds(0);
@@ -360,7 +360,7 @@ namespace Sniper.Mgr
                 weaponItem = Game_PlayerAssetData.GetPartInfoItem(temp.m_Id);
                 if (weaponItem.m_Unlock != 0)
                 {
-                    this.onWeaponState.Invoke(ItemType.SupportPlate, temp.m_Id);
+                    this.onWeaponState?.Invoke(ItemType.SupportPlate, temp.m_Id);
                 }
             }
             yield return new UnityEngine.WaitForSeconds(0);
@@ -369,7 +369,7 @@ namespace Sniper.Mgr
                 weaponItem = Game_PlayerAssetData.GetPartInfoItem(temp.m_Id);
                 if (weaponItem.m_Unlock != 0)
                 {
-                    this.onWeaponState.Invoke(ItemType.Handle, temp.m_Id);
+                    this.onWeaponState?.Invoke(ItemType.Handle, temp.m_Id);
                 }
             }
             yield return new UnityEngine.WaitForSeconds(0);
@@ -378,7 +378,7 @@ namespace Sniper.Mgr
                 weaponItem = Game_PlayerAssetData.GetPartInfoItem(temp.m_Id);
                 if (weaponItem.m_Unlock != 0)
                 {
-                    this.onWeaponState.Invoke(ItemType.Muzzle, temp.m_Id);
+                    this.onWeaponState?.Invoke(ItemType.Muzzle, temp.m_Id);
                 }
             }
             yield return new UnityEngine.WaitForSeconds(0);
