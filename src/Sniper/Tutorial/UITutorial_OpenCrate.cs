@@ -17,6 +17,8 @@ namespace Sniper.Tutorial
 
         private TutorialCrateStep tutorialCrateStep = TutorialCrateStep.none;
 
+        private Coroutine openCompleteCoroutine;
+
         private static Vector2 mask_CrateVsExtent = new Vector2(360f, 240f);
 
         private static Vector2 mask_UnlockExtent = new Vector2(192f, 72f);
@@ -134,13 +136,15 @@ namespace Sniper.Tutorial
         private void OnClickImmOpen(GameObject button)
         {
             tutorialCrateStep = TutorialCrateStep.immOpen;
-            StartCoroutine(To_Open_Complete());
+            if (null != openCompleteCoroutine) StopCoroutine(openCompleteCoroutine);
+            openCompleteCoroutine = StartCoroutine(To_Open_Complete());
         }
 
         private void OnClickOpen(GameObject button)
         {
             tutorialCrateStep = TutorialCrateStep.open;
-            StartCoroutine(To_Open_Complete());
+            if (null != openCompleteCoroutine) StopCoroutine(openCompleteCoroutine);
+            openCompleteCoroutine = StartCoroutine(To_Open_Complete());
         }
 
         private void Init_To_CrateVs()
@@ -171,6 +175,8 @@ namespace Sniper.Tutorial
 
         private void ImmOpen_To_Open()
         {
+            if (null != openCompleteCoroutine) StopCoroutine(openCompleteCoroutine);
+            openCompleteCoroutine = null;
             Do_SetPoint(0.3f, tAnchorOpen, LanguageUtil.GetValue("Info_Turorial_Crate_Open"), PointMode.Point_Down);
             TutorialBlackMaskSc_SetMoveToArea(GetPositionOfTran(tPositionOpen), mask_OpenExtent, 0.3f);
             if (null != UIMgr.Instance)
