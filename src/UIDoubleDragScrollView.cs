@@ -42,6 +42,7 @@ public class UIDoubleDragScrollView : MonoBehaviour {
 			hScrollView.Press(false);												// 横向滚动
 			vScrollView.Press(false);												// 竖向滚动
 			movement = Movement.Null;													// 不移动
+			deltaTemp = Vector2.zero;
 		}
 
 		if (mPress)
