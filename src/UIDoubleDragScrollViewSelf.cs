@@ -47,6 +47,7 @@ public class UIDoubleDragScrollViewSelf : MonoBehaviour {
 			hScrollView.Press(false);												// 横向滚动
 			vScrollView.Press(false);												// 竖向滚动
 			movement = Movement.Null;													// 不移动
+			deltaTemp = Vector2.zero;
             hScrollView.mPanel.widgetsAreStatic = false;
 		}
 
