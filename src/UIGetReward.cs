@@ -135,7 +135,7 @@ public class UIGetReward : PanelBase
                 {
                     hasParticle = true;
                     UINotify.Instance.EnableCurrenryParticle((Item.ItemId.Currency)item.m_WantComItem.m_Id,
-                        item.m_WantComItem.m_Num, list_CardCommon[i].transform,
+                        item.m_WantComItem.m_Num, list_CardCommon[Mathf.Min(i, list_CardCommon.Count - 1)].transform,
                         item.m_WantComItem.m_Id == 0 ? UICashAndGem.m_TCoinIcon : UICashAndGem.m_TCashIcon);
                 }
             }
