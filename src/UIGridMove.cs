@@ -140,7 +140,8 @@ public class UIGridMove: UIGrid
                 }
                 else
                 {
-                    Vector3 pos = t.localPosition;
+                    TweenPosition tp = t.GetComponent<TweenPosition>();
+                    Vector3 pos = (tp != null) ? tp.to : t.localPosition;
                     pos.x -= fw;
                     pos.y -= fh;
                     TweenPosition.Begin(t.gameObject, 0.4f, pos);
