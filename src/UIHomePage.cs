@@ -25,7 +25,7 @@ public class UIHomePage : PanelBase
             return;
         }
 
-        isInit = false;
+        isInit = true;
         bubbleMgr = transform.GetComponent<BubbleMgr>();
         InitHomePageInfo();
         InitAllButtons();
