@@ -97,6 +97,11 @@ public class UIMatching : PanelBase
     {
         BaseMgr<MatchAvatarMgr>.Instance.Do_OnRefresh(RefreshAvatar, false);
     }
+
+    void OnDestroy()
+    {
+        Disable();
+    }
     protected override void Init()
     {
         StartMatch();
