@@ -510,6 +510,7 @@ public class UIMgr : MonoBehaviour {
 
     public void DisableAllPanels(){
         if(panelList == null) return;
+        ClearCachePanel();
         for(int i = 0; i < subPanelList.Count; i++){
             if(subPanelList[i].isDisabled) continue;
             DisablePanel(subPanelList[i].type, false);
@@ -521,6 +522,7 @@ public class UIMgr : MonoBehaviour {
     }
 
     public void DestroyAllPanels(){
+        ClearCachePanel();
         for(int i = 0; i < subPanelList.Count; i++){
             if(subPanelList[i].isDisabled) continue;
             DisablePanel(subPanelList[i].type, false);
