@@ -701,6 +701,7 @@ public class UINotify : PanelBase
             if (null != tAnchor.GetChild(0).GetComponent<TextPoint>())
             {
                 tAnchor.GetChild(0).GetComponent<TextPoint>().HideTextPoint();
+                list_Using_TextPoint.Remove(tAnchor.GetChild(0).GetComponent<TextPoint>());
                 DelayRecycleTextPoint(tAnchor.GetChild(0).GetComponent<TextPoint>());
                 return;
             }
