@@ -440,6 +440,8 @@ public class UIPlayGame : UIPlay
 
 	public void OnTargetDisChange(float dis)
 	{
+		if (this == null)
+			return;
 		labTargetDis.text = string.Format("Dis:{0:0}",dis);
         fTargetDis = dis;
         SetRangeExceedHint();
