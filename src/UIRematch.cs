@@ -25,7 +25,7 @@ public class UIRematch : PanelBase
 
         //检查玩家
         ArenaCfgItem cur_arena_item = Game_ConfigFileMgr.ArenaCfg[Game_GameStateMgr.ArenaId];
-        if (cur_arena_item.m_EntryFeesItem.m_Num >=GameData.Instance().PlayerData.coin)
+        if (cur_arena_item.m_EntryFeesItem.m_Num > GameData.Instance().PlayerData.coin)
         {
             WidgetUtil.SetButtonActive(tContainer.Find("BtnAgree").gameObject, false,
                 TextColorUtil.IconColorType.Yellow, TextColorUtil.IconColorType.Yellow_Gray);
