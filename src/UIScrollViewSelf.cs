@@ -225,7 +225,7 @@ public class UIScrollViewSelf : MonoBehaviour
 
     public void MoveNextContent()
     {
-        centerIndex = Mathf.Clamp(centerIndex + 1, 0, (int)cellCount);
+        centerIndex = Mathf.Clamp(centerIndex + 1, 0, (int)cellCount - 1);
         OnFinishScroll();
     }
 
