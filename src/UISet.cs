@@ -257,7 +257,8 @@ public class UISet : PanelBase
         SetText(tContainer.Find("SetArea/NotificationCell/Label"), "Topic_Notifiction");
         SetText(tContainer.Find("SetArea/VibratorCell/Label"), "Topic_Vibrator");
 
-        SetText(tContainer.Find("LinkArea/LinkStatusCell/Info_Link"), "Topic_UnlinkedAccount");
+        SetText(tContainer.Find("LinkArea/LinkStatusCell/Info_Link"),
+            Game_PlayerData.Account.IsNotBindAnyThirdAct() ? "Topic_UnlinkedAccount" : "Topic_LinkedAccount");
         SetText(tContainer.Find("LinkArea/LinkAccountCell/BtnLinkAccount/BtnIcon/BtnInfo"), "BT_Link_Your_Account");
         SetText(tContainer.Find("LinkArea/RecoverAccountCell/BtnRecoverAccount/BtnIcon/BtnInfo"), "BT_Recover_Existing_Account");
     }
