@@ -76,6 +76,12 @@ public class UISingleWin : UISingleResult
 	{
 		PanelBase.Game_InteractData.CurrentStageId += 1;
 		StageCfgItem stageItem = PanelBase.Game_ConfigFileMgr.StageCfg[PanelBase.Game_InteractData.CurrentStageId];
+		if (null == stageItem)
+		{
+			PanelBase.Game_InteractData.CurrentStageId -= 1;
+			this.OnLeaveBtnClick(btnBase);
+			return;
+		}
 		UILoadingLogic.LoadToGameScene( ((SceneNameUtil.SceneType)stageItem.m_Scene).ToString() );
 	}
 	
