@@ -30,6 +30,11 @@ public class UISliderDynamic : UISlider
         }
     }
 
+    void OnDisable()
+    {
+        isRuning = false;
+    }
+
     public void SetValue(float _value)
     {
         value = _dynamicValue = _value;
