@@ -208,10 +208,10 @@ public class WeaponDisplaySingle : MonoBehaviour
             bool hasDifferent = false;
             if (m_UserWeaponItem.m_Gun.m_Id != curUserWeaponItem.m_Gun.m_Id)
             {
-                m_sightScript.transform.SetParent(null);
-                m_cheekpieceScript.transform.SetParent(null);
-                m_handleScript.transform.SetParent(null);
-                m_muzzleScript.transform.SetParent(null);
+                if (null != m_sightScript) m_sightScript.transform.SetParent(null);
+                if (null != m_cheekpieceScript) m_cheekpieceScript.transform.SetParent(null);
+                if (null != m_handleScript) m_handleScript.transform.SetParent(null);
+                if (null != m_muzzleScript) m_muzzleScript.transform.SetParent(null);
 
                 GunBase gun = GenerateGun(curUserWeaponItem.m_Gun);
                 gun.transform.SetParent(weaponParent.transform);
