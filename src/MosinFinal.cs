@@ -69,8 +69,14 @@ public class MosinFinal : GunBase
 
 	public override void SetDestory()
 	{
-		m_gBolt01.transform.SetParent(base.transform);
-		m_gBolt02.transform.SetParent(base.transform);
+		if (null != m_gBolt01)
+		{
+			m_gBolt01.transform.SetParent(base.transform);
+		}
+		if (null != m_gBolt02)
+		{
+			m_gBolt02.transform.SetParent(base.transform);
+		}
 		magzine.transform.SetParent(base.transform);
 		Object.Destroy(base.gameObject);
 	}
