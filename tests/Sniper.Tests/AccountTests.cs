@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Sniper.Tests
 {
-    /// <summary>Jobs 18 to 21, 24 and 26: profile, settings, securing and recovering the account, the main menu's
+    /// <summary>Profile, settings, securing and recovering the account, the main menu's
     /// pop-ups, notifications and analytics.</summary>
     public class AccountTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Sniper.Tests
 {
-    /// <summary>Jobs 10, 11 and 12 through the player: the arsenal, the store and the crates.</summary>
+    /// <summary>Through the player: the arsenal, the store and the crates.</summary>
     public class ArsenalStoreCrateTests
     {
         // to the home page, then escape closes the main menu's pop-ups of a first arrival (the rank award, the gift pack)

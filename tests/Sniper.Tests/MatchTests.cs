@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Sniper.Tests
 {
-    /// <summary>Jobs 6 and 23 (round match, chat) and the rules they rest on.</summary>
+    /// <summary>The round match and its chat, and the rules they rest on.</summary>
     public class MatchTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Sniper.Tests
 {
-    /// <summary>Jobs 13 to 17: mail, leaderboards, achievements, the daily login bonus and video rewards.</summary>
+    /// <summary>Mail, leaderboards, achievements, the daily login bonus and video rewards.</summary>
     public class SocialTests
     {
         const string ToHomePage = "wait 0.3; click BtnTutorial; wait 6; ";

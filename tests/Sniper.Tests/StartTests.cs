@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Sniper.Tests
 {
-    /// <summary>Jobs 1, 2, 3 and 25: start and log in, version prompt, play offline, exit.</summary>
+    /// <summary>Start and log in, version prompt, play offline, exit.</summary>
     public class StartTests
     {
         const string ToHomePage = "wait 0.3; click BtnTutorial; wait 6; screen";
