@@ -88,7 +88,7 @@ namespace GameServer
             public float Wind, WindX, WindY;
             public long RoundEnd;
             public int RoundTotal;
-            public readonly Side P = new Side(), B = new Side();
+            public readonly Side PlayerSide = new Side(), BotSide = new Side();
             public CCPVPStartData Start;
             public CCBaseData BotData;
             public int BotCup;
@@ -244,8 +244,8 @@ namespace GameServer
             return CCRoomStatus.CreateBuilder().SetRunningState((int)room.Running).SetTurn(room.Turn).SetWind(room.Wind)
                 .SetWindDir(CCVector3.CreateBuilder().SetX(room.WindX).SetY(room.WindY).SetZ(0).Build())
                 .SetRoundEndTimestamp(room.RoundEnd).SetRoundTotalTime(room.RoundTotal).SetExtraGameCnt(room.Extra)
-                .SetP1Data(UserData(room.P, Proto.BaseData(room.Record), 0))
-                .SetP2Data(UserData(room.B, room.BotData, 1)).Build();
+                .SetP1Data(UserData(room.PlayerSide, Proto.BaseData(room.Record), 0))
+                .SetP2Data(UserData(room.BotSide, room.BotData, 1)).Build();
         }
 
         private static CCRoomUserData UserData(Side side, CCBaseData data, int position)
@@ -291,7 +291,7 @@ namespace GameServer
             Room room = RoomOf(s);
             if (room == null) return null;
             room.Session = s;
-            room.P.Online = true;
+            room.PlayerSide.Online = true;
             return room;
         }
 
@@ -314,7 +314,7 @@ namespace GameServer
                 return;
             }
             PushStatus(room);
-            if (before != s && room.Round && room.Turn == 1 && room.BotLastShot != null && room.B.Scores.Count >= room.B.RoundCnt)
+            if (before != s && room.Round && room.Turn == 1 && room.BotLastShot != null && room.BotSide.Scores.Count >= room.BotSide.RoundCnt)
                 s.Send(Msg.MSG_SHOOT_INFO_RESPONSE, room.BotLastShot);
         }
         #endregion
@@ -342,7 +342,7 @@ namespace GameServer
                 s.Send(Msg.MSG_SHOOT_INFO_RESPONSE, again);
                 return;
             }
-            Side p = room.P;
+            Side p = room.PlayerSide;
             bool open = room.Running == State.RoomState.RunningPlaying && shot.ShootNum == p.Scores.Count + 1
                 && (room.Round ? room.Turn == 0 && p.Scores.Count < p.RoundCnt : Proto.Now < room.RoundEnd);
             if (!open)
@@ -476,7 +476,7 @@ namespace GameServer
         /// <summary>The bot's move when due: an aim (502, a point on its target, as the client replays an AI's) or its shot (1501).</summary>
         private static void BotMove(Room room, long now)
         {
-            Side b = room.B;
+            Side b = room.BotSide;
             if (room.BotStep < BotAimSteps)
             {
                 float k = (float)(BotAimSteps - 1 - room.BotStep) / BotAimSteps;
@@ -520,8 +520,8 @@ namespace GameServer
                 {
                     if (now >= room.RoundEnd - Grace - 2000) EndPeriod(room, now);
                 }
-                else if (room.Turn == 0 ? request.RoundNum == room.P.RoundCnt
-                    : request.Reason == (int)State.ChangeTurnReason.TimeOver || room.B.Scores.Count >= room.B.RoundCnt)
+                else if (room.Turn == 0 ? request.RoundNum == room.PlayerSide.RoundCnt
+                    : request.Reason == (int)State.ChangeTurnReason.TimeOver || room.BotSide.Scores.Count >= room.BotSide.RoundCnt)
                 {
                     EndTurn(room, now);
                 }
@@ -531,20 +531,20 @@ namespace GameServer
 
         private static void EndTurn(Room room, long now)
         {
-            Side side = room.Turn == 0 ? room.P : room.B;
+            Side side = room.Turn == 0 ? room.PlayerSide : room.BotSide;
             if (side.Scores.Count < side.RoundCnt)
             {
                 side.Scores.Add(-1);
                 side.Dists.Add(MissDis);
             }
             side.RoundCnt++;
-            int p = room.P.Scores.Count, b = room.B.Scores.Count;
+            int p = room.PlayerSide.Scores.Count, b = room.BotSide.Scores.Count;
             if (p != b)
             {
                 room.Turn = 1;
                 if (room.Extra > 0) room.Extra++;
             }
-            else if (p > RoundShots || (p == RoundShots && Sum(room, room.P) != Sum(room, room.B)))
+            else if (p > RoundShots || (p == RoundShots && Sum(room, room.PlayerSide) != Sum(room, room.BotSide)))
             {
                 Finish(room, State.EuGameEndReason.eu_normal, "");
                 return;
@@ -559,7 +559,7 @@ namespace GameServer
 
         private static void EndPeriod(Room room, long now)
         {
-            if (room.Extra == 0 && Sum(room, room.P) == Sum(room, room.B))
+            if (room.Extra == 0 && Sum(room, room.PlayerSide) == Sum(room, room.BotSide))
             {
                 room.Extra = 1;
                 room.RoundTotal = (int)(room.Arena.Int("m_RoundTime", 20) * 1000 + Grace);
@@ -583,10 +583,10 @@ namespace GameServer
             room.BotAt = long.MaxValue;
             int state;
             if (reason != State.EuGameEndReason.eu_normal) state = author == BotId ? 0 : 1;
-            else if (room.Round && room.P.Scores.Count > RoundShots)
-                state = room.P.Dists[RoundShots] < room.B.Dists[RoundShots] ? 0 : room.P.Dists[RoundShots] > room.B.Dists[RoundShots] ? 1 : 2;
+            else if (room.Round && room.PlayerSide.Scores.Count > RoundShots)
+                state = room.PlayerSide.Dists[RoundShots] < room.BotSide.Dists[RoundShots] ? 0 : room.PlayerSide.Dists[RoundShots] > room.BotSide.Dists[RoundShots] ? 1 : 2;
             else
-                state = Sum(room, room.P) > Sum(room, room.B) ? 0 : Sum(room, room.P) < Sum(room, room.B) ? 1 : 2;
+                state = Sum(room, room.PlayerSide) > Sum(room, room.BotSide) ? 0 : Sum(room, room.PlayerSide) < Sum(room, room.BotSide) ? 1 : 2;
 
             ArenaRecord rec = r.Arena(arena.Id);
             int win = arena.Int("m_WinCup"), lose = arena.Int("m_LoseCup"), max = arena.Int("m_CupMax", int.MaxValue);
@@ -624,7 +624,7 @@ namespace GameServer
             // the bot asks for a rematch when it did not win, and agrees to one then
             room.BotRematch = State.RematchState.RematchNone;
             server.Log("room " + arena.Id + " for " + r.Id + " over: " + (state == 0 ? "win" : state == 1 ? "loss" : "draw")
-                + " " + Sum(room, room.P) + ":" + Sum(room, room.B));
+                + " " + Sum(room, room.PlayerSide) + ":" + Sum(room, room.BotSide));
             if (room.Session == null) return;
             Social.PushAchStatus(room.Session, r);     // what the match changed: the achievements' counts, the winner crate's wins
             Send(room, Msg.MSG_GET_ACC_WIN_REWARD_STATUS_RESPONSE, CCGetAccWinRewardStatusResponse.CreateBuilder().SetResult(Account.Ok)
@@ -872,7 +872,7 @@ namespace GameServer
             Room room = RoomOf(s);
             if (room == null || room.Session != s) return;
             room.Session = null;
-            room.P.Online = false;
+            room.PlayerSide.Online = false;
             if (!room.Live) Of(s.Server).Rooms.Remove(room.PlayerId);
         }
 
