@@ -50,7 +50,7 @@ public class Commands
                 break;
             case "type": {
                 GameObject go = Find(words[1]);
-                UIInput input = go == null ? null : Has<UIInput>(go);
+                UIInput input = go == null ? null : ExistingComponent<UIInput>(go);
                 if (input == null) { output.WriteLine("no input at " + words[1]); break; }
                 input.value = string.Join(" ", words.Skip(2));
                 break;
@@ -86,9 +86,9 @@ public class Commands
     {
         var all = new List<Transform>();
         foreach (GameObject root in PlayerLoop.RootObjects) Collect(root.transform, all);
-        int hash = path.LastIndexOf('#'), nth;
-        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) {
-            string end = "/" + path.Substring(0, hash);
+        int hashIndex = path.LastIndexOf('#'), nth;
+        if (hashIndex > 0 && int.TryParse(path.Substring(hashIndex + 1), out nth)) {
+            string end = "/" + path.Substring(0, hashIndex);
             var several = all.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith(end)).ToList();
             if (nth >= 1 && nth <= several.Count) return several[nth - 1].gameObject;
         }
@@ -128,13 +128,13 @@ public class Commands
     {
         if (!t.gameObject.activeInHierarchy) return;
         string path = PathOf(t).Substring(PathOf(panel).Length).TrimStart('/');
-        if (t != panel && panels.Contains(Has<PanelBase>(t.gameObject))) return;
-        UILabel label = Has<UILabel>(t.gameObject);
+        if (t != panel && panels.Contains(ExistingComponent<PanelBase>(t.gameObject))) return;
+        UILabel label = ExistingComponent<UILabel>(t.gameObject);
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("  label  " + path + ": " + label.text.Replace("\n", "\\n"));
-        UISprite sprite = Has<UISprite>(t.gameObject);
+        UISprite sprite = ExistingComponent<UISprite>(t.gameObject);
         if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  sprite " + path + ": " + sprite.spriteName);
         if (t != panel && Clickable(t.gameObject)) {
-            ButtonBase button = Has<ButtonBase>(t.gameObject);   // a game button that ignores clicks shows greyed
+            ButtonBase button = ExistingComponent<ButtonBase>(t.gameObject);   // a game button that ignores clicks shows greyed
             output.WriteLine("  button " + PathOf(t) + (button != null && !(button.enabled && button.isActive) ? " (inactive)" : ""));
         }
         foreach (Transform child in t) Show(child, panel, panels);
@@ -143,7 +143,7 @@ public class Commands
     static bool Clickable(GameObject go)
     {
         if (!UICamera.Touchable(go)) return false;
-        UIEventListener listener = Has<UIEventListener>(go);
+        UIEventListener listener = ExistingComponent<UIEventListener>(go);
         if (listener != null && (listener.onClick != null || listener.onPress != null)) return true;
         foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
             if (mb is PanelBase || mb is UIEventListener) continue;
@@ -153,7 +153,7 @@ public class Commands
     }
 
     /// <summary>The object's T, without the placeholder rule that adds a missing one.</summary>
-    static T Has<T>(GameObject go) where T : Component
+    static T ExistingComponent<T>(GameObject go) where T : Component
     {
         T[] found = go.GetComponents<T>();
         return found.Length > 0 ? found[0] : null;
