@@ -89,8 +89,8 @@ public class UICrateInfo : PanelBase
         if (isFadeOut)
         {
             float time = bubbleMgr.FadeOut() + 0.2f;
-            int add = dontDestroy ? -1 : 1;
-            DestroySelf(time * add);
+            int destroyFactor = dontDestroy ? -1 : 1;
+            DestroySelf(time * destroyFactor);
             return time;
         }
         else
