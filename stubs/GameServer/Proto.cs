@@ -98,7 +98,8 @@ namespace GameServer
     public static class Proto
     {
         public static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        public static long Today => Now / 86400000L;
+        public const long Day = 86400000L;
+        public static long Today => Now / Day;
 
         public static CCUserAccount UserAccount(Record r)
         {

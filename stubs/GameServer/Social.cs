@@ -11,7 +11,7 @@ namespace GameServer
 {
     public static class Social
     {
-        private const long Day = 86400000L, Week = 7 * Day;
+        private const long Week = 7 * Proto.Day;
 
         internal static void Register(Server server)
         {
@@ -64,7 +64,7 @@ namespace GameServer
             r.Mails.Add(new Mail
             {
                 Id = id, Subject = subject, Content = content, SenderName = "Sniper HQ",
-                Attachments = attachments.ToList(), ValidEnd = Proto.Now + 30 * Day,
+                Attachments = attachments.ToList(), ValidEnd = Proto.Now + 30 * Proto.Day,
             });
         }
 
@@ -134,7 +134,7 @@ namespace GameServer
         #endregion
 
         #region leaderboard
-        private static long CurrentWeek => (Proto.Now + 3 * Day) / Week;   // weeks start on Monday 00:00 UTC
+        private static long CurrentWeek => (Proto.Now + 3 * Proto.Day) / Week;   // weeks start on Monday 00:00 UTC
 
         private sealed class Entry
         {
@@ -172,7 +172,7 @@ namespace GameServer
             int rank = RankOf(server, r);
             bool hasAward = server.Tables["WorldLdbdRewardCfg"].Rows.Any(x => x.Long("m_MinRank") <= rank && rank <= x.Long("m_MaxRank"));
             return CCLeaderboardStatus.CreateBuilder()
-                .SetSeasonEndTime((week + 1) * Week - 3 * Day).SetSelfWorldRank(rank).SetCurSeasonTimes(week).SetReleaseWeekId(week)
+                .SetSeasonEndTime((week + 1) * Week - 3 * Proto.Day).SetSelfWorldRank(rank).SetCurSeasonTimes(week).SetReleaseWeekId(week)
                 .SetLwWorldState(CCWorldLeaderboardState.CreateBuilder().SetWeekId((int)week - 1).SetRank(hasAward ? rank : -1)
                     .SetIsValid(hasAward).SetScore(r.Cup).SetUserCnt(Board(server).Count).SetScoreSaved(true)
                     .SetIsRewarded(r.WorldRewardWeek == week - 1).SetIsResultShown(r.WorldResultShownWeek == week - 1).Build())
@@ -414,7 +414,7 @@ namespace GameServer
             NewVideoDay(r);
             return server.Tables["VideoIncentiveCfg"].Rows.Select(x => x.Int("m_Type")).Distinct().Select(type =>
                 CCIncentiveRewardItem.CreateBuilder().SetType(type).SetWatchedCnt(r.IncentiveWatched.TryGetValue(type, out int n) ? n : 0)
-                    .SetTimeResetCd((Proto.Today + 1) * Day).Build()).ToList();
+                    .SetTimeResetCd((Proto.Today + 1) * Proto.Day).Build()).ToList();
         }
 
         /// <summary>35: a watched video's reward (VideoRewardCfg), up to m_LimitCnt a day; a video code is paid once.</summary>

@@ -295,7 +295,7 @@ namespace GameServer
                 if (promo.EndTime <= now && (promo.EndTime == 0 || now >= promo.EndTime + Math.Max(0, row.Long("m_CD"))))
                 {
                     promo.StartTime = now;
-                    promo.EndTime = (Proto.Today + 3) * 86400000L;
+                    promo.EndTime = (Proto.Today + 3) * Proto.Day;
                 }
                 promo.Type = PromotionType(server, row.Id);
                 if (promo.EndTime <= now) continue;
