@@ -137,7 +137,7 @@ public class CardStoreBullet : CardItem
         {
             case ConsumeResult.OK:
                 {
-                    DealMgr.PrepareBuyItemRequest(202, m_storeBulletInfo.m_Id, 1);
+                    DealMgr.PrepareBuyItemRequest((int)Item.ItemType.StoreBullet, m_storeBulletInfo.m_Id, 1);
                 }
                 break;
             case ConsumeResult.ShortageDiamond:

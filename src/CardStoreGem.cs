@@ -48,7 +48,7 @@ public class CardStoreGem : CardItem
         sprGoodsIcon.spriteName = Game_ConfigFileMgr.PictureCfg[m_StoreGemInfo.m_IconId].m_Name;
         sprGoodsIcon.MakePixelPerfect();
 
-        if (m_StoreGemInfo.m_PricesItem.m_Type == 300)
+        if (m_StoreGemInfo.m_PricesItem.m_Type == (int)Item.ItemType.Dollar)
         {
             DollarCfgItem dollarCfg = Game_ConfigFileMgr.DollarCfg[m_StoreGemInfo.m_PricesItem.m_Id];
             if (dollarCfg != null)

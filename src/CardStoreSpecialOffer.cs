@@ -155,7 +155,7 @@ public class CardStoreSpecialOffer : CardItem
         {
             case Item.ItemType.Currency:
                 Debug.Log("StoreSpecialOffer Purchase");
-                DealMgr.PrepareBuyItemRequest(203, m_StoreSpecialOfferInfo.m_Id, 1);
+                DealMgr.PrepareBuyItemRequest((int)Item.ItemType.StoreSpecialOffer, m_StoreSpecialOfferInfo.m_Id, 1);
                 break;
             case Item.ItemType.Gun:
             case Item.ItemType.Sight:
@@ -220,7 +220,7 @@ public class CardStoreSpecialOffer : CardItem
         {
             case ConsumeResult.OK:
                 {
-                    DealMgr.PrepareBuyItemRequest(203, m_StoreSpecialOfferInfo.m_Id, 1);
+                    DealMgr.PrepareBuyItemRequest((int)Item.ItemType.StoreSpecialOffer, m_StoreSpecialOfferInfo.m_Id, 1);
                 }
                 break;
             case ConsumeResult.ShortageDiamond:

@@ -145,7 +145,7 @@ public class CardWeaponPopover : CardWeapon
                 }
                 if(result==State.ConsumeResult.OK)
                 {
-                    CardItem.m_NetMgr.SendUpgradeWeaponRequest(1, tempWeapon.m_Id, 1);
+                    CardItem.m_NetMgr.SendUpgradeWeaponRequest((int)Item.ItemType.Gun, tempWeapon.m_Id, 1);
                 }
                 break;
             case UIArsenal.ArsenalMode.Accessory:
@@ -177,16 +177,16 @@ public class CardWeaponPopover : CardWeapon
                     switch ((State.PartType)m_PartsInfo.m_PartType)
                     {
                         case State.PartType.Sight:
-                            CardItem.m_NetMgr.SendUpgradeWeaponRequest(2, tempWeapon.m_Id, tempWeapon.m_Num);
+                            CardItem.m_NetMgr.SendUpgradeWeaponRequest((int)Item.ItemType.Sight, tempWeapon.m_Id, tempWeapon.m_Num);
                             break;
                         case State.PartType.SupportPlate:
-                            CardItem.m_NetMgr.SendUpgradeWeaponRequest(3, tempWeapon.m_Id, tempWeapon.m_Num);
+                            CardItem.m_NetMgr.SendUpgradeWeaponRequest((int)Item.ItemType.SupportPlate, tempWeapon.m_Id, tempWeapon.m_Num);
                             break;
                         case State.PartType.Handle:
-                            CardItem.m_NetMgr.SendUpgradeWeaponRequest(4, tempWeapon.m_Id, tempWeapon.m_Num);
+                            CardItem.m_NetMgr.SendUpgradeWeaponRequest((int)Item.ItemType.Handle, tempWeapon.m_Id, tempWeapon.m_Num);
                             break;
                         case State.PartType.Muzzle:
-                            CardItem.m_NetMgr.SendUpgradeWeaponRequest(5, tempWeapon.m_Id, tempWeapon.m_Num);
+                            CardItem.m_NetMgr.SendUpgradeWeaponRequest((int)Item.ItemType.Muzzle, tempWeapon.m_Id, tempWeapon.m_Num);
                             break;
                     }                    
                 }

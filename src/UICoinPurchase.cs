@@ -95,7 +95,7 @@ public class UICoinPurchase : PanelBase
 		case State.ConsumeResult.OK:
 			{
 
-				DealMgr.PrepareBuyItemRequest(200, storeCoinCfgItem.m_Id, 1);
+				DealMgr.PrepareBuyItemRequest((int)Item.ItemType.StoreCoin, storeCoinCfgItem.m_Id, 1);
 
 			}
 			break;

@@ -797,7 +797,7 @@ public class UIPlayGame : UIPlay
             && PanelBase.Game_PlayerAssetData.GetBulletInfoItem(PanelBase.Game_InteractData.NotEnough_BulletId).m_Num > 0  // 有子弹
             && PanelBase.Game_ConfigFileMgr.BulletCfg[PanelBase.Game_PlayerData.m_EquippedWeaponItem.m_Bullet.m_Id].m_Access == 0) {    // 无法自动装备
 			PanelBase.Game_InteractData.IsAutoEquipBullet = false;
-            PanelBase.m_NetMgr.SendEquipWeaponRequest(6, PanelBase.Game_InteractData.NotEnough_BulletId, 1);
+            PanelBase.m_NetMgr.SendEquipWeaponRequest((int)Item.ItemType.Bullet, PanelBase.Game_InteractData.NotEnough_BulletId, 1);
 		}
 	}
 

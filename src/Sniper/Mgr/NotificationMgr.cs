@@ -245,7 +245,7 @@ namespace Sniper.Mgr{                                                           
             long endTime = -1L;
             for (int i = 0, count = Game_PlayerComData.StorePromotionItems.Count; i < count; i++)
             {
-                if (Game_PlayerComData.StorePromotionItems[i].m_Type == 151)
+                if (Game_PlayerComData.StorePromotionItems[i].m_Type == (int)Item.ItemType.StoreTrigPmtPkg)
                 {
                     GiftPkgCfgItem giftPkgCfgItem = Game_ConfigFileMgr.GiftPkgCfg[Game_PlayerComData.StorePromotionItems[i].m_Id];
                     if (endTime < 0 || endTime > giftPkgCfgItem.m_CD + Game_PlayerComData.StorePromotionItems[i].m_EndTime)

@@ -211,9 +211,9 @@ namespace Sniper.Mgr
 				}
 
 				// 促销商品购买成功后,重新刷新促销商品数据.
-				if(buyItem.m_Type == 151
-					|| buyItem.m_Type == 150
-					|| buyItem.m_Type == 152)
+				if(buyItem.m_Type == (int)Item.ItemType.StoreTrigPmtPkg
+					|| buyItem.m_Type == (int)Item.ItemType.StoreComPmtPkg
+					|| buyItem.m_Type == (int)Item.ItemType.StoreFestPmtPkg)
 				{
 					BaseMgr<StoreMgr>.Instance.SendPromotionRequest ();
 				}
