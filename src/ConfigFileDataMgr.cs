@@ -458,24 +458,21 @@ public class ConfigFileDataMgr
         vsBoxCfg = Load<VsBoxCfg>("VsBoxCfg");
         worldLdbdRewardCfg = Load<WorldLdbdRewardCfg>("WorldLdbdRewardCfg");
 
-        BoxCfg boxCfgTemp = new BoxCfg();
-        boxCfgTemp.Add(vsBoxCfg.Dict);
-        boxCfgTemp.Add(freeBoxCfg.Dict);
-        boxCfgTemp.Add(accWinBoxCfg.Dict);
-        boxCfgTemp.Add(comBoxCfg.Dict);
-        boxCfg = boxCfgTemp;
+        boxCfg = new BoxCfg();
+        boxCfg.Add(vsBoxCfg.Dict);
+        boxCfg.Add(freeBoxCfg.Dict);
+        boxCfg.Add(accWinBoxCfg.Dict);
+        boxCfg.Add(comBoxCfg.Dict);
 
-        PartCfg partCfgTemp = new PartCfg();
-        partCfgTemp.Add(sightCfg.Dict);
-        partCfgTemp.Add(cheekpieceCfg.Dict);
-        partCfgTemp.Add(handleCfg.Dict);
-        partCfgTemp.Add(muzzleCfg.Dict);
-        partCfg = partCfgTemp;
+        partCfg = new PartCfg();
+        partCfg.Add(sightCfg.Dict);
+        partCfg.Add(cheekpieceCfg.Dict);
+        partCfg.Add(handleCfg.Dict);
+        partCfg.Add(muzzleCfg.Dict);
 
-        GiftPkgCfg giftPkgCfgTemp = new GiftPkgCfg();
-        giftPkgCfgTemp.Add(comPmtGiftPkgCfg.Dict);
-        giftPkgCfgTemp.Add(triggerGiftPkgCfg.Dict);
-        giftPkgCfg = giftPkgCfgTemp;
+        giftPkgCfg = new GiftPkgCfg();
+        giftPkgCfg.Add(comPmtGiftPkgCfg.Dict);
+        giftPkgCfg.Add(triggerGiftPkgCfg.Dict);
     }
 
     private static T Load<T>(string name) where T : ConfigFile, new()
