@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Sniper.Tests.Touches;
 
 namespace Sniper.Tests
 {
@@ -22,8 +23,6 @@ namespace Sniper.Tests
 
     public class StageWinTests
     {
-        const string Hit = Touches.Hit, Miss = Touches.Miss, Stage1 = Touches.Stage1;
-
         [Fact]
         public void CentreHitsScoreTenMissesNothingAndTwentyPointsWinOneStarAndTheNextStageOnly()
         {
@@ -49,8 +48,6 @@ namespace Sniper.Tests
 
     public class StageFailTests
     {
-        const string Hit = Touches.Hit, Miss = Touches.Miss, Stage1 = Touches.Stage1;
-
         [Fact]
         public void TenPointsAreBelowBronzeAndFailThenPauseQuitsToTheMainMenu()
         {
@@ -70,8 +67,6 @@ namespace Sniper.Tests
 
     public class TutorialStageTests
     {
-        const string Hit = Touches.Hit, Miss = Touches.Miss;
-
         [Fact]
         public void TutorialStageHitsThenRetriesTheWindStepBelowGoldAndGoesThroughTheMatchAndTheCrateToTheSpecialOffer()
         {
