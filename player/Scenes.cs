@@ -30,7 +30,7 @@ public static class Scenes
     static void BattleScene()
     {
         GameObject ui = UIRoot();
-        GameObject shootArea = Child(Child(ui, "CamCtlWidget"), "CamCtlWidget");   // the touch area of the aim gesture
+        GameObject shootArea = AddChild(AddChild(ui, "CamCtlWidget"), "CamCtlWidget");   // the touch area of the aim gesture
         shootArea.AddComponent<ButtonBase>();
         shootArea.AddComponent<GestureRecognitionShoot>();
 
@@ -39,7 +39,7 @@ public static class Scenes
         info.playerEulerAngle = new[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) };
 
         var game = new GameObject("GameMgr");      // its children first: GameMgr's Awake moves the camera to the shooter
-        GameObject camera = Child(game, "MainCamera");
+        GameObject camera = AddChild(game, "MainCamera");
         camera.tag = "MainCamera";
         camera.transform.position = info.playerPos[0] + new Vector3(0f, Prefabs.EyeHeight, 0f);   // at the first shooter's eye
         camera.AddComponent<Camera>();
@@ -52,22 +52,22 @@ public static class Scenes
             }
             cameraAnimation.AddClip(stand, gun + "_StandCameraState");
         }
-        GameObject bulletCam = Child(camera, "BulletEffectCam");
+        GameObject bulletCam = AddChild(camera, "BulletEffectCam");
         bulletCam.AddComponent<Camera>();
         bulletCam.AddComponent<BulletCamCtl>();
-        GameObject blurCam = Child(bulletCam, "MotionBlurCam");
+        GameObject blurCam = AddChild(bulletCam, "MotionBlurCam");
         blurCam.AddComponent<Camera>();
         blurCam.AddComponent<MotionBlur>();
-        GameObject targets = Child(game, "Targets");
+        GameObject targets = AddChild(game, "Targets");
         targets.transform.position = new Vector3(0f, Prefabs.EyeHeight, 0f);   // the targets stand at the shooters' eye height
         targets.AddComponent<TargetsMgr>();
-        Child(game, "PlayerDir");
+        AddChild(game, "PlayerDir");
         GameMgr mgr = game.AddComponent<GameMgr>();
         mgr._animCurve1 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));   // Inspector curves
         mgr._animCurve2 = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f));
     }
 
-    static GameObject Child(GameObject parent, string name)
+    static GameObject AddChild(GameObject parent, string name)
     {
         var child = new GameObject(name);
         child.transform.parent = parent.transform;
