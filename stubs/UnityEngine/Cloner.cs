@@ -46,7 +46,7 @@ namespace UnityEngine
                 PlayerLoop.MarkInScene(root);
                 PlayerLoop.Activate(root);
             }
-            return original is GameObject ? (Object)root : (Object)map[original];
+            return original is GameObject ? root : (Object)map[original];
         }
 
         static GameObject CloneObject(GameObject src, Dictionary<object, object> map)
