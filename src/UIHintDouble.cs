@@ -89,7 +89,7 @@ public class UIHintDouble : UIHint {
 	#endregion
 
 	private void OnClickNo(ButtonBase button) {
-		OnEscapeKeyPressed();
+		base.OnEscapeKeyPressed();
 
         if (UIHint.onClickNo != null)
         {
@@ -105,7 +105,7 @@ public class UIHintDouble : UIHint {
             UIHint.onClickYesBefore();
         }
 
-        OnEscapeKeyPressed();
+        base.OnEscapeKeyPressed();
 
         if (UIHint.onClickYesAfter != null)
         {
@@ -113,6 +113,11 @@ public class UIHintDouble : UIHint {
         }
         ClearAction();
     }
+
+	public override void OnEscapeKeyPressed() {
+		base.OnEscapeKeyPressed();
+		ClearAction();
+	}
 	
 	public override void UpdateLanguage() {
 		

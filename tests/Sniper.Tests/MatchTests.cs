@@ -36,6 +36,17 @@ namespace Sniper.Tests
             Assert.Contains("TopR/Coin/Label: " + coins, result.Substring(result.IndexOf("== MainUIScene")));
         }
 
+        [Fact]
+        public void LeavingAfterTheBackKeyClosedTheLeaveHintSendsOneLeave()
+        {
+            // pause, LEAVE GAME, the back key closes the hint; pause, LEAVE GAME, Yes: only this Yes leaves
+            string output = Session.Run("wait 0.3; click BtnTutorial; wait 6; click BattleBtn; wait 2; "
+                + "click Child0/Child0/Container/MatchField/Entrance/BtnEntranceFee; wait 14; "
+                + "key Escape; wait 2; click LeaveGameBtn; wait 2; key Escape; wait 2; key Escape; wait 2; click LeaveGameBtn; wait 2; click BtnYes; wait 4; screen");
+            Assert.Single(Regex.Matches(output, "request 510 MSG_LEAVE_ROOM"));
+            Assert.Contains("[UIGameResult]", output);
+        }
+
         static CCRoomUserData Side(params int[] scores)
         {
             return CCRoomUserData.CreateBuilder().AddRangeScoreList(scores).Build();
