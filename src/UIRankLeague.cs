@@ -45,7 +45,7 @@ public class UIRankLeague : PanelBase
 
             float time = bubbleMgr.FadeOut() + 0.2f;
 
-            int flag = dontDestroy ? 1 : -1;
+            int flag = dontDestroy ? -1 : 1;
             DestroySelf(time * flag);
             return time;
         }

@@ -41,7 +41,8 @@ namespace Sniper.Tests
         [Fact]
         public void LeaderboardListsThePlayersWithTheOwnRowAndTheLeagueAndAwardLists()
         {
-            string output = Session.Run(ToHomePage + "click BG/SocialBtn; wait 2; screen; click BtnRankLeagueInfo; wait 2; screen; "
+            string output = Session.Run(ToHomePage + "key Escape; wait 1; key Escape; wait 1; click BG/SocialBtn; wait 2; screen; "
+                + "click BtnRankLeagueInfo; wait 2; click Title Anchor/CrossBtn; wait 2; click UI Root/UIRankLeague(Clone); click BtnRankLeagueInfo; wait 2; screen; "
                 + "click AwardBtn; wait 2; screen; key Escape; wait 2; click Grid/0/Bubble/LadderInfo/gClickLadder; wait 3; screen");
             string[] screens = output.Split("== ");
             Assert.Contains("Grid/0/Bubble/LadderInfo/Ladder/ID: Hawkeye", screens[1]);
@@ -53,6 +54,7 @@ namespace Sniper.Tests
             Assert.Contains("Time/TimeTitle: Season ends in", screens[3]);
             Assert.Contains("Info 5/Score: 0.00%", screens[4]);      // a bot's profile: no shots, no bull's-eye rate
             Assert.Contains("Info 6/Score: 0.00\n", screens[4]);
+            Assert.Contains("no object UI Root/UIRankLeague(Clone)", output);   // the closed league is gone, not kept hidden
             Assert.DoesNotContain("Exception", output);
         }
 
