@@ -49,6 +49,11 @@ namespace RenvoRa
                 {
                     if (!m_NetWorkStream.DataAvailable)
                     {
+                        if (m_NetWorkStream.Socket.Poll(0, SelectMode.SelectRead) && !m_NetWorkStream.DataAvailable)
+                        {
+                            m_Processing = false;    //对端已关闭连接
+                            break;
+                        }
                         Thread.Sleep(20);    //不设置休眠可能导致线程间的内存流喂
                         continue;
                     }

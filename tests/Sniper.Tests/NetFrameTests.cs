@@ -34,6 +34,9 @@ namespace Sniper.Tests
             stream.Write(both, 0, both.Length);
 
             for (int i = 0; i < 100 && queue.Count < 3; i++) Thread.Sleep(20);
+            server.Close();     // the server ends the connection: the thread sees it and stops
+            for (int i = 0; i < 100 && receiver.IsProcessing; i++) Thread.Sleep(20);
+            Assert.False(receiver.IsProcessing);
             receiver.Close();
             Assert.Equal(3, queue.Count);
             NetMessage a = queue.Dequeue(), b = queue.Dequeue(), c = queue.Dequeue();
