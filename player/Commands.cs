@@ -32,8 +32,8 @@ public class Commands
                 break;
             }
             case "press": {
-                GameObject go = Find(words[1]);
-                touchPos = new Vector2(float.Parse(words[2]), float.Parse(words[3]));
+                GameObject go = Find(string.Join(" ", words.Skip(1).Take(words.Length - 3)));   // a path may hold spaces; X Y end the line
+                touchPos = new Vector2(float.Parse(words[words.Length - 2]), float.Parse(words[words.Length - 1]));
                 PlayerLoop.Touch(TouchPhase.Began, touchPos);
                 PlayerLoop.Frame();     // the finger is down in Input when NGUI sends the press, as in Unity's frame
                 if (go != null) UICamera.Press(go, touchPos);
@@ -49,10 +49,14 @@ public class Commands
                 PlayerLoop.Touch(TouchPhase.Ended, touchPos);
                 break;
             case "type": {
-                GameObject go = Find(words[1]);
-                UIInput input = go == null ? null : ExistingComponent<UIInput>(go);
+                UIInput input = null;
+                int pathWords = words.Length;   // a path may hold spaces: the most words after "type" that name an input, the text the rest
+                while (input == null && --pathWords >= 1) {
+                    GameObject go = Find(string.Join(" ", words.Skip(1).Take(pathWords)), false);
+                    input = go == null ? null : ExistingComponent<UIInput>(go);
+                }
                 if (input == null) { output.WriteLine("no input at " + words[1]); break; }
-                input.value = string.Join(" ", words.Skip(2));
+                input.value = string.Join(" ", words.Skip(1 + pathWords));
                 break;
             }
             case "key":
@@ -82,7 +86,7 @@ public class Commands
 
     /// <summary>The object at PATH: a full path from a scene root, or the one active object whose path ends with it
     /// (PATH#N: the N-th of several, in the order `screen` lists them).</summary>
-    public GameObject Find(string path)
+    public GameObject Find(string path, bool report = true)
     {
         var all = new List<Transform>();
         foreach (GameObject root in PlayerLoop.RootObjects) Collect(root.transform, all);
@@ -96,7 +100,7 @@ public class Commands
         if (exact != null) return exact.gameObject;
         var matches = all.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path)).ToList();
         if (matches.Count == 1) return matches[0].gameObject;
-        output.WriteLine(matches.Count == 0 ? "no object " + path : "several objects end with " + path + ": " + string.Join(", ", matches.Select(PathOf)));
+        if (report) output.WriteLine(matches.Count == 0 ? "no object " + path : "several objects end with " + path + ": " + string.Join(", ", matches.Select(PathOf)));
         return null;
     }
 

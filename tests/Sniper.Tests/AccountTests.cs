@@ -17,7 +17,7 @@ namespace Sniper.Tests
         public void ProfileRefusesANameWithASpaceThenRenamesAndChangesTheAvatar()
         {
             string output = Session.Run(Home + "click InfoBtn; wait 2; click ProfileBtn; wait 2; type NameEditor Sniper 1; click OkBtn; "
-                + "wait 1; screen; click BtnYes; wait 1; click Child0(Clone)#3; wait 1; type NameEditor Hunter7; click OkBtn; wait 2; "
+                + "wait 1; screen; click BtnYes; wait 1; click Child0(Clone)#3; wait 1; type UI Root/UIPlayerProfile(Clone)/Adapte_S/Container/UnderArea/NameEditor Hunter7; click OkBtn; wait 2; "
                 + "click CrossBtn; wait 1; screen");
             string[] screens = output.Split("== ");
             Assert.Contains("HintInfo_1: Use only letters and digits.", screens[3]);
@@ -31,7 +31,7 @@ namespace Sniper.Tests
         public void SettingsAreKeptNotificationsReachThePlatformAndManagersLogAnalytics()
         {
             string data = Session.NewFolder(), serverData = Session.NewFolder();
-            string first = Session.Run(Home + "click SetBtn; wait 2; press MusicSlider 600 300; move 560 300; release; "
+            string first = Session.Run(Home + "click SetBtn; wait 2; press UI Root/UISet(Clone)/Adapte_S/Container/SetArea/MusicCell/MusicSlider 600 300; move 560 300; release; "
                 + "press SoundSlider 600 300; move 500 300; release; click NoticeBtn; click VibratorBtn; wait 0.5", data, serverData);
             string second = Session.Run(Home + "click SetBtn; wait 2; screen; click NoticeBtn; click VibratorBtn; wait 0.5; screen", data, serverData);
 
