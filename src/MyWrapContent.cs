@@ -202,6 +202,14 @@ public class MyWrapContent : MonoBehaviour
         WrapContent();
     }
 
+    protected virtual void OnDestroy()
+    {
+        if (null != mPanel)
+        {
+            mPanel.onClipMove -= OnMove;
+        }
+    }
+
     private void UpdateItem(Transform t, int wrapIndex)
     {
         int realIndex = getIndexWithLocalPos(t.localPosition);
