@@ -124,7 +124,8 @@ public class ButtonBase : MonoBehaviour
             case TweenType.TweenScale:
                 if (pressed)
                 {
-                    releasedScale = transform.localScale;
+                    TweenScale releasing = GetComponent<TweenScale>();   // a release still under way: its end is the released scale
+                    releasedScale = null != releasing && releasing.enabled ? releasing.to : transform.localScale;
                 }
                 TweenScale.Begin(gameObject, pressTime, pressed ? releasedScale * 0.9f : releasedScale);
                 break;
@@ -135,7 +136,8 @@ public class ButtonBase : MonoBehaviour
                     UIWidget widget = widgets[0];
                     if (pressed)
                     {
-                        releasedColor = widget.color;
+                        TweenColor releasing = GetComponent<TweenColor>();
+                        releasedColor = null != releasing && releasing.enabled ? releasing.to : widget.color;
                     }
                     TweenColor.Begin(gameObject, pressTime, pressed ? releasedColor * pressedColor : releasedColor);
                 }
