@@ -66,5 +66,10 @@ public class CameraTargetTexture : MonoBehaviour
     void OnDestroy()
     {
         UnloadCamera();
+        if (null != m_RenerTexture)
+        {
+            Destroy(m_RenerTexture);
+            m_RenerTexture = null;
+        }
     }
 }
