@@ -208,6 +208,8 @@ namespace RenvoRa
 
             m_ConnectState = ConnectState.CONNECTEDSUCESS;
             DebuggerUtil.LogInfo("[ **** NetSocketMgr **** ]:**** connect susccess ****");
+            if (delegate_OnConnectFinish != null)
+                delegate_OnConnectFinish();
         }
 
         private void DoConnectCallback(IAsyncResult ar)
