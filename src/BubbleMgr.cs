@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class BubbleMgr : MonoBehaviour
 {
+    [SerializeField]
     private List<BubbleCell> cells = new List<BubbleCell>();
     private bool collected;
 
